@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Resource_Path
+{
+    public Resource_Path()
+    {
+
+    }
+}

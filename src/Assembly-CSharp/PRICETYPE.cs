@@ -1,0 +1,19 @@
+public enum PRICETYPE
+{
+    CASH = 0,
+    GOLDENBALL = 1,
+    FREE_GOLDENBALL = 2,
+    COIN = 3,
+    BALL = 4,
+    MATERIAL = 5,
+    ITEM = 6,
+    EQUIP = 7,
+    COIN_GACHA_TICKET = 8,
+    PREMIUN_BALL_TICKET = 9,
+    USER_EXP = 10,
+    BALL_EXP = 11,
+    STAMINA = 12,
+    MONPIN_POINT = 13,
+    PREMIUN_EQUIP_TICKET = 14,
+    GOLDBOX = 15,
+}

@@ -1,0 +1,7 @@
+public enum QuestType
+{
+    Single = 0,
+    Multi_Random = 1,
+    Multi_Friend = 2,
+    Event = 3,
+}

@@ -1,0 +1,7 @@
+public enum STAGE_TYPE
+{
+    BASE = 0,
+    MULTY = 1,
+    EVENT = 2,
+    ADVENTURE = 3,
+}

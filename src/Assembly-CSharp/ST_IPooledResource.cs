@@ -1,0 +1,6 @@
+public interface ST_IPooledResource
+{
+    void Pop();
+
+    void Push();
+}

@@ -1,0 +1,5 @@
+public enum SkillEffectState
+{
+    None = 0,
+    Complete = 1,
+}

@@ -1,0 +1,5 @@
+public enum UI_LAYER
+{
+    LOBBY = 0,
+    IN_GAME = 1,
+}

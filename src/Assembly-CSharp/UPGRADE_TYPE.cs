@@ -1,0 +1,6 @@
+public enum UPGRADE_TYPE
+{
+    CHARACTER_LEVELUP = 1,
+    CHARACTER_LIMITE = 2,
+    EQUIP_LEVELUP = 3,
+}

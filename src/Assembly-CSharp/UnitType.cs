@@ -1,0 +1,5 @@
+public enum UnitType
+{
+    BALL = 0,
+    MONSTER = 1,
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using ST.Util;
+
+public class Position_Grid : Drag_Module {
+
+	GameObject Drag_Object;
+	DropZone Drop_zone;
+
+
+	public override void OnBeginDrag (PointerEventData eventdata)
+	{
+		Drag_Move = eventdata.position;
+
+		RaycastHit2D[] hit_objects = Get_RayHit(eventdata);
+
+		for(int i=0; i < hit_objects.Length; ++i) {
+			if(hit_objects[i].collider.gameObject.tag == "ITEM") {
+				Drag_Object = hit_objects[i].collider.gameObject;
+
+				Drop_zone = hit_objects[i].collider.transform.parent.GetComponent<DropZone>();
+				break;
+			}
+		}
+	}
+		
+	public override void OnDrag (PointerEventData eventdata)
+	{
+		if(Drag_Distrect == Distrect.LEFT_N_RIGHT) {
+			if(Drag_Object != null) {
+				Drag_Object.GetComponent<Item_Character>().Drag(true);
+			}
+
+			transform.Translate(eventdata.delta.x * aspect, 0.0f, 0.0f);
+		}
+		else if(Drag_Distrect == Distrect.UP_N_DOWN) {
+			float msx = eventdata.position.x - (Screen.width/2);
+			float msy = eventdata.position.y - (Screen.height/2);
+
+			Drag_Object.transform.position = new Vector3(msx * aspect, msy * aspect, 0.0f);
+			Drag_Object.transform.position += new Vector3(UI_Layer.localPosition.x, UI_Layer.localPosition.y, 0.0f);
+		}
+		else {
+			Drag_Distrect = Get_Drag_Distrect(eventdata);
+
+			if(Drag_Distrect == Distrect.UP_N_DOWN) {
+				if(Drag_Object == null) {
+					Drag_Distrect = Distrect.LEFT_N_RIGHT;
+					return;
+				}
+
+				if(Drag_CallBack != null)
+					Drag_CallBack(Drag_Object);
+
+				Drag_Object.GetComponent<BaseItemFrame>().Drag(true);
+				
+				Util.LinkTransform(UI_Layer, Drag_Object.transform);
+				Drag_Object.transform.position = Drop_zone.transform.position;
+			}
+		}
+	}
+
+	public override void OnEndDrag (PointerEventData eventdata)
+	{
+
+		switch(Drag_Distrect) {
+
+		case Distrect.UP_N_DOWN:
+			RaycastHit2D[] hit_objects = Get_RayHit(eventdata);
+
+			DropZone drop_zone = null;
+
+			for(int i=0; i < hit_objects.Length; ++i) {
+				drop_zone = hit_objects[i].collider.gameObject.GetComponent<DropZone>();
+
+				if(drop_zone != null)
+					break;
+			}
+
+			if(drop_zone != null)
+				drop_zone.In_Drop(Drag_Object.GetComponent<BaseItemFrame>());
+			else {
+				Drop_zone.Out_Drop(Drag_Object.GetComponent<BaseItemFrame>());;
+			}
+			break;
+		case Distrect.LEFT_N_RIGHT:
+			Move_Scroll(eventdata);
+			break;
+		case Distrect.NONE:
+			break;
+		}
+
+		if(Drag_Object != null) {
+			Drag_Object.GetComponent<BaseItemFrame>().Drag(false);
+		}
+
+		Drag_Distrect = Distrect.NONE;
+
+		Drag_Object = null;
+
+		if(EndDrag_CallBack != null)
+			EndDrag_CallBack(null);
+	}
+
+	public override void Clear ()
+	{
+		base.Clear();
+
+		PageIndex = 0;
+		dragging = false;
+		Drag_Distrect = Distrect.NONE;
+		GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+	}
+
+
+}

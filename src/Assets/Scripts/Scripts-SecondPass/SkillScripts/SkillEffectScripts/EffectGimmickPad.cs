@@ -1,0 +1,39 @@
+using UnityEngine;
+
+// 기믹 장판
+public class EffectGimmickPad : EffectGimmick
+{   private bool useDeathUpdateTime;
+    private float remainDeathUpdateTime = 10.0f;
+
+    protected override void initialize(Element element)
+    {   base.initialize(element);
+
+        useDeathUpdateTime = true;
+    }
+
+    protected override void LateUpdate()
+    {   base.LateUpdate();
+
+        updateState();
+    }
+
+    protected void updateState()
+    {   if(!useDeathUpdateTime)
+            return;
+
+        remainDeathUpdateTime -= TimeManager.deltaTime;
+        if(0.0f < remainDeathUpdateTime)
+            return;
+
+        useDeathUpdateTime      = false;
+
+        playDeath();    
+    }
+
+    protected void playDeath()
+    {   playAnimation("death");
+
+        remainDestoryTime       = 3.0f;
+        isUseDestoryTime        = true;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class EnableCameraDepthInForward : MonoBehaviour
+{
+	void Start ()
+    {
+        Set();
+	}
+
+    void Set()
+    {
+        if (GetComponent<Camera>().depthTextureMode == DepthTextureMode.None)
+        {
+            GetComponent<Camera>().depthTextureMode = DepthTextureMode.Depth;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ST
+{
+    public enum Language
+    {
+        ENGLISH,
+        JAPANESE,
+        KOREAN
+    }
+}
