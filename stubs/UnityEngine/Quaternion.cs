@@ -1,0 +1,222 @@
+// Stand-in for Unity's Quaternion (UnityEngine.dll): rotations with Unity's Euler order (Z, then X, then Y) in degrees.
+using System;
+
+namespace UnityEngine
+{
+	public struct Quaternion : IEquatable<Quaternion>
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
+		public Vector3 eulerAngles
+		{
+			get { return ToEuler(this); }
+			set { this = Euler(value); }
+		}
+
+		public Quaternion normalized
+		{
+			get
+			{
+				float m = (float)Math.Sqrt(Dot(this, this));
+				if (m < Mathf.Epsilon) return identity;
+				return new Quaternion(x / m, y / m, z / m, w / m);
+			}
+		}
+
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+		}
+		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+
+		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		{
+			Vector3 n = axis.normalized;
+			float half = angle * Mathf.Deg2Rad * 0.5f;
+			float s = (float)Math.Sin(half);
+			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+		}
+
+		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		{
+			Vector3 f = forward.normalized;
+			if (f.sqrMagnitude < 1E-10f) return identity;
+			Vector3 r = Vector3.Cross(upwards, f).normalized;
+			if (r.sqrMagnitude < 1E-10f) r = Vector3.Cross(Vector3.forward, f).normalized;
+			Vector3 u = Vector3.Cross(f, r);
+			return FromAxes(r, u, f);
+		}
+
+		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		{
+			Vector3 a = fromDirection.normalized;
+			Vector3 b = toDirection.normalized;
+			float d = Vector3.Dot(a, b);
+			if (d < -0.999999f)
+			{
+				Vector3 axis = Vector3.Cross(Vector3.right, a);
+				if (axis.sqrMagnitude < 1E-6f) axis = Vector3.Cross(Vector3.up, a);
+				return AngleAxis(180f, axis);
+			}
+			Vector3 c = Vector3.Cross(a, b);
+			return new Quaternion(c.x, c.y, c.z, 1f + d).normalized;
+		}
+
+		public static Quaternion Inverse(Quaternion rotation)
+		{
+			float n = Dot(rotation, rotation);
+			if (n < Mathf.Epsilon) return identity;
+			return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
+		}
+
+		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+
+		public static float Angle(Quaternion a, Quaternion b)
+		{
+			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
+			return dot > 0.999999f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
+		}
+
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
+		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+		{
+			float cos = Dot(a, b);
+			if (cos < 0f)
+			{
+				cos = -cos;
+				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			}
+			float k0, k1;
+			if (cos > 0.9995f)
+			{
+				k0 = 1f - t;
+				k1 = t;
+			}
+			else
+			{
+				float angle = (float)Math.Acos(cos);
+				float sin = (float)Math.Sin(angle);
+				k0 = (float)Math.Sin((1f - t) * angle) / sin;
+				k1 = (float)Math.Sin(t * angle) / sin;
+			}
+			return new Quaternion(a.x * k0 + b.x * k1, a.y * k0 + b.y * k1, a.z * k0 + b.z * k1, a.w * k0 + b.w * k1).normalized;
+		}
+
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
+		}
+
+		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+		{
+			float angle = Angle(from, to);
+			if (angle == 0f) return to;
+			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
+		}
+
+		public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
+		{
+			return new Quaternion(
+				lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
+				lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
+				lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
+				lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
+		}
+
+		public static Vector3 operator *(Quaternion rotation, Vector3 point)
+		{
+			float x2 = rotation.x * 2f, y2 = rotation.y * 2f, z2 = rotation.z * 2f;
+			float xx = rotation.x * x2, yy = rotation.y * y2, zz = rotation.z * z2;
+			float xy = rotation.x * y2, xz = rotation.x * z2, yz = rotation.y * z2;
+			float wx = rotation.w * x2, wy = rotation.w * y2, wz = rotation.w * z2;
+			return new Vector3(
+				(1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
+				(xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
+				(xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
+		}
+
+		public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 0.999999f; }
+		public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
+
+		// Rotation matrix with columns r, u, f to a quaternion.
+		static Quaternion FromAxes(Vector3 r, Vector3 u, Vector3 f)
+		{
+			float m00 = r.x, m01 = u.x, m02 = f.x;
+			float m10 = r.y, m11 = u.y, m12 = f.y;
+			float m20 = r.z, m21 = u.z, m22 = f.z;
+			float trace = m00 + m11 + m22;
+			Quaternion q;
+			if (trace > 0f)
+			{
+				float s = (float)Math.Sqrt(trace + 1f) * 2f;
+				q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
+			}
+			else if (m00 > m11 && m00 > m22)
+			{
+				float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
+				q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
+			}
+			else if (m11 > m22)
+			{
+				float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
+				q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
+			}
+			else
+			{
+				float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
+				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
+			}
+			return q.normalized;
+		}
+
+		// Inverse of Euler: R = Ry * Rx * Rz.
+		static Vector3 ToEuler(Quaternion q)
+		{
+			q = q.normalized;
+			float m02 = 2f * (q.x * q.z + q.w * q.y);
+			float m22 = 1f - 2f * (q.x * q.x + q.y * q.y);
+			float m12 = 2f * (q.y * q.z - q.w * q.x);
+			float m10 = 2f * (q.x * q.y + q.w * q.z);
+			float m11 = 1f - 2f * (q.x * q.x + q.z * q.z);
+			float m00 = 1f - 2f * (q.y * q.y + q.z * q.z);
+			float m20 = 2f * (q.x * q.z - q.w * q.y);
+			float ex, ey, ez;
+			float sx = Mathf.Clamp(-m12, -1f, 1f);
+			ex = (float)Math.Asin(sx);
+			if (Math.Abs(sx) < 0.9999f)
+			{
+				ey = (float)Math.Atan2(m02, m22);
+				ez = (float)Math.Atan2(m10, m11);
+			}
+			else
+			{
+				ey = (float)Math.Atan2(-m20, m00);
+				ez = 0f;
+			}
+			return new Vector3(NormalizeAngle(ex * Mathf.Rad2Deg), NormalizeAngle(ey * Mathf.Rad2Deg), NormalizeAngle(ez * Mathf.Rad2Deg));
+		}
+
+		static float NormalizeAngle(float angle)
+		{
+			angle %= 360f;
+			if (angle < 0f) angle += 360f;
+			if (angle >= 359.9999f) angle = 0f;
+			return angle;
+		}
+
+		public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
+		public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+	}
+}
