@@ -1,0 +1,123 @@
+// Stand-in for the game's HTTP server (the PHP backend behind AppInitialize.gameServerUrl).
+// It keeps no state and applies no game rules:
+//   POST .../<packet name>  answers data/<packet name>.json (200, application/json; unknown names: 404)
+//                           and prints one line: the packet name and the parameters it received.
+//   GET  /bundle/<path>     answers data/bundle/<path> (the asset-bundle list and the bundles).
+// In every answer the placeholder {server} is replaced by this server's own address,
+// http://127.0.0.1:<port>/ (getAppStartInfo's GameServerURL and BundleURL point back here).
+// Answers carry no "retcodec", so the client runs unencrypted.
+// Usage: dotnet run --project stubs/GameServer -- [--port 8380] [--data <dir>]
+// --port 0 picks a free port. The first line printed is "listening on http://127.0.0.1:<port>/".
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Web;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		int port = 8380;
+		string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--port") port = int.Parse(args[++i]);
+			else if (args[i] == "--data") dataDir = Path.GetFullPath(args[++i]);
+		}
+		if (port == 0)
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+		}
+
+		string server = "http://127.0.0.1:" + port + "/";
+		var listener = new HttpListener();
+		listener.Prefixes.Add(server);
+		listener.Start();
+		Console.WriteLine("listening on " + server);
+
+		while (true)
+		{
+			HttpListenerContext context = listener.GetContext();
+			try
+			{
+				Answer(context, dataDir, server);
+				context.Response.Close();
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("error: " + e.Message);
+				context.Response.Abort();
+			}
+		}
+	}
+
+	static void Answer(HttpListenerContext context, string dataDir, string server)
+	{
+		HttpListenerRequest request = context.Request;
+		HttpListenerResponse response = context.Response;
+		string path = Uri.UnescapeDataString(request.Url.AbsolutePath).Trim('/');
+
+		if (request.HttpMethod == "GET" && path.StartsWith("bundle/"))
+		{
+			string bundleDir = Path.Combine(dataDir, "bundle");
+			string file = Path.GetFullPath(Path.Combine(bundleDir, path.Substring("bundle/".Length)));
+			Console.WriteLine("GET " + path);
+			if (!file.StartsWith(bundleDir + Path.DirectorySeparatorChar) || !File.Exists(file))
+			{
+				response.StatusCode = 404;
+				return;
+			}
+			Write(response, File.ReadAllBytes(file), "application/octet-stream");
+			return;
+		}
+
+		if (request.HttpMethod != "POST")
+		{
+			response.StatusCode = 404;
+			return;
+		}
+
+		string packetName = path.Substring(path.LastIndexOf('/') + 1);
+		string body;
+		using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+			body = reader.ReadToEnd();
+		Console.WriteLine(packetName + " " + Parameters(request, body));
+
+		string answer = Path.Combine(dataDir, packetName + ".json");
+		if (packetName.Length == 0 || packetName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || !File.Exists(answer))
+		{
+			response.StatusCode = 404;
+			return;
+		}
+		string json = File.ReadAllText(answer).Replace("{server}", server);
+		Write(response, Encoding.UTF8.GetBytes(json), "application/json");
+	}
+
+	// form fields as k=v pairs, any other body as it came
+	static string Parameters(HttpListenerRequest request, string body)
+	{
+		if (request.ContentType == null || !request.ContentType.StartsWith("application/x-www-form-urlencoded"))
+			return body;
+		var form = HttpUtility.ParseQueryString(body);
+		var line = new StringBuilder();
+		foreach (string key in form.AllKeys)
+		{
+			if (line.Length > 0) line.Append(' ');
+			line.Append(key == null ? form[key] : key + "=" + form[key]);
+		}
+		return line.ToString();
+	}
+
+	static void Write(HttpListenerResponse response, byte[] bytes, string contentType)
+	{
+		response.StatusCode = 200;
+		response.ContentType = contentType;
+		response.ContentLength64 = bytes.Length;
+		response.OutputStream.Write(bytes, 0, bytes.Length);
+	}
+}
