@@ -209,7 +209,7 @@ namespace UnityEngine
 		static float NormalizeAngle(float angle)
 		{
 			angle %= 360f;
-			if (angle < 0f) angle += 360f;
+			if (angle <= 0f) angle += 360f;
 			if (angle >= 359.9999f) angle = 0f;
 			return angle;
 		}
