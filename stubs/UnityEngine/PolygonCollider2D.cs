@@ -1,0 +1,19 @@
+// Stand-in for Unity's PolygonCollider2D (UnityEngine.dll): a polygon (one path), tested by its world axis-aligned bounds.
+namespace UnityEngine
+{
+	public sealed class PolygonCollider2D : Collider2D
+	{
+		public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+		public int pathCount { get { return 1; } }
+
+		public Vector2[] GetPath(int index) { return points; }
+		public void SetPath(int index, Vector2[] points) { this.points = points; }
+
+		internal override Shape2D GetShape()
+		{
+			Vector2[] world = new Vector2[points.Length];
+			for (int i = 0; i < points.Length; i++) world[i] = WorldPoint(offset + points[i]);
+			return Shape2D.Box(world);
+		}
+	}
+}
