@@ -6,7 +6,6 @@ namespace UnityEngine
 		internal Vector2 m_Point;
 		internal Vector2 m_Normal;
 		internal Vector2 m_RelativeVelocity;
-		internal float m_Separation;
 		internal Collider2D m_Collider;
 		internal Collider2D m_OtherCollider;
 
@@ -14,7 +13,6 @@ namespace UnityEngine
 		// Points from collider (the other) towards otherCollider (the receiver), as in Unity.
 		public Vector2 normal { get { return m_Normal; } }
 		public Vector2 relativeVelocity { get { return m_RelativeVelocity; } }
-		public float separation { get { return m_Separation; } }
 		public Collider2D collider { get { return m_Collider; } }
 		public Collider2D otherCollider { get { return m_OtherCollider; } }
 		public Rigidbody2D rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
