@@ -16,6 +16,14 @@ namespace UnityEngine.StandIn
 		internal static IEnumerable<GameObject> SceneObjects() { return s_Objects.ToArray(); }
 
 		internal static List<Transform> RootOrder() { return s_Roots; }
+
+		// Every scene object in hierarchy order: roots in sibling order, each followed by its children depth first.
+		internal static List<GameObject> HierarchyOrder()
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach (Transform t in s_Roots.ToArray()) list.AddRange(Subtree(t._gameObject));
+			return list;
+		}
 		internal static void RootOrderChanged(List<Transform> list) { }
 
 		internal static void Register(GameObject go)

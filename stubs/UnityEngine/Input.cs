@@ -1,0 +1,118 @@
+// Stand-in for Unity's Input (UnityEngine.dll): mouse, touches and keys as set by the host's touch/drag/key commands; "Down"/"Up" last one frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Input
+	{
+		internal static Vector3 s_MousePosition;
+		static readonly bool[] s_Held = new bool[3];
+		static readonly bool[] s_Down = new bool[3];
+		static readonly bool[] s_Up = new bool[3];
+		static Touch[] s_Touches = new Touch[0];
+		static readonly HashSet<KeyCode> s_KeysHeld = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
+
+		public static Vector3 mousePosition { get { return s_MousePosition; } }
+		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_Held[button]; }
+		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_Down[button]; }
+		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_Up[button]; }
+
+		public static bool touchSupported { get { return true; } }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static int touchCount { get { return s_Touches.Length; } }
+		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+		public static Touch GetTouch(int index) { return s_Touches[index]; }
+
+		public static bool GetKey(KeyCode key) { return s_KeysHeld.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
+		public static bool anyKey { get { return s_KeysHeld.Count > 0 || s_Held[0]; } }
+		public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || s_Down[0]; } }
+
+		public static float GetAxis(string axisName) { return 0f; }
+		public static float GetAxisRaw(string axisName) { return 0f; }
+
+		// Set by the host for the next frame: the primary pointer (mouse button 0 and finger 0).
+		internal static void SetPointer(Vector2 position, TouchPhase phase, Vector2 delta)
+		{
+			s_MousePosition = new Vector3(position.x, position.y, 0f);
+			s_Down[0] = phase == TouchPhase.Began;
+			s_Up[0] = phase == TouchPhase.Ended;
+			s_Held[0] = phase != TouchPhase.Ended;
+			s_Touches = new[] { new Touch { fingerId = 0, position = position, rawPosition = position, deltaPosition = delta, deltaTime = Time.deltaTime, tapCount = 1, phase = phase } };
+		}
+
+		internal static void SetKey(KeyCode key, bool down)
+		{
+			if (down) { s_KeysHeld.Add(key); s_KeysDown.Add(key); }
+			else { s_KeysHeld.Remove(key); s_KeysUp.Add(key); }
+		}
+
+		// After each frame: one-frame flags end; a lifted finger is gone.
+		internal static void EndFrame()
+		{
+			for (int i = 0; i < 3; i++) { s_Down[i] = false; s_Up[i] = false; }
+			s_KeysDown.Clear();
+			s_KeysUp.Clear();
+			if (s_Touches.Length > 0 && s_Touches[0].phase == TouchPhase.Ended) s_Touches = new Touch[0];
+			else if (s_Touches.Length > 0)
+			{
+				s_Touches[0].phase = TouchPhase.Stationary;
+				s_Touches[0].deltaPosition = Vector2.zero;
+			}
+		}
+
+		internal static void Reset()
+		{
+			EndFrame();
+			for (int i = 0; i < 3; i++) s_Held[i] = false;
+			s_Touches = new Touch[0];
+			s_KeysHeld.Clear();
+			s_MousePosition = Vector3.zero;
+		}
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 rawPosition { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
+		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
+		N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+		Delete = 127,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		Menu = 319,
+		Mouse0 = 323,
+		Mouse1 = 324,
+		Mouse2 = 325
+	}
+}

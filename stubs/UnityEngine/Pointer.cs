@@ -1,0 +1,42 @@
+// Stand-in for Unity's UI event raycast (UnityEngine.UI.dll): finds the top-most UI object under a point and sends it pointer events, bubbling up to the first handler like ExecuteEvents.ExecuteHierarchy.
+using System;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine.StandIn
+{
+	internal static class Pointer
+	{
+		// The point is compared with the world corners of each RectTransform (screen point = world point).
+		internal static GameObject Hit(Vector2 point)
+		{
+			GameObject hit = null;
+			Vector3[] corners = new Vector3[4];
+			foreach (GameObject go in World.HierarchyOrder())
+			{
+				if (!go.activeInHierarchy || !(go.transform is RectTransform rt)) continue;
+				Graphic g = go.GetComponent<Graphic>();
+				if (g == null || !g.enabled || !g.raycastTarget) continue;
+				rt.GetWorldCorners(corners);
+				if (point.x >= corners[0].x && point.x <= corners[2].x && point.y >= corners[0].y && point.y <= corners[2].y) hit = go;
+			}
+			return hit;
+		}
+
+		internal static void Send<T>(GameObject target, Action<T> call) where T : class
+		{
+			for (Transform t = target != null ? target.transform : null; (object)t != null; t = t._parent)
+			{
+				bool any = false;
+				foreach (Component c in t._gameObject._components.ToArray())
+				{
+					if (!(c is T h) || (c is Behaviour b && !b.isActiveAndEnabled)) continue;
+					any = true;
+					try { call(h); }
+					catch (Exception ex) { Debug.LogException(ex); }
+				}
+				if (any) return;
+			}
+		}
+	}
+}

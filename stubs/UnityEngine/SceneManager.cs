@@ -1,0 +1,106 @@
+// Stand-in for Unity's SceneManager (UnityEngine.dll): loading a scene (at the end of the frame) destroys the roots not kept by DontDestroyOnLoad and runs the builder the host registered for it.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.StandIn;
+
+namespace UnityEngine.SceneManagement
+{
+	public class SceneManager
+	{
+		static Scene s_Active = new Scene(null, -1);
+		static int s_Pending = -1;
+		static AsyncOperation s_PendingOp;
+
+		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+		public static int sceneCount { get { return 1; } }
+		public static int sceneCountInBuildSettings { get { return Host.s_SceneNames.Count; } }
+
+		public static Scene GetActiveScene() { return s_Active; }
+
+		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName); }
+		public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
+		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadSceneAsync(sceneBuildIndex); }
+
+		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(Host.s_SceneNames.IndexOf(sceneName), sceneName); }
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, "#" + sceneBuildIndex); }
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(sceneBuildIndex); }
+
+		static AsyncOperation LoadSceneAsync(int index, string label)
+		{
+			if (index < 0 || index >= Host.s_SceneNames.Count)
+			{
+				Debug.LogError("Scene '" + label + "' couldn't be loaded because it has not been added to the build settings");
+				return null;
+			}
+			s_Pending = index;
+			s_PendingOp = new AsyncOperation();
+			return s_PendingOp;
+		}
+
+		// End of frame: the load itself.
+		internal static void RunPendingLoad()
+		{
+			if (s_Pending < 0) return;
+			int index = s_Pending;
+			AsyncOperation op = s_PendingOp;
+			s_Pending = -1;
+			s_PendingOp = null;
+			World.DestroyRoots(false);
+			s_Active = new Scene(Host.s_SceneNames[index], index);
+			Time.s_LevelLoadTime = Time.s_Time;
+			try
+			{
+				Host.s_SceneBuilders[index]();
+			}
+			catch (System.Exception ex)
+			{
+				Debug.LogException(ex);
+			}
+			sceneLoaded?.Invoke(s_Active, LoadSceneMode.Single);
+			op.Complete();
+		}
+
+		internal static void Reset()
+		{
+			s_Active = new Scene(null, -1);
+			s_Pending = -1;
+			s_PendingOp = null;
+		}
+	}
+
+	public struct Scene
+	{
+		readonly string m_Name;
+		readonly int m_BuildIndex;
+
+		internal Scene(string name, int buildIndex) { m_Name = name; m_BuildIndex = buildIndex; }
+
+		public string name { get { return m_Name; } }
+		public int buildIndex { get { return m_BuildIndex; } }
+		public string path { get { return m_Name == null ? null : "Assets/Scenes/" + m_Name + ".unity"; } }
+		public bool isLoaded { get { return m_Name != null; } }
+		public bool IsValid() { return m_Name != null; }
+
+		public GameObject[] GetRootGameObjects()
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach (Transform t in World.RootOrder())
+				if (!t._gameObject._keep) list.Add(t._gameObject);
+			return list.ToArray();
+		}
+
+		public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_BuildIndex == rhs.m_BuildIndex && lhs.m_Name == rhs.m_Name; }
+		public static bool operator !=(Scene lhs, Scene rhs) { return !(lhs == rhs); }
+		public override bool Equals(object other) { return other is Scene s && s == this; }
+		public override int GetHashCode() { return m_BuildIndex; }
+	}
+
+	public enum LoadSceneMode
+	{
+		Single = 0,
+		Additive = 1
+	}
+}

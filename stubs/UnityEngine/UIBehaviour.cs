@@ -1,0 +1,15 @@
+// Stand-in for Unity's UIBehaviour (UnityEngine.UI.dll): the base of UI components, with the overridable life-cycle methods.
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		protected virtual void Awake() { }
+		protected virtual void OnEnable() { }
+		protected virtual void Start() { }
+		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
+
+		public virtual bool IsActive() { return isActiveAndEnabled; }
+		public bool IsDestroyed() { return this == null; }
+	}
+}
