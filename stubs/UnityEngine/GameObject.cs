@@ -46,7 +46,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		[Obsolete("use activeSelf / SetActive")]
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)

@@ -125,6 +125,8 @@ namespace UnityEngine.StandIn
 				if (line.Trim().Length == 0) continue;
 				Command(line);
 			}
+			foreach (Component c in World.AllComponents())
+				if (c._on) Messages.Call(c, "OnApplicationQuit");
 			return 0;
 		}
 

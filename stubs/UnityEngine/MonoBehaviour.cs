@@ -38,5 +38,8 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName) { return Scheduler.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
+
+		// For engine parts (physics): calls the method (0 or 1 parameter) on every enabled MonoBehaviour of the object.
+		internal static void SendToBehaviours(GameObject go, string method, object arg) { Messages.Send(go, method, arg, true); }
 	}
 }
