@@ -12,9 +12,9 @@ public class ST_UIManager : ST_Singleton<ST_UIManager> {
   // 定数
   //===================================================================================
   //! ボタンを拾うマスク
-  private static readonly LayerMask MASK_UI                 = Unity.GetLayerMask(Layer.UI);
+  private static readonly LayerMask MASK_UI                 = ST.Unity.GetLayerMask(Layer.UI);
   //! 画面外のボタンを拾うマスク
-  private static readonly LayerMask MASK_UI_WITH_IGNORE     = Unity.GetLayerMask(Layer.UI, Layer.UI_IGNORE_RAYCAST);
+  private static readonly LayerMask MASK_UI_WITH_IGNORE     = ST.Unity.GetLayerMask(Layer.UI, Layer.UI_IGNORE_RAYCAST);
 
 
 
@@ -235,7 +235,7 @@ public class ST_UIManager : ST_Singleton<ST_UIManager> {
       DebugLog.Warning("Reference resolution is different from ST_Settings. [{0}]", iName);
     }
     
-    RectTransform lUI = Unity.Instantiate(lPrefab, iParent);
+    RectTransform lUI = ST.Unity.Instantiate(lPrefab, iParent);
     lUI.name                  = lPrefab.name;
     lUI.localPosition         = lPrefab.localPosition;
     lUI.localRotation         = lPrefab.localRotation;
@@ -295,7 +295,7 @@ public class ST_UIManager : ST_Singleton<ST_UIManager> {
     EventSystem.current.RaycastAll(lPointer, lResult);
 
     foreach (RaycastResult lRay in lResult) {
-      if ((Unity.GetLayerMask(lRay.gameObject.layer) & iMask) != 0) {//ぶつかったか
+      if ((ST.Unity.GetLayerMask(lRay.gameObject.layer) & iMask) != 0) {//ぶつかったか
         return true;
       }
     }
@@ -401,13 +401,13 @@ public class ST_UIManager : ST_Singleton<ST_UIManager> {
   //===================================================================================
   public Camera GetCamera() {
     if (mCamera == null) {
-      GameObject lCameraObj = Unity.CreateGameObject("ST_UICamera", transform.parent);
+      GameObject lCameraObj = ST.Unity.CreateGameObject("ST_UICamera", transform.parent);
       lCameraObj.layer      = LayerMask.NameToLayer("UI");
       Transform lCameraTrans = lCameraObj.transform;
       lCameraTrans.localPosition = new Vector3(0, 0, -513);
       mCamera               = lCameraObj.AddComponent<Camera>();
       mCamera.clearFlags    = CameraClearFlags.Depth;
-      mCamera.cullingMask   = Unity.GetLayerMask(Layer.UI, Layer.UI_IGNORE_RAYCAST);
+      mCamera.cullingMask   = ST.Unity.GetLayerMask(Layer.UI, Layer.UI_IGNORE_RAYCAST);
       mCamera.orthographic  = true;
       mCamera.orthographicSize  = ST_Settings.GetInstance().BasedResolution.y * 0.5f;
       mCamera.nearClipPlane = 1f;

@@ -1,0 +1,4 @@
+public enum PACKET_TYPE
+{
+    POST,
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class changeOptionPage
+{
+    public int                  retcode;
+}

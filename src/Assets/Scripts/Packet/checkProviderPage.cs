@@ -1,0 +1,5 @@
+[System.Serializable]
+public class checkProviderPage
+{
+    public int                  retcode;
+}

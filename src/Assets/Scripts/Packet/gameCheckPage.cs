@@ -1,0 +1,5 @@
+[System.Serializable]
+public class gameCheckPage
+{
+    public int                  retcode;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class getNewCountPage
+{
+    public int                  retcode;
+}

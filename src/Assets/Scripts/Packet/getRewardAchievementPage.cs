@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class getRewardAchievementPage
+{
+    public List<RReward>        reward_list;
+    public int                  retcode;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class requestInformationDetailPage
+{
+    public string               infoBody;
+    public int                  retcode;
+}

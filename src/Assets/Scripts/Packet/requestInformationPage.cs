@@ -1,0 +1,6 @@
+[System.Serializable]
+public class requestInformationPage
+{
+    public informationData      informationData;
+    public int                  retcode;
+}

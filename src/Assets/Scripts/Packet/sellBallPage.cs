@@ -1,0 +1,5 @@
+[System.Serializable]
+public class sellBallPage
+{
+    public int                  retcode;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class sendPushPage
+{
+    public int                  retcode;
+}

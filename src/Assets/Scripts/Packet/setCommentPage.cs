@@ -1,0 +1,5 @@
+[System.Serializable]
+public class setCommentPage
+{
+    public int                  retcode;
+}

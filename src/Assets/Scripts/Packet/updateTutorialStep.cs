@@ -1,0 +1,6 @@
+[System.Serializable]
+public class updateTutorialStep
+{
+    public int                  step;
+    public int                  retcode;
+}
