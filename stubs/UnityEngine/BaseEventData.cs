@@ -1,0 +1,21 @@
+// Stand-in for Unity's BaseEventData (UnityEngine.UI.dll): the event data every EventSystem event carries.
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData
+	{
+		readonly EventSystem m_EventSystem;
+		bool m_Used;
+
+		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+
+		public bool used { get { return m_Used; } }
+		public void Use() { m_Used = true; }
+		public void Reset() { m_Used = false; }
+
+		public GameObject selectedObject
+		{
+			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
+			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value); }
+		}
+	}
+}

@@ -1,0 +1,115 @@
+// Stand-in for Unity's EventSystem (UnityEngine.UI.dll): the current event system, the selected object, and the UI ray cast:
+// screen = world for UI (an overlay canvas), so a Graphic is under a point when its RectTransform's world rectangle holds it.
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+	public class EventSystem : UIBehaviour
+	{
+		static readonly List<EventSystem> s_EventSystems = new List<EventSystem>();
+
+		GameObject m_CurrentSelected;
+
+		public static EventSystem current
+		{
+			get { return s_EventSystems.Count > 0 ? s_EventSystems[0] : null; }
+			set
+			{
+				int index = s_EventSystems.IndexOf(value);
+				if (index < 0) return;
+				s_EventSystems.RemoveAt(index);
+				s_EventSystems.Insert(0, value);
+			}
+		}
+
+		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
+		public bool alreadySelecting { get; private set; }
+		public int pixelDragThreshold { get; set; } = 10;
+
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			if (alreadySelecting || selected == m_CurrentSelected) return;
+			alreadySelecting = true;
+			GameObject old = m_CurrentSelected;
+			m_CurrentSelected = selected;
+			BaseEventData data = new BaseEventData(this);
+			if (old != null)
+				foreach (IDeselectHandler h in old.GetComponents<IDeselectHandler>()) h.OnDeselect(data);
+			if (selected != null)
+				foreach (ISelectHandler h in selected.GetComponents<ISelectHandler>()) h.OnSelect(data);
+			alreadySelecting = false;
+		}
+
+		public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
+		public bool IsPointerOverGameObject(int pointerId)
+		{
+			PointerEventData data = new PointerEventData(this);
+			data.pointerId = pointerId;
+			data.position = Input.mousePosition;
+			List<RaycastResult> results = new List<RaycastResult>();
+			RaycastAll(data, results);
+			return results.Count > 0;
+		}
+
+		// Topmost (last drawn in the hierarchy) first; Graphics with raycastTarget off, or under a CanvasGroup that does not block raycasts, are skipped.
+		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+		{
+			raycastResults.Clear();
+			List<GameObject> hits = new List<GameObject>();
+			Vector3[] corners = new Vector3[4];
+			Vector2 p = eventData.position;
+			foreach (GameObject go in World.HierarchyOrder())
+			{
+				if (!go.activeInHierarchy || !(go.transform is RectTransform rt)) continue;
+				Graphic g = go.GetComponent<Graphic>();
+				if (g == null || !g.enabled || !g.raycastTarget || !BlocksRaycasts(go.transform)) continue;
+				rt.GetWorldCorners(corners);
+				float xMin = Mathf.Min(corners[0].x, corners[2].x), xMax = Mathf.Max(corners[0].x, corners[2].x);
+				float yMin = Mathf.Min(corners[0].y, corners[2].y), yMax = Mathf.Max(corners[0].y, corners[2].y);
+				if (p.x >= xMin && p.x <= xMax && p.y >= yMin && p.y <= yMax) hits.Add(go);
+			}
+			hits.Reverse();
+			for (int i = 0; i < hits.Count; i++)
+			{
+				RaycastResult r = new RaycastResult();
+				r.gameObject = hits[i];
+				r.index = i;
+				r.depth = hits.Count - i;
+				r.screenPosition = p;
+				r.worldPosition = p;
+				r.worldNormal = Vector3.back;
+				raycastResults.Add(r);
+			}
+		}
+
+		static bool BlocksRaycasts(Transform t)
+		{
+			for (; t != null; t = t.parent)
+			{
+				foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+				{
+					if (!group.enabled) continue;
+					if (!group.blocksRaycasts) return false;
+					if (group.ignoreParentGroups) return true;
+				}
+			}
+			return true;
+		}
+
+		protected override void OnEnable()
+		{
+			base.OnEnable();
+			s_EventSystems.Add(this);
+		}
+
+		protected override void OnDisable()
+		{
+			s_EventSystems.Remove(this);
+			base.OnDisable();
+		}
+
+		public override string ToString() { return "Selected: " + m_CurrentSelected; }
+	}
+}

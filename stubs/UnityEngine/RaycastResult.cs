@@ -1,0 +1,24 @@
+// Stand-in for Unity's RaycastResult (UnityEngine.UI.dll): one object an EventSystem ray cast found under the pointer.
+namespace UnityEngine.EventSystems
+{
+	public struct RaycastResult
+	{
+		GameObject m_GameObject;
+
+		public GameObject gameObject { get { return m_GameObject; } set { m_GameObject = value; } }
+		public float distance;
+		public float index;
+		public int depth;
+		public int sortingLayer;
+		public int sortingOrder;
+		public Vector3 worldPosition;
+		public Vector3 worldNormal;
+		public Vector2 screenPosition;
+
+		public bool isValid { get { return m_GameObject != null; } }
+
+		public void Clear() { this = new RaycastResult(); }
+
+		public override string ToString() { return isValid ? "Name: " + m_GameObject + "\nscreenPosition: " + screenPosition : ""; }
+	}
+}
