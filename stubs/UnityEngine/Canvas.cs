@@ -1,0 +1,12 @@
+// Stand-in for Unity's Canvas (UnityEngine.dll): the root of a UI; holds its sorting (no renderer).
+namespace UnityEngine
+{
+	public sealed class Canvas : Behaviour
+	{
+		public bool overrideSorting { get; set; }
+		public int sortingOrder { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
+		public Camera worldCamera { get; set; }
+		public float scaleFactor { get; set; } = 1f;
+	}
+}
