@@ -79,6 +79,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { return World.FindObjects(type, false).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return World.FindObjects(typeof(T), false).Cast<T>().ToArray(); }
-		public static Object[] FindObjectsOfType(Type type) { return World.FindObjects(type, false).ToArray(); }
+		public static Object[] FindObjectsOfType(Type type) { return World.Typed(World.FindObjects(type, false), type); }
 	}
 }

@@ -118,7 +118,7 @@ namespace UnityEngine
 		{
 			IEnumerable<Object> assets = s_Cache.Values.Where(o => o)
 				.SelectMany(o => o is GameObject g ? World.Subtree(g).SelectMany(x => new Object[] { x }.Concat(x._components)) : new[] { o });
-			return World.FindObjects(type, true).Concat(assets.Where(type.IsInstanceOfType)).Distinct().ToArray();
+			return World.Typed(World.FindObjects(type, true).Concat(assets.Where(type.IsInstanceOfType)).Distinct(), type);
 		}
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
 

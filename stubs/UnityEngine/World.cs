@@ -69,6 +69,15 @@ namespace UnityEngine.StandIn
 			}
 		}
 
+		// an array whose element type is the type asked for, as Unity returns it (so "as Transform[]" works)
+		internal static Object[] Typed(IEnumerable<Object> objects, Type type)
+		{
+			Object[] list = objects.ToArray();
+			Array a = Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), list.Length);
+			Array.Copy(list, a, list.Length);
+			return (Object[])a;
+		}
+
 		internal static Component[] AllComponents()
 		{
 			List<Component> list = new List<Component>();
