@@ -1,0 +1,5 @@
+public enum EEffectFixPos
+{
+    NONE = 0,
+    CENTER = 1,
+}

@@ -1,0 +1,5 @@
+// the effects a monster's effect list names
+public enum EEffectType
+{
+    MONSTER_SUMMONS = 0,
+}
