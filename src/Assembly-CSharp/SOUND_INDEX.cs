@@ -116,6 +116,9 @@ public enum SOUND_INDEX
     se_tutorial_start = 113,
     se_tutorial_end = 114,
     se_tutorial_butten = 115,
+    se_treasurechest_bronze = 116,
+    se_treasurechest_silver = 117,
+    se_treasurechest_gold = 118,
     bgm_title = 10001,
     bgm_home = 10002,
     bgm_shop = 10003,
@@ -132,4 +135,5 @@ public enum SOUND_INDEX
     bgm_result_success = 10014,
     bgm_result_fail = 10015,
     bgm_battle_tutorial = 10016,
+    NONE = none,
 }

@@ -38,4 +38,9 @@ public enum TutorialPhase
     BALL_DETAIL = 35,
     V_BOOSTER = 36,
     CUSTOM = 37,
+    WAVE_2 = 38,
+    GATE_AND_CHARACTER = 39,
+    CHARACTER_SKILL = 40,
+    WARP_AND_EVADE = 41,
+    STAGE_1_BOSS_AND_MIRACLE = 42,
 }

@@ -4,6 +4,11 @@ using System;
 [System.Serializable]
 public class RReward
 {
+    public enum MONSTER_KEY
+    {
+        basic = 0,
+    }
+
     public int base_type;
     public int base_id;
 
