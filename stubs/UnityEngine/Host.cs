@@ -172,15 +172,23 @@ namespace UnityEngine.StandIn
 			Component target = type == null ? null : (Component)World.FindObjects(type, false).FirstOrDefault();
 			if (target == null) { Console.Out.WriteLine("No active " + typeName); return; }
 			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Where(x => x.Name == method && !x.IsGenericMethodDefinition && (x.GetParameters().Length == args.Length || (x.GetParameters().Length > 0 && x.GetParameters().Length < args.Length && x.GetParameters().Last().ParameterType == typeof(string))))
+				.Where(x => x.Name == method && !x.IsGenericMethodDefinition && Fits(x.GetParameters(), args.Length))
 				.OrderBy(x => x.GetParameters().Length == args.Length ? 0 : 1).ThenBy(x => x.IsPublic ? 0 : 1).FirstOrDefault();
 			if (m == null) { Console.Out.WriteLine("No method " + typeName + "." + method + " taking " + args.Length + " argument(s)"); return; }
 			ParameterInfo[] ps = m.GetParameters();
 			if (ps.Length < args.Length) args = args.Take(ps.Length - 1).Concat(new[] { string.Join(" ", args.Skip(ps.Length - 1)) }).ToArray();
 			object[] values = new object[ps.Length];
-			for (int i = 0; i < ps.Length; i++) values[i] = Convert(args[i], ps[i].ParameterType);
+			for (int i = 0; i < ps.Length; i++) values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
 			object r = m.Invoke(target, values);
 			if (r is IEnumerator e && target is MonoBehaviour mb) mb.StartCoroutine(e);
+		}
+
+		// as many arguments as parameters, fewer when the rest are optional, more when the last one is a string (the words joined)
+		static bool Fits(ParameterInfo[] ps, int n)
+		{
+			if (ps.Length == n) return true;
+			if (n < ps.Length) return ps.Skip(n).All(p => p.IsOptional);
+			return ps.Length > 0 && ps.Last().ParameterType == typeof(string);
 		}
 
 		internal static object Convert(string s, Type t)

@@ -10,7 +10,7 @@ namespace UnityEngine.StandIn
 {
 	internal sealed class WebCall
 	{
-		static readonly HttpClient s_Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
+		static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
 
 		Task m_Task;
 		CancellationTokenSource m_Cancel;

@@ -84,7 +84,7 @@ namespace UnityEngine.StandIn
 				foreach (JsonElement c in v.EnumerateArray())
 				{
 					Type t = TypeFinder.Find(c.GetString(), typeof(Component));
-					if (t == null) Warn(ctx, "unknown component " + c.GetString());
+					if (t == null || t.IsAbstract) Warn(ctx, "unknown component " + c.GetString());
 					else if (!typeof(Transform).IsAssignableFrom(t)) AddQuiet(go, t);
 				}
 			}
