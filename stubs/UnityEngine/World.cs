@@ -266,9 +266,13 @@ namespace UnityEngine.StandIn
 		{
 			foreach (Transform t in s_Roots.ToArray())
 				if (all || !t._gameObject._keep) DestroyObject(t._gameObject);
+			// objects made by OnDestroy code during a full reset go too
+			for (int pass = 0; all && pass < 3 && s_Objects.Count > 0; pass++)
+				foreach (GameObject go in s_Objects.ToArray()) DestroyObject(go);
 			if (all)
 			{
-				foreach (GameObject go in s_Objects.ToArray()) DestroyObject(go);
+				s_Objects.Clear();
+				s_Roots.Clear();
 				s_PendingDestroy.Clear();
 			}
 		}
