@@ -1,0 +1,8 @@
+// Stand-in for the MiniJSON plug-in namespace: the game names it only in `using` lines and calls none of its members,
+// so an empty internal class is all that makes the namespace exist.
+namespace MiniJSON
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
