@@ -3,7 +3,7 @@ namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
-		readonly EventSystem m_EventSystem;
+		protected readonly EventSystem m_EventSystem;
 		bool m_Used;
 
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
@@ -11,11 +11,5 @@ namespace UnityEngine.EventSystems
 		public bool used { get { return m_Used; } }
 		public void Use() { m_Used = true; }
 		public void Reset() { m_Used = false; }
-
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value); }
-		}
 	}
 }

@@ -4,11 +4,10 @@ namespace UnityEngine
 	public sealed class BoxCollider2D : Collider2D
 	{
 		public Vector2 size { get; set; } = Vector2.one;
-		public float edgeRadius { get; set; }
 
 		internal override Shape2D GetShape()
 		{
-			Vector2 h = size / 2f + new Vector2(edgeRadius, edgeRadius);
+			Vector2 h = size / 2f;
 			return Shape2D.Box(new[]
 			{
 				WorldPoint(offset + new Vector2(-h.x, -h.y)),

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
-		public bool usedByEffector { get; set; }
-		public float density { get; set; } = 1f;
 
 		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
@@ -23,8 +21,6 @@ namespace UnityEngine
 		}
 
 		public bool OverlapPoint(Vector2 point) { return GetShape().Contains(point); }
-
-		public bool IsTouching(Collider2D collider) { return Physics2D.IsTouchingPair(this, collider); }
 
 		internal Vector2 WorldPoint(Vector2 local)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's EventSystem (UnityEngine.UI.dll): the current event system, the selected object, and the UI ray cast:
+// Stand-in for Unity's EventSystem (UnityEngine.UI.dll): the current event system and the UI ray cast:
 // screen = world for UI (an overlay canvas), so a Graphic is under a point when its RectTransform's world rectangle holds it.
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -10,11 +10,13 @@ namespace UnityEngine.EventSystems
 	{
 		static readonly List<EventSystem> s_EventSystems = new List<EventSystem>();
 
-		GameObject m_CurrentSelected;
-
 		public static EventSystem current
 		{
-			get { return s_EventSystems.Count > 0 ? s_EventSystems[0] : null; }
+			get
+			{
+				s_EventSystems.RemoveAll(e => e == null);
+				return s_EventSystems.Count > 0 ? s_EventSystems[0] : null;
+			}
 			set
 			{
 				int index = s_EventSystems.IndexOf(value);
@@ -22,24 +24,6 @@ namespace UnityEngine.EventSystems
 				s_EventSystems.RemoveAt(index);
 				s_EventSystems.Insert(0, value);
 			}
-		}
-
-		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-		public bool alreadySelecting { get; private set; }
-		public int pixelDragThreshold { get; set; } = 10;
-
-		public void SetSelectedGameObject(GameObject selected)
-		{
-			if (alreadySelecting || selected == m_CurrentSelected) return;
-			alreadySelecting = true;
-			GameObject old = m_CurrentSelected;
-			m_CurrentSelected = selected;
-			BaseEventData data = new BaseEventData(this);
-			if (old != null)
-				foreach (IDeselectHandler h in old.GetComponents<IDeselectHandler>()) h.OnDeselect(data);
-			if (selected != null)
-				foreach (ISelectHandler h in selected.GetComponents<ISelectHandler>()) h.OnSelect(data);
-			alreadySelecting = false;
 		}
 
 		public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
@@ -109,7 +93,5 @@ namespace UnityEngine.EventSystems
 			s_EventSystems.Remove(this);
 			base.OnDisable();
 		}
-
-		public override string ToString() { return "Selected: " + m_CurrentSelected; }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public const int AllLayers = -1;
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
-		public static bool queriesHitTriggers { get; set; } = true;
 
 		class Contact
 		{
@@ -24,7 +23,6 @@ namespace UnityEngine
 		}
 
 		static Dictionary<(int, int), Contact> s_Contacts = new Dictionary<(int, int), Contact>();
-		static HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
 
 		static partial void Step()
 		{
@@ -51,7 +49,6 @@ namespace UnityEngine
 					if (ra == rb) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !IsDynamic(ra) && !IsDynamic(rb)) continue;
-					if (s_Ignored.Contains(Key(a, b))) continue;
 					Vector2 point, normal;
 					if (!Shape2D.Overlap(shapes[i], shapes[j], out point, out normal)) continue;
 					var key = Key(a, b);
@@ -140,18 +137,6 @@ namespace UnityEngine
 			if (body != null && body.gameObject != go) Messages.Send(body.gameObject, method, arg, false);
 		}
 
-		internal static bool IsTouchingPair(Collider2D a, Collider2D b)
-		{
-			return a != null && b != null && s_Contacts.ContainsKey(Key(a, b));
-		}
-
-		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) { IgnoreCollision(collider1, collider2, true); }
-		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore)
-		{
-			if (ignore) s_Ignored.Add(Key(collider1, collider2));
-			else s_Ignored.Remove(Key(collider1, collider2));
-		}
-
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -225,7 +210,6 @@ namespace UnityEngine
 			foreach (Collider2D c in ActiveColliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (c.isTrigger && !queriesHitTriggers) continue;
 				yield return c;
 			}
 		}

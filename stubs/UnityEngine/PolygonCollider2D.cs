@@ -4,10 +4,6 @@ namespace UnityEngine
 	public sealed class PolygonCollider2D : Collider2D
 	{
 		public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
-		public int pathCount { get { return 1; } }
-
-		public Vector2[] GetPath(int index) { return points; }
-		public void SetPath(int index, Vector2[] points) { this.points = points; }
 
 		internal override Shape2D GetShape()
 		{

@@ -9,16 +9,10 @@ namespace UnityEngine.EventSystems
 		public float distance;
 		public float index;
 		public int depth;
-		public int sortingLayer;
-		public int sortingOrder;
 		public Vector3 worldPosition;
 		public Vector3 worldNormal;
 		public Vector2 screenPosition;
 
 		public bool isValid { get { return m_GameObject != null; } }
-
-		public void Clear() { this = new RaycastResult(); }
-
-		public override string ToString() { return isValid ? "Name: " + m_GameObject + "\nscreenPosition: " + screenPosition : ""; }
 	}
 }

@@ -32,19 +32,11 @@ namespace UnityEngine
 		public float angularVelocity { get; set; }
 		public float gravityScale { get; set; } = 1f;
 		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		public bool freezeRotation { get; set; }
 
 		public Vector2 position
 		{
 			get { return transform.position; }
 			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		}
-		public float rotation
-		{
-			get { return transform.eulerAngles.z; }
-			set { transform.rotation = Quaternion.Euler(0f, 0f, value); }
 		}
 
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
@@ -65,8 +57,6 @@ namespace UnityEngine
 
 		public void Sleep() { _sleeping = true; velocity = Vector2.zero; angularVelocity = 0f; }
 		public void WakeUp() { _sleeping = false; }
-		public bool IsSleeping() { return _sleeping; }
-		public bool IsAwake() { return !_sleeping; }
 
 		internal void Step(float dt)
 		{
@@ -81,16 +71,14 @@ namespace UnityEngine
 			{
 				Vector2 v = velocity + (Physics2D.gravity * gravityScale + _force / mass) * dt;
 				_force = Vector2.zero;
-				if (drag > 0f) v *= 1f / (1f + dt * drag);
 				velocity = v;
-				if (angularDrag > 0f) angularVelocity *= 1f / (1f + dt * angularDrag);
 			}
 			if (velocity != Vector2.zero)
 			{
 				Vector3 p = transform.position;
 				transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
 			}
-			if (angularVelocity != 0f && !freezeRotation)
+			if (angularVelocity != 0f)
 				transform.rotation = Quaternion.Euler(0f, 0f, angularVelocity * dt) * transform.rotation;
 		}
 	}
