@@ -1,0 +1,6 @@
+namespace JJFramework.Utility
+{
+	public class Timer
+	{
+	}
+}
