@@ -12,7 +12,6 @@ namespace UnityEngine
 		int m_StartFrame;
 
 		public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
-		public bool playAutomatically { get; set; } = true;
 
 		public bool isPlaying { get { return m_Playing != null && StillPlaying(); } }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public AnimationClip() { }
 
 		public float length { get { return m_Length; } }
-		public bool legacy { get; set; }
 	}
 
 	public class RuntimeAnimatorController : Object

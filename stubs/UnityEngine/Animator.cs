@@ -23,7 +23,6 @@ namespace UnityEngine
 		float m_StartTime;
 
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
 
 		// A blank controller (no clips) when none was assigned.
 		public RuntimeAnimatorController runtimeAnimatorController

@@ -9,12 +9,8 @@ namespace UnityEngine
 
 		public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
 
-		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
-		public int shortNameHash { get { return Animator.StringToHash(m_Name); } }
 		public float normalizedTime { get { return m_NormalizedTime; } }
 		public float length { get { return m_Length; } }
-		public float speed { get { return 1f; } }
-		public bool IsTag(string tag) { return false; }
 	}
 
 	public struct AnimatorClipInfo

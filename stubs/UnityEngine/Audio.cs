@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
 		public bool mute { get; set; }
 
@@ -44,6 +43,5 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		public void Stop() { m_Playing = false; }
-		public void Pause() { m_Playing = false; }
 	}
 }

@@ -5,8 +5,5 @@ namespace UnityEngine
 	{
 		public bool overrideSorting { get; set; }
 		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public Camera worldCamera { get; set; }
-		public float scaleFactor { get; set; } = 1f;
 	}
 }

@@ -12,11 +12,8 @@ namespace UnityEngine.UI
 		{
 			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
-			public OptionData(Sprite image) { this.image = image; }
-			public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
 
 			public string text { get; set; }
-			public Sprite image { get; set; }
 		}
 
 		[Serializable]
@@ -39,17 +36,6 @@ namespace UnityEngine.UI
 				m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
 				onValueChanged.Invoke(m_Value);
 			}
-		}
-
-		public void AddOptions(List<string> options)
-		{
-			foreach (string s in options) m_Options.Add(new OptionData(s));
-		}
-
-		public void ClearOptions()
-		{
-			m_Options.Clear();
-			m_Value = 0;
 		}
 	}
 }

@@ -24,26 +24,20 @@ namespace UnityEngine.UI
 		float m_FillAmount = 1f;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-		public Sprite overrideSprite { get; set; }
 		public Type type { get; set; } = Type.Simple;
 		public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-		public bool fillClockwise { get; set; } = true;
-		public int fillOrigin { get; set; }
-		public bool fillCenter { get; set; } = true;
 		public bool preserveAspect { get; set; }
 
-		Sprite activeSprite { get { return overrideSprite != null ? overrideSprite : m_Sprite; } }
+		public float pixelsPerUnit { get { return m_Sprite != null ? m_Sprite.pixelsPerUnit / 100f : 1f; } }
 
-		public float pixelsPerUnit { get { return activeSprite != null ? activeSprite.pixelsPerUnit / 100f : 1f; } }
-
-		public float preferredWidth { get { return activeSprite != null ? activeSprite.rect.width / pixelsPerUnit : 0f; } }
-		public float preferredHeight { get { return activeSprite != null ? activeSprite.rect.height / pixelsPerUnit : 0f; } }
+		public float preferredWidth { get { return m_Sprite != null ? m_Sprite.rect.width / pixelsPerUnit : 0f; } }
+		public float preferredHeight { get { return m_Sprite != null ? m_Sprite.rect.height / pixelsPerUnit : 0f; } }
 
 		// The sprite's pixel size (Simple and Filled images, as in Unity).
 		public override void SetNativeSize()
 		{
-			if (activeSprite == null || (type != Type.Simple && type != Type.Filled)) return;
+			if (m_Sprite == null || (type != Type.Simple && type != Type.Filled)) return;
 			RectTransform rt = transform as RectTransform;
 			if (rt != null) rt.sizeDelta = new Vector2(preferredWidth, preferredHeight);
 		}

@@ -21,7 +21,6 @@ namespace UnityEngine
 				return Time.time - m_StartTime < m_Duration;
 			}
 		}
-		public bool isStopped { get { return !isPlaying; } }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)

@@ -7,7 +7,6 @@ namespace UnityEngine
 		Material m_Instance;
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
 
@@ -40,7 +39,6 @@ namespace UnityEngine
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public sealed class MeshRenderer : Renderer

@@ -15,8 +15,6 @@ namespace UnityEngine.UI
 		public RectTransform viewport;
 		public bool horizontal = true;
 		public bool vertical = true;
-		public bool inertia = true;
-		public float scrollSensitivity = 1f;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
 		Vector2 m_Velocity;
@@ -100,7 +98,7 @@ namespace UnityEngine.UI
 			if (!IsActive()) return;
 			Vector2 delta = eventData.scrollDelta;
 			delta.y *= -1f;
-			MoveBy(delta * scrollSensitivity);
+			MoveBy(delta);
 		}
 
 		// Moves the content, kept within the part that does not fit.

@@ -26,12 +26,6 @@ namespace UnityEngine
 			m_Pixels[Index(x, y)] = color;
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			if (m_Pixels.Length == 0) return Color.clear;
-			return m_Pixels[Index(x, y)];
-		}
-
 		public void Apply() { }
 
 		int Index(int x, int y)
