@@ -49,6 +49,7 @@ public class LocaleDataManager : Singletone<LocaleDataManager>
 
     public void Init(SystemLanguage language)
     {
+        _loadedLanguage = language;
         if (_locale_data_DataTable == null)
             return;
         

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class IdCount
+{
+    public int Id;
+    public int Count;
+}
