@@ -41,7 +41,7 @@ public class GimmickWarpHoleInController : GimmickController
 		// ギミック獲得スコア
 		InGameManager.Instance.AddGimmickScore ( this.mCreateIndex , this.mHitScorePoint, transform );
 		
-		InGameScene.Instance.InGameUi.AddStateMessage(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.dial_locale, LOCALE_DATA.DIAL_ID_MSG_172));	//ワープホール
+		InGameScene.Instance.InGameUi.AddStateMessage(Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.dial_locale, (int)LOCALE_DATA.DIAL_ID_MSG_172));	//ワープホール
 
 	}
 	
