@@ -212,6 +212,11 @@ public class UIManager : SingletoneMonobehaviour<UIManager>
 
     //=----------------------------------------------------------------------
     // PopUp Access.
+    public int OpenPopUp( string uiPrefabFileExt )
+    {
+        return OpenPopUp( uiPrefabFileExt, (object[])null, null );
+    }
+
     public int OpenPopUp( string uiPrefabFileExt, object[] param ,System.Action<int, object> onSelectEvent )
     {
         if( !mIsEnable ) return -1;
