@@ -36,7 +36,7 @@ public class UserDataManager : Singletone<UserDataManager>
     public static int Shop_Index;
     public static List<JSONNode> login_Attend = new List<JSONNode>();
     public static Dictionary<int, RStage_Result_Info> stage_clearinfo = new Dictionary<int, RStage_Result_Info>();
-    public static Dictionary<MAX_COUNT, int> user_max_count = new Dictionary<MAX_COUNT, int>();
+    public static Dictionary<MAX_COUNT, int> user_max_count = new Dictionary<MAX_COUNT, int> { { MAX_COUNT.MAX_EQUIP, 0 }, { MAX_COUNT.MAX_FRIEND, 0 } };
 
     public static GameConfig GameConfigData = new GameConfig();
     public static MonsterInfoData MonsterInfos = new MonsterInfoData();
