@@ -252,7 +252,9 @@ public static class Util
         child.localPosition = Vector3.zero;
         child.localRotation = Quaternion.identity;
         child.localScale = Vector3.one;
-        child.gameObject.layer = parent.gameObject.layer;
+
+        if (parent != null)
+            child.gameObject.layer = parent.gameObject.layer;
     }
 
     public static void RemoveChildren(Transform parent)
