@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using UnityEngine;
 
 /// <summary>
@@ -10,8 +9,9 @@ using UnityEngine;
 public class TestServer : SingletoneMonobehaviour<TestServer>
 {
     public PacketAES RecivePacketAES;
-    public string snedPublicSecrity_Key;
-    public string IV32key;
+    // 키 교환 전 (retcodec 100) 의 키. 교환 뒤 (101) 에는 Bridge_Native 로 받은 sharedSecurityKey
+    public string snedPublicSecrity_Key = "YOUR_32_CHARACTER_AES_KEY_HERE__";
+    public string IV32key = "00000000000000000000000000000000";
 
     private bool _isUseEncrypt = true;
     private Action<int> _exceptionCallBack;
@@ -22,8 +22,6 @@ public class TestServer : SingletoneMonobehaviour<TestServer>
         base.Init();
 
         _isUseEncrypt = true;
-        snedPublicSecrity_Key = RandomNumberGenerator.GetHexString(32);
-        IV32key = RandomNumberGenerator.GetHexString(32);
         InitReceivePacketAES();
     }
 
