@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // Loads prefabs by bundle path ("Prefab/Ui/PopUp/x.prefab", read from Resources without the
-// extension) or by the short name that Txt/Prefab_List maps to such a path ("name path" lines).
+// extension). A prefab named in Txt/Prefab_List ("name path" lines) is found by its name, or by
+// any path ending in that name; other paths load as given.
 // Objects created with isPool go back to a pool on Release, unless Release is told to destroy.
 public class ResourceManager : SingletoneMonobehaviour<ResourceManager>
 {
@@ -24,15 +25,7 @@ public class ResourceManager : SingletoneMonobehaviour<ResourceManager>
 
     public Object Prefab_Create( string prefabName, bool isPool = true )
     {
-        string path = Get_Prefab_Path( prefabName );
-
-        if ( string.IsNullOrEmpty( path ) )
-        {
-            JJDebug.LogError( "Not in Prefab_List : " + prefabName );
-            return null;
-        }
-
-        return Create( path, isPool );
+        return Create( prefabName, isPool );
     }
 
     public Object Create( string path, bool isPool = true )
@@ -130,7 +123,7 @@ public class ResourceManager : SingletoneMonobehaviour<ResourceManager>
         return null;
     }
 
-    string Get_Prefab_Path( string prefabName )
+    string Get_Prefab_Path( string prefabNameOrPath )
     {
         if ( null == _dicPrefabPath )
         {
@@ -138,7 +131,7 @@ public class ResourceManager : SingletoneMonobehaviour<ResourceManager>
         }
 
         string path;
-        if ( _dicPrefabPath.TryGetValue( prefabName, out path ) )
+        if ( _dicPrefabPath.TryGetValue( System.IO.Path.GetFileNameWithoutExtension( prefabNameOrPath ), out path ) )
         {
             return path;
         }
