@@ -3,7 +3,7 @@
 //   POST .../<packet name>  answers data/<packet name>.json (200, application/json; unknown names: 404)
 //                           and prints one line: the packet name and the parameters it received.
 //   GET  /bundle/<path>     answers data/bundle/<path> (the asset-bundle list and the bundles).
-// In every answer the placeholder {server} is replaced by this server's own address,
+// In every packet answer the placeholder {server} is replaced by this server's own address,
 // http://127.0.0.1:<port>/ (getAppStartInfo's GameServerURL and BundleURL point back here).
 // Answers carry no "retcodec", so the client runs unencrypted.
 // Usage: dotnet run --project stubs/GameServer -- [--port 8380] [--data <dir>]
@@ -17,7 +17,7 @@ using System.Web;
 
 static class Program
 {
-	static int Main(string[] args)
+	static void Main(string[] args)
 	{
 		int port = 8380;
 		string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
