@@ -20,7 +20,7 @@ public enum GAME_UI_STATE
     prefab_ui_Itemlist = 12,            // Party_Menu 3
 
     prefab_ui_upgrade = 13,
-    prefab_ui_upgrade_material = 14,    // Upgrade_Menu 0 (takes the ball uid)
+    prefab_ui_upgrade_material = 14,    // V-Booster, opened with a ball uid (Upgrade_Select_Material)
     prefab_ui_equip_upgrade = 15,       // Upgrade_Menu 1
     prefab_ui_skillupgrade = 16,        // Upgrade_Menu 2
     prefab_ui_awake_upgrade = 17,       // Upgrade_Menu 3
