@@ -233,6 +233,12 @@ public class TutorialManager : SingletoneMonobehaviour<TutorialManager>
 		return mTutorialStageIDs[iIndex];
 	}
 
+	/// <summary>튜토리얼 단계 (WAVE_2 ~ STAGE_1_BOSS_AND_MIRACLE) 의 스테이지 아이디</summary>
+	public int GetTutorialStageId(TutorialPhase iPhase)
+	{
+		return GetTutorialStageId(iPhase - TutorialPhase.WAVE_2);
+	}
+
 	/// <summary>가상계정 몬스터 아이템 정보</summary>
 	public static_ball_item GetBallItem(int iItemIndex)
 	{

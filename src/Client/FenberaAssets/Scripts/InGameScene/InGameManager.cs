@@ -1249,7 +1249,7 @@ public partial class InGameManager : MonoBehaviour
 		}
 	}
 
-    public void ClearStage(bool isClear, object param)
+    public void ClearStage(bool isClear, object param = null)
     {
 		IsFinishStage = true;
         SetTimeStop(true);
