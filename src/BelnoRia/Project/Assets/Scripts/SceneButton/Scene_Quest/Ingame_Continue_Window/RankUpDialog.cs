@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 결과창의 랭크 업 창 : 이전 랭크 -> 새 랭크 (닫기는 Quest_Result.CloseLevelUpWindow)
+/// </summary>
+public class RankUpDialog : MonoBehaviour
+{
+    [SerializeField]
+    Text _oldRankLabel;
+
+    [SerializeField]
+    Text _newRankLabel;
+
+    public void Open(int oldRank, int newRank)
+    {
+        _oldRankLabel.text = oldRank.ToString();
+        _newRankLabel.text = newRank.ToString();
+    }
+}
