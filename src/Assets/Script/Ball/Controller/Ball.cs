@@ -437,7 +437,7 @@ public class Ball : BaseUnit
 		GetRigidbody().velocity = _driftTargetIndex < 0 ? (Vector2)(position - before).normalized * _driftSpeed : Vector2.zero;
 	}
 
-	// the shot is over: its score counts, and the ball swings on the flipper with what it keeps of its speed
+	// the shot is over: its score counts (ScoreEnd), and the ball swings on the flipper with what it keeps of its speed
 	private void LandOnFlipper()
 	{
 		Vector2 velocity = GetRigidbody().velocity;
@@ -450,7 +450,6 @@ public class Ball : BaseUnit
 
 		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_flipper_contact);
 		InGameManager.Instance.ClearResetTime();
-		InGameManager.Instance.AddOneShotScore();
 		SingletoneMonobehaviour<EffectManager>.Instance.ScoreEnd();
 	}
 
