@@ -13,11 +13,11 @@ public class ScoreBonusController : MonoBehaviour
 	{
 		transform.localPosition = iPosition;
 		_bonusLabel.text = string.Format("x{0}", iBonus);
-		gameObject.SetActive(true);
+		_bonusLabel.gameObject.SetActive(true);
 	}
 
 	public void End()
 	{
-		gameObject.SetActive(false);
+		_bonusLabel.gameObject.SetActive(false);
 	}
 }

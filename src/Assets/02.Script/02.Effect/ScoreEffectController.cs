@@ -22,7 +22,7 @@ public class ScoreEffectController : MonoBehaviour
 		_isEnd = false;
 		transform.localPosition = iPosition;
 		_scoreLabel.text = iScore.ToString("#,0");
-		gameObject.SetActive(true);
+		_scoreLabel.gameObject.SetActive(true);
 	}
 
 	public void End()
@@ -46,7 +46,7 @@ public class ScoreEffectController : MonoBehaviour
 		if (transform.localPosition == _targetPosition)
 		{
 			_isEnd = false;
-			gameObject.SetActive(false);
+			_scoreLabel.gameObject.SetActive(false);
 		}
 	}
 }
