@@ -63,8 +63,13 @@ public class FieldLevelManager : MonoBehaviour
 		_chargeGauge.SetActive(true);
 	}
 
+	// 튜토리얼은 차지 샷을 쏘면 다음으로 간다
 	public void EndChargeGauge()
 	{
+		if (_chargeGauge.activeSelf && SingletoneMonobehaviour<TutorialManager>.Instance.IsBoot())
+		{
+			SingletoneMonobehaviour<TutorialManager>.Instance.FeedbackFromMenu();
+		}
 		_chargeGauge.SetActive(false);
 	}
 
@@ -137,6 +142,11 @@ public class FieldLevelManager : MonoBehaviour
 			{
 				Skill.instance.playSkill(InGameManager.Instance.CurrentBallController.Ball, fieldData.skill_id, 0);
 			}
+		}
+
+		if (SingletoneMonobehaviour<TutorialManager>.Instance.IsBoot())
+		{
+			SingletoneMonobehaviour<TutorialManager>.Instance.FeedbackFromMenu();
 		}
 	}
 

@@ -67,6 +67,10 @@ public class InGameUi : BaseUIFrame
 		if (mSkillGauges[index] >= 1f)
 		{
 			Util.Invoke<int>(OnClickSkillEvent, index);
+			if (SingletoneMonobehaviour<TutorialManager>.Instance.IsBoot())
+			{
+				SingletoneMonobehaviour<TutorialManager>.Instance.FeedbackFromMenu();
+			}
 		}
 		else
 		{
