@@ -160,7 +160,7 @@ public class Item_Character : BaseItemFrame
 
 	// 부가 기능들
 	// ----------------------------------------------
-	public override void Enable( string msg, bool disable, bool drag )
+	public override void Enable( string msg, bool disable = true, bool drag = false )
 	{
 		obj_disable.SetActive( disable );
 		disable_text.text = msg;

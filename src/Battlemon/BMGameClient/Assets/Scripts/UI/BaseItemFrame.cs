@@ -56,7 +56,7 @@ public abstract class BaseItemFrame : MonoBehaviour, IPointerClickHandler, IPoin
         }
     }
 
-    public void Set_Event_CallBack(Item_Event click_event, Item_Event press_event)
+    public void Set_Event_CallBack(Item_Event click_event, Item_Event press_event = null)
     {
         if (null != click_event)
         {
