@@ -95,7 +95,7 @@ public class MultiWaitRoom : BaseUIFrame
         InGameDataManager.Instance.isMulti = true;
         InGameDataManager.Instance.packet = obj;
         
-        InGameDataManager.Instance.InitGameData(_questInfo.Type, _questInfo.StageId, _questInfo.PartyIndex, _questInfo.HelperBallInfo);
+        InGameDataManager.Instance.InitGameData(_questInfo.Type, _questInfo.StageId, _questInfo.PartyIndex, _questInfo.HelperBallInfo, null);
         
         IndicatorManager.Instance.OpenLoadingPopUp(()=>{SceneControl.Instance.SceneState(GameState.STATE_BATTLE);});
     }

@@ -118,7 +118,7 @@ public class Item_Equip : BaseItemFrame
 	// -----------------------------------------------
 	public override void Default_PressEvent( BaseItemFrame item_obj )
 		{
-			SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_itemstatus", new object[] { Equip_info } );
+			SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_itemstatus", new object[] { Equip_info }, null );
 	}
 	// -----------------------------------------------
 

@@ -183,7 +183,7 @@ public class Item_ExploreList : BaseItemFrame
 	{
 		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound( SOUND_INDEX.se_icon_common_touch );
 
-		SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp( "prefab_ui_dlg_Explore_Reward", new object[] { MyAdventureInfo, AdventureData } );
+		SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp( "prefab_ui_dlg_Explore_Reward", new object[] { MyAdventureInfo, AdventureData }, null );
 	}
 
 	public void Btn_Next()

@@ -155,8 +155,8 @@ public class Party_Equip : BaseUIFrame {
             return;
         }
 
-        int cost = int.Parse(DataTableManager.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_EQUIP)["expand_golden_ball"] as string);
-        int count = int.Parse(DataTableManager.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_EQUIP)["expand_open_count"] as string);
+        int cost = int.Parse(DataTableManager.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_EQUIP)["expand_golden_ball"].Value);
+        int count = int.Parse(DataTableManager.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_EQUIP)["expand_open_count"].Value);
 
         UIManager.Instance.OpenYesNoPopUp(string.Empty, string.Format(Util.Dial_Locale(LOCALE_INDEX.extend_inven), cost, count), Extend_Inven_CallBack);
     }
@@ -298,7 +298,7 @@ public class Party_Equip : BaseUIFrame {
             return;
         }
 
-        int cost = int.Parse(DataTableManager.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_EQUIP)["open_slot_price"] as string);
+        int cost = int.Parse(DataTableManager.Instance.game_config_DataTable.GetData(CONFIG_TYPE.CONFIG_EQUIP)["open_slot_price"].Value);
         string costname = string.Format("{0}{1}", cost, LocaleDataManager.Instance.GetFirstString(LOCALE_DATA.cost_type_locale, 1));
 
         UIManager.Instance.OpenYesNoPopUp(string.Empty, string.Format(Util.Dial_Locale(LOCALE_INDEX.open_itemslot), costname), Lock_Click_CallBack);

@@ -4,6 +4,14 @@ using UnityEngine.UI;
 
 public class BossHpBarController : MonoBehaviour
 {
+    private enum eHP_LEVEL
+    {
+        LEVEL_1,
+        LEVEL_2,
+        LEVEL_3,
+        MAX_LEVEL
+    }
+
     private const int _gaugeValue = 30000;
 
     [SerializeField]

@@ -174,6 +174,11 @@ public class UserDataManager : Singletone<UserDataManager>
         Set_NewCount(NEWCOUNT_TYPE.EVENT_DUNGEON, page.new_event_dungeon);
     }
 
+    public string Result_Achivement
+    {
+        get { return _resultAchivement; }
+    }
+
     public void Set_Result_Achivement(string achievementEnd)
     {
         _resultAchivement = achievementEnd ?? string.Empty;

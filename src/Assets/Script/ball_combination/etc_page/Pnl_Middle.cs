@@ -389,6 +389,15 @@ public class Pnl_Middle : BaseUIFrame
         Open_Achivement_Popup();
     }
 
+    private void Open_Achivement_Popup()
+    {
+        string achivement = Singletone<UserDataManager>.Instance.Result_Achivement;
+        if (string.IsNullOrEmpty(achivement))
+            return;
+
+        SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_dlg_achivement", new object[] { achivement }, null);
+    }
+
     private void Set_NewCount()
     {
         int newCnt = Singletone<UserDataManager>.Instance.Get_NewCount(NEWCOUNT_TYPE.ADVENTURE_COMPLATE);
