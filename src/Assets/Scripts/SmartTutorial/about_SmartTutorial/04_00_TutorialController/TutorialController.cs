@@ -58,7 +58,7 @@ public class TutorialController : MonoBehaviour
     }
 
     //Datatable 의 Data로 null
-    public void ExecuteTutorial(endTutorialType iDataType, string iLocale, int iCharacterId, string iBGName)
+    public void ExecuteTutorial(endTutorialType iDataType, string iLocale, int iCharacterId, string iBGName = null)
     {
         var tutorial_view = TutorialManager.Instance.InstanceView;
         switch (iDataType)
