@@ -1,0 +1,82 @@
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J01-J05, J08, J09: the boot through the server stand-in, its error and update dialogs, and the return codes that open popups
+public class BootTests
+{
+	[Fact]
+	public void Boot_loads_the_tables_and_reaches_GameScene()
+	{
+		using var game = new GameFixture();
+
+		game.Boot();
+
+		Assert.Contains("DALTALOR", game.Show());
+		game.Require(() => SceneManager.GetActiveScene().name == "GameScene", 60, "GameScene");
+		Assert.True(Singletone<DataTableManager>.Instance.Load_Check);
+		Assert.True(game.WaitFor(() => GameFixture.Active<Popup_Agree>(), 5));
+	}
+
+	[Fact]
+	public void With_the_server_stopped_the_error_dialog_opens_and_a_retry_goes_on_once_it_runs()
+	{
+		using var game = new GameFixture(startServer: false);
+
+		game.Boot();
+		game.Require(() => GameFixture.Active<Dlg_Awake_Popup>(), 10, "the error dialog");
+		Assert.Contains("通信エラー", game.Show());
+
+		game.StartServer();
+		game.Do("tap Dlg_Awake_Popup.OnClickRetryButton");
+
+		Assert.False(GameFixture.Active<Dlg_Awake_Popup>());
+		game.Require(() => SceneManager.GetActiveScene().name == "GameScene", 30, "GameScene");
+	}
+
+	[Fact]
+	public void A_newer_CurrentVer_opens_the_update_dialog_and_no_goes_on()
+	{
+		using var game = new GameFixture();
+		int build = BumperSettings.GetInstance().VersionCode;
+		game.Answer("getAppStartInfo", "{\"retcode\":\"1\",\"GameServerURL\":\"{server}\",\"BundleURL\":\"{server}bundle/\",\"CurrentVer\":\"" + (build + 1)
+			+ "\",\"MinVer\":\"" + build + "\",\"GameClientURL\":\"{server}store\"}");
+
+		game.Boot();
+		game.Require(() => GameFixture.Active<YesNoPopUp>(), 10, "the update dialog");
+		Assert.Contains("新しいバージョンがあります", game.Show());
+
+		game.Do("tap YesNoPopUp.OnClickNoButton");
+		game.Require(() => SceneManager.GetActiveScene().name == "GameScene", 30, "GameScene");
+	}
+
+	[Fact]
+	public void Maintenance_at_boot_opens_the_maintenance_dialog()
+	{
+		using var game = new GameFixture();
+		game.Answer("getAppStartInfo", "{\"retcode\":\"-4\"}");
+
+		game.Boot();
+
+		game.Require(() => GameFixture.Active<Dlg_Awake_Popup>(), 10, "the maintenance dialog");
+		Assert.Contains("メンテナンス中", game.Show());
+	}
+
+	[Fact]
+	public void An_unknown_user_gets_the_nickname_popup_and_joins()
+	{
+		using var game = new GameFixture();
+		game.Answer("getLoginPage", "{\"retcode\":\"-1\"}");
+
+		game.Boot();
+		game.Require(() => GameFixture.Active<Popup_Agree>(), 60, "the terms");
+		game.Do("touch 360 300");
+		game.Do("tap Popup_Agree.OnClickYesButton");
+		game.Require(() => GameFixture.Active<Popup_Nickname>(), 10, "the nickname popup");
+
+		game.Do("type InputField_Nickname Hero");
+		game.Do("tap Popup_Nickname.Btn_Join");
+
+		game.Require(() => GameFixture.Active<Pnl_Title>(), 10, "the title");
+		Assert.False(GameFixture.Active<Popup_Nickname>());
+	}
+}

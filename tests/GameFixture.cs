@@ -1,0 +1,143 @@
+using System.Diagnostics;
+using System.Net;
+using System.Reflection;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+
+// The game as a player meets it: the server stand-in as a child process on a free loopback port (its data copied to
+// ServerData, which a test may edit: the server reads a packet's file on each request), a private BUMPER_DATA folder,
+// a fresh engine with the Player's scenes, and the player's command lines. Every wait is bounded.
+public sealed class GameFixture : IDisposable
+{
+	public readonly string ServerData;
+	public readonly string ServerUrl;
+	readonly string _root;
+	readonly int _port;
+	Process _server;
+
+	public GameFixture(bool startServer = true)
+	{
+		_root = Path.Combine(Path.GetTempPath(), "bumper-test-" + Guid.NewGuid().ToString("N"));
+		ServerData = Path.Combine(_root, "server");
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data"), "*", SearchOption.AllDirectories)) {
+			string copy = Path.Combine(ServerData, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "data"), file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		Directory.CreateDirectory(Path.Combine(_root, "player"));
+		Environment.SetEnvironmentVariable("BUMPER_DATA", Path.Combine(_root, "player"));
+
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		_port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		ServerUrl = "http://127.0.0.1:" + _port + "/";
+		BumperSettings.GetInstance().ServerURL = ServerUrl;
+
+		Scenes.Register();
+		Host.Reset();
+		ResetSingletones();
+		if (startServer) StartServer();
+	}
+
+	// the game's plain singletons (tables, locale, user data) start empty, as in a new process
+	static void ResetSingletones()
+	{
+		foreach (Type t in typeof(Singletone<>).Assembly.GetTypes()) {
+			if (!t.IsClass || t.IsAbstract || t.ContainsGenericParameters || t.GetConstructor(Type.EmptyTypes) == null) continue;
+			typeof(Singletone<>).MakeGenericType(t).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		}
+	}
+
+	public void StartServer()
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+		foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "GameServer.dll"), "--port", _port.ToString(), "--data", ServerData })
+			start.ArgumentList.Add(arg);
+		_server = Process.Start(start);
+		StreamReader output = _server.StandardOutput;
+		Task<string> listening = output.ReadLineAsync();
+		if (!listening.Wait(TimeSpan.FromSeconds(30))) throw new TimeoutException("the server stand-in did not start");
+		Task.Run(() => { while (output.ReadLine() != null) { } });
+	}
+
+	public void StopServer()
+	{
+		if (_server == null) return;
+		_server.Kill(true);
+		_server.WaitForExit();
+		_server = null;
+	}
+
+	// a packet answer of the server's data set, replaced for this test
+	public void Answer(string packet, string json)
+	{
+		File.WriteAllText(Path.Combine(ServerData, packet + ".json"), json);
+	}
+
+	// the program's start: the boot scene is built at the end of the first frame and starts in the second
+	public void Boot()
+	{
+		SceneManager.LoadScene(Scenes.AWAKE_SCENE);
+		Host.Frame();
+		Host.Frame();
+	}
+
+	// boot, accept the terms on a first start (tick the box, agree), and wait for the title
+	public void BootToTitle()
+	{
+		Boot();
+		Require(() => Active<Popup_Agree>() || Active<Pnl_Title>(), 60, "the terms or the title");
+		if (Active<Popup_Agree>()) {
+			Do("touch 360 300");
+			Do("tap Popup_Agree.OnClickYesButton");
+		}
+		Require(() => Active<Pnl_Title>(), 30, "the title");
+	}
+
+	public void BootToLobby()
+	{
+		BootToTitle();
+		Do("tap Pnl_Title.OnClickTitle");
+		Require(() => Active<Pnl_Middle>(), 30, "the lobby");
+	}
+
+	public string Do(string line)
+	{
+		return Host.Command(line);
+	}
+
+	public string Show()
+	{
+		return Host.Command("show");
+	}
+
+	public static bool Active<T>() where T : Component
+	{
+		return UnityEngine.Object.FindObjectOfType<T>() != null;
+	}
+
+	// runs frames until done, for at most that many seconds of game time
+	public bool WaitFor(Func<bool> done, float seconds)
+	{
+		for (int frame = 0; frame < seconds * 30f; frame++) {
+			if (done()) return true;
+			Host.Frame();
+		}
+		return done();
+	}
+
+	public void Require(Func<bool> done, float seconds, string what)
+	{
+		if (!WaitFor(done, seconds)) throw new TimeoutException("no " + what + " after " + seconds + " s; on screen:\n" + Show());
+	}
+
+	public void Dispose()
+	{
+		StopServer();
+		Host.Reset();
+		try { Directory.Delete(_root, true); } catch (IOException) { }
+	}
+}
