@@ -142,7 +142,7 @@ namespace UnityEngine.StandIn
 				case "click": Click(rest); return false;
 				case "type": TypeText(words.Length > 1 ? words[1] : "", words.Length > 2 ? rest.Substring(rest.IndexOf(words[2], words[1].Length, StringComparison.Ordinal)) : ""); return false;
 				case "touch":
-					Drag(Point(words, 1), Point(words, 1), 0);
+					Drag(Point(words, 1), Point(words, 1), 0, words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : 0f);
 					return true;
 				case "drag":
 					Drag(Point(words, 1), Point(words, 3), DragFrames);
@@ -241,14 +241,15 @@ namespace UnityEngine.StandIn
 			return new Vector2(float.Parse(words[i], CultureInfo.InvariantCulture), float.Parse(words[i + 1], CultureInfo.InvariantCulture));
 		}
 
-		// A touch (moves == 0) or a drag: a down frame, moving frames, an up frame; pointer handlers under the point get their events.
-		static void Drag(Vector2 from, Vector2 to, int moves)
+		// A touch (moves == 0), held for some seconds (a long press), or a drag: a down frame, moving frames, an up frame; pointer handlers under the point get their events.
+		static void Drag(Vector2 from, Vector2 to, int moves, float hold = 0f)
 		{
 			PointerEventData data = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
 			GameObject target = Pointer.Hit(from);
 			Input.SetPointer(from, TouchPhase.Began, Vector2.zero);
 			Pointer.Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
 			Frame();
+			if (hold > 0f) Wait(hold);
 			Vector2 at = from;
 			for (int i = 1; i <= moves; i++)
 			{
