@@ -250,6 +250,13 @@ public class GameSceneController : MonoBehaviour
         if ( null != _mainButtonUI )
             Destroy( _mainButtonUI.gameObject );
 
+        // and so do the screens opened on it (the party screen that starts a battle is still open)
+        if ( null != UiLayersController.Instance && null != UiLayersController.Instance.UiLayer )
+        {
+            foreach ( BaseUIFrame frame in UiLayersController.Instance.UiLayer.GetComponentsInChildren<BaseUIFrame>( true ) )
+                Destroy( frame.gameObject );
+        }
+
         _instance = null;
     }
 }
