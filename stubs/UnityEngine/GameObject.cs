@@ -68,6 +68,7 @@ namespace UnityEngine
 				_transform = World.ReplaceTransform(this, componentType);
 				return _transform;
 			}
+			World.AddRequired(this, componentType);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c._gameObject = this;
 			_components.Add(c);

@@ -81,11 +81,12 @@ namespace UnityEngine.StandIn
 			if (e.TryGetProperty("active", out v) && v.ValueKind == JsonValueKind.False) go._activeSelf = false;
 			if (e.TryGetProperty("components", out v))
 			{
+				List<Component> auto = new List<Component>();
 				foreach (JsonElement c in v.EnumerateArray())
 				{
 					Type t = TypeFinder.Find(c.GetString(), typeof(Component));
 					if (t == null || t.IsAbstract) Warn(ctx, "unknown component " + c.GetString());
-					else if (!typeof(Transform).IsAssignableFrom(t)) AddQuiet(go, t);
+					else if (!typeof(Transform).IsAssignableFrom(t)) AddQuiet(go, t, auto);
 				}
 			}
 			if (e.TryGetProperty("children", out v))
@@ -106,8 +107,19 @@ namespace UnityEngine.StandIn
 			return go;
 		}
 
-		static Component AddQuiet(GameObject go, Type t)
+		// required components added on the way are kept in auto (a later listed one of the same type is then that one)
+		static Component AddQuiet(GameObject go, Type t, List<Component> auto = null)
 		{
+			Component made = auto?.FirstOrDefault(x => x.GetType() == t);
+			if (made != null)
+			{
+				auto.Remove(made);
+				return made;
+			}
+			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+					if (rt != null && go.GetComponent(rt) == null && !rt.IsAbstract && !typeof(Transform).IsAssignableFrom(rt))
+						auto?.Add(AddQuiet(go, rt, auto));
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c._gameObject = go;
 			go._components.Add(c);

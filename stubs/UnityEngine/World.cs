@@ -182,6 +182,14 @@ namespace UnityEngine.StandIn
 			if (Live(c._gameObject) && c._gameObject.activeInHierarchy) Wake(c);
 		}
 
+		// [RequireComponent] types the object lacks are added first, as Unity does
+		internal static void AddRequired(GameObject go, Type type)
+		{
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+					if (t != null && go.GetComponent(t) == null && !t.IsAbstract) go.AddComponent(t);
+		}
+
 		internal static Transform ReplaceTransform(GameObject go, Type type)
 		{
 			Transform old = go.transform;
