@@ -62,6 +62,19 @@ public class BootTests
 	}
 
 	[Fact]
+	public void Maintenance_in_the_lobby_opens_the_server_check_popup()
+	{
+		using var game = new GameFixture();
+		game.BootToTitle();
+		game.Answer("getTotalLobbyCallPage", "{\"retcode\":\"-4\"}");
+
+		game.Do("tap Pnl_Title.OnClickTitle");
+
+		game.Require(() => GameFixture.Active<ConfirmPopUp>(), 10, "the server check popup");
+		Assert.Contains("サーバーメンテナンス中です", game.Show());
+	}
+
+	[Fact]
 	public void An_unknown_user_gets_the_nickname_popup_and_joins()
 	{
 		using var game = new GameFixture();
