@@ -1,4 +1,4 @@
-// Stand-in for Unity's SceneManager (UnityEngine.dll): loading a scene (at the end of the frame) destroys the roots not kept by DontDestroyOnLoad and runs the builder the host registered for it.
+// Stand-in for Unity's SceneManager (UnityEngine.dll): loading a scene (at the end of the frame) destroys the roots not kept by DontDestroyOnLoad and runs the builder the host registered for it; the objects it makes wake (Awake, OnEnable) once it returns.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.StandIn;
@@ -51,6 +51,7 @@ namespace UnityEngine.SceneManagement
 			World.DestroyRoots(false);
 			s_Active = new Scene(Host.s_SceneNames[index], index);
 			Time.s_LevelLoadTime = Time.s_Time;
+			World.BeginSceneBuild();
 			try
 			{
 				Host.s_SceneBuilders[index]();
@@ -59,6 +60,7 @@ namespace UnityEngine.SceneManagement
 			{
 				Debug.LogException(ex);
 			}
+			World.EndSceneBuild();
 			sceneLoaded?.Invoke(s_Active, LoadSceneMode.Single);
 			op.Complete();
 		}

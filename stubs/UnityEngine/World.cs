@@ -111,9 +111,21 @@ namespace UnityEngine.StandIn
 
 		static bool IsEnabled(Component c) { return !(c is Behaviour b) || b._enabled; }
 
+		// While a scene builder runs, nothing wakes: like a loaded scene, every object and field is in place before the first Awake.
+		static bool s_Deferring;
+
+		internal static void BeginSceneBuild() { s_Deferring = true; }
+
+		internal static void EndSceneBuild()
+		{
+			s_Deferring = false;
+			foreach (Transform t in s_Roots.ToArray())
+				if (!t._gameObject._destroyed && t._gameObject.activeInHierarchy) Activate(t._gameObject);
+		}
+
 		internal static void Wake(Component c)
 		{
-			if (c._destroyed || !Live(c._gameObject) || !c._gameObject.activeInHierarchy) return;
+			if (s_Deferring || c._destroyed || !Live(c._gameObject) || !c._gameObject.activeInHierarchy) return;
 			if (!c._awoken)
 			{
 				c._awoken = true;
