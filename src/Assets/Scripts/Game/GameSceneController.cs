@@ -235,6 +235,10 @@ public class GameSceneController : MonoBehaviour
         {
             SingletoneMonobehaviour<UIManager>.Instance.refresh();
             ActiveLobby();
+
+            // back from the gacha scenes: the shop on its tab shows what was drawn
+            if ( null != Singletone<UserDataManager>.Instance.Get_Gacha_Info() )
+                SetState( GAME_UI_STATE.prefab_ui_shop, UserDataManager.Shop_Index );
         }
     }
 

@@ -2,7 +2,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 씬 전환
-/// sceneState : 0 타이틀, 1 로비 (GameScene), 2 인게임 (InGameScene), 3 가챠 결과 (GachaResultScene)
+/// sceneState : 0 타이틀, 1 로비 (GameScene), 2 인게임 (InGameScene), 3 가챠 결과 (GachaResultScene), 4 가챠 연출 (GachaProductionScene)
 /// 홈 상태 : 튜토리얼이 보는 로비의 세부 상태 (9 ~ 18)
 /// </summary>
 public class SceneControl : SingletoneMonobehaviour<SceneControl>
@@ -13,6 +13,7 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
         LOBBY = 1,
         IN_GAME = 2,
         RESULT_SCENE = 3,
+        PRODUCTION_SCENE = 4,
     }
 
     public static class SCENE_STATE
@@ -44,6 +45,9 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
                 break;
             case eSceneType.RESULT_SCENE:
                 SceneManager.LoadScene("GachaResultScene");
+                break;
+            case eSceneType.PRODUCTION_SCENE:
+                SceneManager.LoadScene("GachaProductionScene");
                 break;
             default:
                 SceneManager.LoadScene("GameScene");
