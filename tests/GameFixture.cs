@@ -13,6 +13,8 @@ public sealed class GameFixture : IDisposable
 {
 	public readonly string ServerData;
 	public readonly string ServerUrl;
+	// the packets the server was sent, as it prints them: "name param=value param=value"
+	public readonly List<string> Requests = new List<string>();
 	readonly string _root;
 	readonly int _port;
 	Process _server;
@@ -60,7 +62,24 @@ public sealed class GameFixture : IDisposable
 		StreamReader output = _server.StandardOutput;
 		Task<string> listening = output.ReadLineAsync();
 		if (!listening.Wait(TimeSpan.FromSeconds(30))) throw new TimeoutException("the server stand-in did not start");
-		Task.Run(() => { while (output.ReadLine() != null) { } });
+		Task.Run(() => {
+			for (string line; (line = output.ReadLine()) != null;) {
+				lock (Requests) Requests.Add(line);
+			}
+		});
+	}
+
+	// the last request of that packet the server printed (its output may lag up to 2 s behind), or null
+	public string Request(string packet)
+	{
+		for (int i = 0; i < 200; i++) {
+			lock (Requests) {
+				string line = Requests.LastOrDefault(x => x.StartsWith(packet + " "));
+				if (line != null) return line;
+			}
+			Thread.Sleep(10);
+		}
+		return null;
 	}
 
 	public void StopServer()
