@@ -68,9 +68,10 @@ public class Payment_Module : SingletoneMonobehaviour<Payment_Module>
 
 	void Purchase_CallBack(Store.Receipt receipt)
 	{
-		// not paid: the purchase was left in the store
+		// not paid: nothing to check, the player is told the payment did not go through
 		if (!receipt.paid)
 		{
+			Open_Error((int)RETURN_CODE.CHECK_BILLING_ERROR_RETRY);
 			return;
 		}
 
@@ -89,8 +90,7 @@ public class Payment_Module : SingletoneMonobehaviour<Payment_Module>
 		// RecivePacket hands checkBillingPage on whatever its retcode
 		if (check.retcode != (int)RETURN_CODE.SUCCESS_QUERY)
 		{
-			SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(
-				"Error", Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, check.retcode));
+			Open_Error(check.retcode);
 			return;
 		}
 
@@ -108,5 +108,11 @@ public class Payment_Module : SingletoneMonobehaviour<Payment_Module>
 		{
 			PaymentCallback(cash_item.cash_quantity + cash_item.bonus_quantity);
 		}
+	}
+
+	void Open_Error(int retcode)
+	{
+		SingletoneMonobehaviour<UIManager>.Instance.OpenConfirmPopUp(
+			"Error", Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.error_locale, retcode));
 	}
 }
