@@ -126,7 +126,7 @@ public class QuestTests
 		game.Answer("getLoginPage", login.Replace("\"ball_idx1\":\"2\",\"ball_idx2\":\"1\",\"ball_idx3\":\"0\"", "\"ball_idx1\":\"2\",\"ball_idx2\":\"1\",\"ball_idx3\":\"3\""));
 		ToParty(game);
 
-		game.Do("tap OnlyScroll.Move_Right");
+		game.Do("tap List_ScrollNDrag.Move_Right");
 		game.Do("tap Quest_Select_Party.Btn_Start");
 		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene", 10, "the battle");
 
@@ -145,7 +145,7 @@ public class QuestTests
 		using var game = new GameFixture();
 		ToParty(game);
 
-		game.Do("tap OnlyScroll.Move_Right");
+		game.Do("tap List_ScrollNDrag.Move_Right");
 		game.Do("tap Quest_Select_Party.Btn_Start");
 
 		game.Require(() => GameFixture.Active<ConfirmPopUp>(), 5, "the empty-slot message");
