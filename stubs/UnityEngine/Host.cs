@@ -193,6 +193,7 @@ namespace UnityEngine.StandIn
 
 		internal static object Convert(string s, Type t)
 		{
+			t = Nullable.GetUnderlyingType(t) ?? t;
 			if (t == typeof(string)) return s;
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			if (t == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
@@ -250,6 +251,8 @@ namespace UnityEngine.StandIn
 			Pointer.Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
 			Frame();
 			if (hold > 0f) Wait(hold);
+			// as in Unity, the drag events all go to the object that takes drags for the pressed one, wherever the dragged item moves meanwhile
+			GameObject dragger = Pointer.Handler<IDragHandler>(target);
 			Vector2 at = from;
 			for (int i = 1; i <= moves; i++)
 			{
@@ -258,14 +261,14 @@ namespace UnityEngine.StandIn
 				data.position = next;
 				at = next;
 				Input.SetPointer(next, TouchPhase.Moved, data.delta);
-				if (i == 1) Pointer.Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
-				Pointer.Send<IDragHandler>(target, h => h.OnDrag(data));
+				if (i == 1) Pointer.Send<IBeginDragHandler>(dragger, h => h.OnBeginDrag(data));
+				Pointer.Send<IDragHandler>(dragger, h => h.OnDrag(data));
 				Frame();
 			}
 			data.delta = Vector2.zero;
 			Input.SetPointer(to, TouchPhase.Ended, Vector2.zero);
 			Pointer.Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
-			if (moves > 0) Pointer.Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+			if (moves > 0) Pointer.Send<IEndDragHandler>(dragger, h => h.OnEndDrag(data));
 			else Pointer.Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 			Frame();
 		}

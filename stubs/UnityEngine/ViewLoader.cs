@@ -269,6 +269,7 @@ namespace UnityEngine.StandIn
 			try
 			{
 				if (v.ValueKind == JsonValueKind.Null) return null;
+				t = Nullable.GetUnderlyingType(t) ?? t;
 				if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
 				if (t.IsEnum)
 					return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString(), true) : Enum.ToObject(t, v.GetInt64());
