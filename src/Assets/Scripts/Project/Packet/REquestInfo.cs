@@ -315,7 +315,7 @@ public class Explore_Main : BaseUIFrame
 
 		data = data.Substring(1);
 
-		start_adventure.Params.Add(" ", data);
+		start_adventure.Params.Add("ball_key_list", data);
 		SingletoneMonobehaviour<TestServer>.Instance.Send(start_adventure, Adventure_Start_CallBack);
 	}
 
