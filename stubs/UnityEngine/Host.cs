@@ -19,6 +19,7 @@ namespace UnityEngine.StandIn
 		internal static readonly List<Action> s_SceneBuilders = new List<Action>();
 		internal static bool s_Quit;
 		const int DragFrames = 5;
+		const float DragThreshold = 10f;
 
 		// SceneManager.LoadScene(name) runs the builder; its build index is the registration order.
 		public static void RegisterScene(string name, Action build)
@@ -254,14 +255,15 @@ namespace UnityEngine.StandIn
 			// as in Unity, the drag events all go to the object that takes drags for the pressed one, wherever the dragged item moves meanwhile
 			GameObject dragger = Pointer.Handler<IDragHandler>(target);
 			Vector2 at = from;
-			for (int i = 1; i <= moves; i++)
+			for (int i = 0; i <= moves && moves > 0; i++)
 			{
-				Vector2 next = Vector2.Lerp(from, to, (float)i / moves);
+				// the drag begins once the pointer passes the drag threshold, near the press
+				Vector2 next = i == 0 ? from + (to - from).normalized * Mathf.Min(DragThreshold, (to - from).magnitude) : Vector2.Lerp(from, to, (float)i / moves);
 				data.delta = next - at;
 				data.position = next;
 				at = next;
 				Input.SetPointer(next, TouchPhase.Moved, data.delta);
-				if (i == 1) Pointer.Send<IBeginDragHandler>(dragger, h => h.OnBeginDrag(data));
+				if (i == 0) Pointer.Send<IBeginDragHandler>(dragger, h => h.OnBeginDrag(data));
 				Pointer.Send<IDragHandler>(dragger, h => h.OnDrag(data));
 				Frame();
 			}

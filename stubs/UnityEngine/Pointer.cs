@@ -23,6 +23,15 @@ namespace UnityEngine.StandIn
 			return hit;
 		}
 
+		// the object that gets the events of that kind for a press on target (ExecuteEvents.GetEventHandler), or null
+		internal static GameObject Handler<T>(GameObject target) where T : class
+		{
+			for (Transform t = target != null ? target.transform : null; (object)t != null; t = t._parent)
+				foreach (Component c in t._gameObject._components)
+					if (c is T && !(c is Behaviour b && !b.isActiveAndEnabled)) return t._gameObject;
+			return null;
+		}
+
 		internal static void Send<T>(GameObject target, Action<T> call) where T : class
 		{
 			for (Transform t = target != null ? target.transform : null; (object)t != null; t = t._parent)
