@@ -38,6 +38,7 @@ public class Popup_Sell : BaseTextPopUpFrame
 
         _commentLabel.text = param[0].ToString();        
         Sell_Price.text = param[1].ToString();
+        if (param.Length < 5) return;
 
         int index = (int)param[2];
         float before = (float)param[3];

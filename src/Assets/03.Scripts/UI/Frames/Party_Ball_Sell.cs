@@ -176,6 +176,7 @@ public class Party_Ball_Sell : BaseUIFrame {
         }
         QPacket packet = new QPacket("sellBallPage", PACKET_TYPE.POST);
         packet.Params.Add("sell_list", ListToJson(list));
+        SingletoneMonobehaviour<TestServer>.Instance.Send(packet, Sell_CallBack, false);
     }
 
     public string ListToJson(List<ulong> list) {
