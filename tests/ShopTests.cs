@@ -84,6 +84,39 @@ public class ShopTests : System.IDisposable
 	}
 
 	[Fact]
+	public void The_draw_rates_list_the_balls_of_the_gachas_groups()
+	{
+		using var game = new GameFixture();
+		ToShop(game, 0);
+
+		game.Do("tap Item_Gacha.Btn_DisCharge_List");
+		game.Require(() => GameFixture.Active<Shop_Discharge_List>(), 5, "the draw rates");
+
+		string screen = game.Show();
+		Assert.Equal(14, UnityEngine.Object.FindObjectsOfType<Item_Shop_Discharge>().Length);
+		Assert.Contains("RewardName: バハムート", screen);
+		Assert.Contains("Rate: 14.706%", screen);
+		Assert.Contains("Rate: 2.941%", screen);
+		game.Do("tap Shop_Discharge_List.OnClickBackButton");
+		Assert.False(GameFixture.Active<Shop_Discharge_List>());
+	}
+
+	[Fact]
+	public void An_equipment_draw_beyond_the_inventory_opens_the_full_inventory_popup_and_sends_nothing()
+	{
+		using var game = new GameFixture();
+		game.Answer("getLoginPage", System.IO.File.ReadAllText(System.IO.Path.Combine(game.ServerData, "getLoginPage.json"))
+			.Replace("\"max_equip\":\"50\"", "\"max_equip\":\"10\""));
+		ToShop(game, 1);
+
+		game.Do("tap Item_Gacha.Btn_Gacha 1");
+
+		Assert.True(GameFixture.Active<Popup_Equip_Extend>());
+		Assert.False(GameFixture.Active<YesNoPopUp>());
+		Assert.Null(game.Request("gachaPage"));
+	}
+
+	[Fact]
 	public void The_golden_ball_tab_asks_the_age_once_shows_the_legal_texts_and_lists_the_store_products()
 	{
 		using var game = new GameFixture();
@@ -128,6 +161,23 @@ public class ShopTests : System.IDisposable
 		Assert.Equal("pid=bumper.goldenball.5", game.Request("requestBillingPage").Substring("requestBillingPage ".Length));
 		Assert.Null(game.Request("checkBillingPage"));
 		Assert.Equal(25, UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value);
+	}
+
+	[Fact]
+	public void Over_the_monthly_limit_of_a_minor_the_purchase_stops_before_the_billing_request()
+	{
+		using var game = new GameFixture();
+		game.Answer("getBirthDayPage", "{\"retcode\":\"1\",\"cesaLimitAge\":\"16\",\"birthYearMonth\":\"2012-01\",\"limit\":\"5000\",\"chargeMoneyThisMonth\":\"5000\"}");
+		ToShop(game, 2);
+		game.Require(() => GameFixture.Active<Item_Shop_Item>(), 5, "the products");
+
+		game.Do("tap Item_Shop_Item.Btn_Buy");
+		game.Do("tap YesNoPopUp.OnClickYesButton");
+		Assert.Contains("月の上限5000、今月の購入額5000。", game.Show());
+		game.Do("tap ConfirmPopUp.OnClickConfirmButton");
+
+		Assert.Contains("今月の購入上限に達しました。", game.Show());
+		Assert.Null(game.Request("requestBillingPage"));
 	}
 
 	[Fact]
