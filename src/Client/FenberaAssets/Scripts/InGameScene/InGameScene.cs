@@ -46,9 +46,14 @@ public class InGameScene : MonoBehaviour
 		{
 			_instance = null;
 		}
-		SingletoneMonobehaviour<UIManager>.Instance.CloseUi(PREFAB_UI_INGAME);
-		SingletoneMonobehaviour<UIManager>.Instance.CloseUi(PREFAB_UI_CONTINUE);
-		SingletoneMonobehaviour<UIManager>.Instance.CloseUi(PREFAB_UI_RESULT);
+		// 씬의 UIManager 는 먼저 사라질 수 있다 : UI 레이어에 연 화면 (인게임, 컨티뉴, 결과) 을 직접 지운다
+		if (UiLayersController.Instance != null && UiLayersController.Instance.UiLayer != null)
+		{
+			foreach (BaseUIFrame frame in UiLayersController.Instance.UiLayer.GetComponentsInChildren<BaseUIFrame>(true))
+			{
+				Destroy(frame.gameObject);
+			}
+		}
 	}
 
 	public void QuitInGame()

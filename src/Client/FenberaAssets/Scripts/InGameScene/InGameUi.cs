@@ -90,6 +90,28 @@ public class InGameUi : BaseUIFrame
 		SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp(PREFAB_DLG_PAUSE, OnSelectPause);
 	}
 
+	// 백 버튼 : 스테이지가 끝나지 않았으면 일시정지
+	private void OnClickBackButton()
+	{
+		if (InGameManager.Instance.IsFinishStage)
+		{
+			return;
+		}
+		OnClickPauseButton();
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		InputManager.OnClickBackButtonEvent += OnClickBackButton;
+	}
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		InputManager.OnClickBackButtonEvent -= OnClickBackButton;
+	}
+
 	private void OnSelectPause(int popupId, object isEscape)
 	{
 		mIsPausePopup = false;

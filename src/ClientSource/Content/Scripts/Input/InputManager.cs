@@ -50,6 +50,11 @@ public class InputManager : SingletoneMonobehaviour<InputManager>
 			}
 		}
 
+		if(_isEnableBackButton && Input.GetKeyDown(KeyCode.Escape) && OnClickBackButtonEvent != null) {
+			System.Delegate[] handlers = OnClickBackButtonEvent.GetInvocationList();
+			((System.Action)handlers[handlers.Length - 1])();
+		}
+
 		if(SingletoneMonobehaviour<SceneControl>.Instance != null && _comPopupCamera != null && Input.GetMouseButtonDown(0))
 		{
 			Vector3 cuPos = _comPopupCamera.ScreenToWorldPoint(Input.mousePosition) - _comPopupCamera.transform.position;
