@@ -239,6 +239,18 @@ public class GameSceneController : MonoBehaviour
             // back from the gacha scenes: the shop on its tab shows what was drawn
             if ( null != Singletone<UserDataManager>.Instance.Get_Gacha_Info() )
                 SetState( GAME_UI_STATE.prefab_ui_shop, UserDataManager.Shop_Index );
+
+            // back from a stage's result: the helper list of the same stage (retry) or of the next one
+            int stageReturn = SingletoneMonobehaviour<SceneControl>.Instance.TakeStageReturn();
+            if ( 0 != stageReturn )
+            {
+                UiQuestInfo info = new UiQuestInfo( QuestType.Single );
+                info.StageId = SingletoneMonobehaviour<InGameDataManager>.Instance.StageId;
+                if ( SCENE_STATE.STAGE_NEXT == stageReturn )
+                    info.StageId = Singletone<DataTableManager>.Instance.stage_master_DataTable.GetData( info.StageId ).next_stage_id[0];
+
+                SetState( GAME_UI_STATE.prefab_ui_quest_helper, info );
+            }
         }
     }
 

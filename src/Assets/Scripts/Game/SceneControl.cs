@@ -34,8 +34,16 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
     public int sceneState = (int)eSceneType.TITLE;
     private int _homeSceneState = 0;
 
+    // STAGE_RETRY / STAGE_NEXT : 로비가 꺼내 갈 때까지
+    private int _stageReturn = 0;
+
     public void SceneState(int state)
     {
+        if (state == global::SCENE_STATE.STAGE_RETRY || state == global::SCENE_STATE.STAGE_NEXT)
+        {
+            _stageReturn = state;
+            state = (int)eSceneType.LOBBY;
+        }
         sceneState = state;
 
         switch ((eSceneType)state)
@@ -53,6 +61,13 @@ public class SceneControl : SingletoneMonobehaviour<SceneControl>
                 SceneManager.LoadScene("GameScene");
                 break;
         }
+    }
+
+    public int TakeStageReturn()
+    {
+        int state = _stageReturn;
+        _stageReturn = 0;
+        return state;
     }
 
     public void SetHomeSceneState(int state)

@@ -5,8 +5,9 @@ public static class SCENE_STATE
 {
     public const int lobby = (int)SceneControl.eSceneType.LOBBY;
     public const int FIRST_LOBBY = (int)SceneControl.eSceneType.LOBBY;
-    public const int STAGE_RETRY = (int)SceneControl.eSceneType.LOBBY;
-    public const int STAGE_NEXT = (int)SceneControl.eSceneType.LOBBY;
+    // 로비로 가서 방금 한 스테이지 / 다음 스테이지의 도우미 선택을 연다
+    public const int STAGE_RETRY = 5;
+    public const int STAGE_NEXT = 6;
 
     public const int LOBBY = 16;
 }
