@@ -255,15 +255,20 @@ namespace UnityEngine.StandIn
 			// as in Unity, the drag events all go to the object that takes drags for the pressed one, wherever the dragged item moves meanwhile
 			GameObject dragger = Pointer.Handler<IDragHandler>(target);
 			Vector2 at = from;
-			for (int i = 0; i <= moves && moves > 0; i++)
+			for (int i = 1; i <= moves; i++)
 			{
-				// the drag begins once the pointer passes the drag threshold, near the press
-				Vector2 next = i == 0 ? from + (to - from).normalized * Mathf.Min(DragThreshold, (to - from).magnitude) : Vector2.Lerp(from, to, (float)i / moves);
+				Vector2 next = Vector2.Lerp(from, to, (float)i / moves);
+				if (i == 1)
+				{
+					// the drag begins once the pointer passes the drag threshold, near the press
+					data.position = from + (to - from).normalized * Mathf.Min(DragThreshold, (to - from).magnitude);
+					data.delta = data.position - from;
+					Pointer.Send<IBeginDragHandler>(dragger, h => h.OnBeginDrag(data));
+				}
 				data.delta = next - at;
 				data.position = next;
 				at = next;
 				Input.SetPointer(next, TouchPhase.Moved, data.delta);
-				if (i == 0) Pointer.Send<IBeginDragHandler>(dragger, h => h.OnBeginDrag(data));
 				Pointer.Send<IDragHandler>(dragger, h => h.OnDrag(data));
 				Frame();
 			}

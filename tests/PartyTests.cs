@@ -1,0 +1,150 @@
+using Xunit;
+
+// J28-J31: the party menu's screens from the lobby (decks, ball detail and equipment, selling, items and materials),
+// then the checks these screens make before they send.
+// Screen points of the views: deck 1's slots at (160|360|560, 1000); the ball or equipment list from (135, 600), 150 apart
+// (newest first: balls 4, 3, 2, 1; equipment 5003, 5002, 5001); the equip screen's slots 1-3 at (110|250|390, 1000);
+// the sell slots from (80, 1050); the crystals of rarity 1 at (100, 900).
+public class PartyTests
+{
+	static GameFixture Party(int menu)
+	{
+		GameFixture game = new GameFixture();
+		game.BootToLobby();
+		// the first visits' tutorials are not part of these jobs
+		TutorialManager.Instance.SetFinish(TutorialPhase.DECK_EDIT, true);
+		TutorialManager.Instance.SetFinish(TutorialPhase.BALL_DETAIL, true);
+		TutorialManager.Instance.SetFinish(TutorialPhase.EQUIPMENT, true);
+		if (GameFixture.Active<Popup_Notice>()) game.Do("tap Popup_Notice.OnClickConfirmButton");
+		game.Do("tap Pnl_MainBtn.OnClickPartyButton");
+		game.Do("tap Party_Menu.Btn_Menu " + menu);
+		return game;
+	}
+
+	[Fact]
+	public void J28_a_ball_dragged_out_of_a_deck_and_another_in_sorted_then_closing_saves_the_decks()
+	{
+		using GameFixture game = Party(0);
+		Assert.Contains("Lb_LeaderSkill_Name: 最大HPアップ", game.Show());
+
+		game.Do("drag 160 1000 160 700");
+		game.Do("drag 135 600 160 1000");
+		Assert.Contains("Grid/Char_Slot_1/Slot/character_0004/lbl_level: Level.1", game.Show());
+
+		game.Do("tap Character_Sort.OnClickSortButton");
+		Assert.Contains("Btn_Sort_1/Label: 攻撃力順", game.Show());
+		game.Do("tap Popup_Sort.Click_SortMenu 1");
+		string list = game.Show();
+		Assert.True(list.IndexOf("List/character_0003/") < list.IndexOf("List/character_0002/"));
+
+		game.Do("tap Party_Main.OnClickCloseButton");
+		Assert.Equal("ballDeckConfigurePage deck_idx=1 ball_idx1_list=4,2,3 ball_idx2_list=2,1,0 ball_idx3_list=3,0,0", game.Request("ballDeckConfigurePage"));
+		Assert.False(GameFixture.Active<Party_Main>());
+	}
+
+	[Fact]
+	public void J29_a_ball_opens_its_detail_its_equipment_slot_the_equip_screen_where_a_drag_equips_and_the_item_status_locks()
+	{
+		using GameFixture game = Party(0);
+		game.Do("touch 585 600 0.6");
+		Assert.Contains("prefab_ui_dlg_ballstatus(Clone)/Grp_Equip/Slot_1/equip_5001/lbl_level: 2", game.Show());
+
+		game.Do("touch 160 400");
+		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
+		game.Do("drag 285 600 250 1000");
+		game.Do("tap YesNoPopUp.OnClickYesButton");
+		Assert.Equal("settingEquipmentPage ball_id=101 equip_key=5002 slot_idx=1", game.Request("settingEquipmentPage"));
+		game.Require(() => game.Show().Contains("Grp_Equip/Slot_2/equip_5002(Copy)"), 5, "the equipment in slot 2");
+
+		game.Do("touch 135 600 0.6");
+		Assert.Contains("Btn_Lock/Unlock/Label: Unlocked", game.Show());
+		game.Do("click Btn_Lock");
+		Assert.Equal("equipLockOnOffPage equip_key=5003", game.Request("equipLockOnOffPage"));
+		game.Require(() => game.Show().Contains("Btn_Lock/Lock/Label: Locked"), 5, "the locked mark");
+	}
+
+	[Fact]
+	public void J29_a_locked_slot_unlocks_for_its_price()
+	{
+		using GameFixture game = Party(0);
+		game.Do("touch 285 600 0.6");
+		game.Do("touch 420 400");
+		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
+
+		game.Do("touch 390 1000");
+		Assert.Contains("_commentLabel:", game.Show());
+		game.Do("tap YesNoPopUp.OnClickYesButton");
+		Assert.Equal("unlockEquipPage ball_id=103 slot_id=2", game.Request("unlockEquipPage"));
+	}
+
+	[Fact]
+	public void J30_equipment_put_on_a_sell_slot_is_sold_after_the_confirmation()
+	{
+		using GameFixture game = Party(1);
+		game.Do("drag 285 600 80 1050");
+		Assert.Contains("Sell_Price_Text: 80", game.Show());
+
+		game.Do("tap Party_Equip_Sell.Btn_Sell");
+		Assert.Contains("prefab_ui_dlg_selling(Clone)/Sell_Price: 80", game.Show());
+		game.Do("tap Popup_Sell.Btn_Yes");
+		Assert.Equal("sellEquipPage sell_list=5002", game.Request("sellEquipPage"));
+		game.Require(() => game.Show().Contains("売却しました"), 5, "the sold message");
+		Assert.Null(UserDataManager.ItemInfos.GetData(5002));
+	}
+
+	[Fact]
+	public void J31_an_item_is_used_and_a_material_describes_itself()
+	{
+		using GameFixture game = Party(3);
+		Assert.Contains("item_10_601/Lb_Item_name: パワーポーション", game.Show());
+		game.Do("tap Item_Using_Item.Btn_Use");
+		Assert.Equal("useItemPage item_id=601", game.Request("useItemPage"));
+		game.Require(() => game.Show().Contains("パワーポーションを使用中です。"), 5, "the used message");
+
+		game.Do("tap ConfirmPopUp.OnClickConfirmButton");
+		game.Do("tap Party_Item_List.OnClickCloseButton");
+		game.Do("tap Party_Menu.Btn_Menu 2");
+		Assert.Contains("Slot_1/material_0501/obj_back/Lb_Count: <size=20>X</size><color=#ffffff>5</color>", game.Show());
+		game.Do("touch 100 900 0.6");
+		Assert.Contains("prefab_ui_dlg_infomation(Clone)/Lb_Comment: 火のカード", game.Show());
+	}
+
+	[Fact]
+	public void A_deck_with_an_empty_slot_is_not_saved()
+	{
+		using GameFixture game = Party(0);
+		game.Do("drag 160 1000 160 700");
+
+		game.Do("tap Party_Main.OnClickCloseButton");
+
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)", game.Show());
+		Assert.True(GameFixture.Active<Party_Main>());
+		Assert.Null(game.Request("ballDeckConfigurePage"));
+	}
+
+	[Fact]
+	public void Equipment_dropped_on_a_locked_slot_is_not_equipped()
+	{
+		using GameFixture game = Party(0);
+		game.Do("touch 285 600 0.6");
+		game.Do("touch 420 400");
+		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
+
+		game.Do("drag 285 600 390 1000");
+
+		Assert.False(GameFixture.Active<YesNoPopUp>());
+		Assert.Null(game.Request("settingEquipmentPage"));
+	}
+
+	[Fact]
+	public void Selling_with_nothing_selected_only_says_so()
+	{
+		using GameFixture game = Party(1);
+
+		game.Do("tap Party_Equip_Sell.Btn_Sell");
+
+		Assert.False(GameFixture.Active<Popup_Sell>());
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)", game.Show());
+		Assert.Null(game.Request("sellEquipPage"));
+	}
+}
