@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // J37-J43: friends, profile and nickname, mailbox, missions, exploration, ball book and serial code
@@ -106,9 +107,13 @@ public class SocialTests : System.IDisposable
 		ToFriendMenu(game, 2);
 		game.Require(() => GameFixture.Active<Friend_Search>(), 5, "the search");
 		Assert.Contains("UserID: BMP10001", game.Show());
+		// the search button shows once an id is entered
+		Transform search = UnityEngine.Object.FindObjectOfType<Friend_Search>().transform.Find("_searchButton");
+		Assert.False(search.gameObject.activeSelf);
 
 		game.Do("type _idInputField 10.002,");
 		game.Do("tap Friend_Search.OnEndInputId");
+		Assert.True(search.gameObject.activeSelf);
 		game.Do("tap Friend_Search.OnClickSearchButton");
 		game.Require(() => GameFixture.Active<Popup_Friend_Request>(), 5, "the request popup");
 		Assert.Equal("getFriendInfoPage findType=1 friendId=10002", game.Request("getFriendInfoPage"));
