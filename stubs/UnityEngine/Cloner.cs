@@ -114,7 +114,7 @@ namespace UnityEngine.StandIn
 				return map.TryGetValue(o, out m) ? m : o;
 			}
 			Type t = v.GetType();
-			if (t.IsValueType || v is string) return v;
+			if (v is string || (t.IsValueType && (t.IsPrimitive || t.IsEnum || !t.IsDefined(typeof(SerializableAttribute), false)))) return v;
 			if (depth > 8 || v is Delegate || v is UnityEngine.Events.UnityEventBase) return Skip;
 			if (v is Array a)
 			{
