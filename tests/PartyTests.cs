@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 // J28-J31: the party menu's screens from the lobby (decks, ball detail and equipment, selling, items and materials),
@@ -7,18 +8,35 @@ using Xunit;
 // the sell slots from (80, 1050); the crystals of rarity 1 at (100, 900).
 public class PartyTests
 {
-	static GameFixture Party(int menu)
+	// the lobby, with its own popups (notices, login bonus) closed; the first visits' tutorials are not part of these jobs
+	static GameFixture Lobby(string login = null, string loginEdited = null)
 	{
 		GameFixture game = new GameFixture();
+		if (login != null) EditLogin(game, login, loginEdited);
 		game.BootToLobby();
-		// the first visits' tutorials are not part of these jobs
 		TutorialManager.Instance.SetFinish(TutorialPhase.DECK_EDIT, true);
 		TutorialManager.Instance.SetFinish(TutorialPhase.BALL_DETAIL, true);
 		TutorialManager.Instance.SetFinish(TutorialPhase.EQUIPMENT, true);
-		if (GameFixture.Active<Popup_Notice>()) game.Do("tap Popup_Notice.OnClickConfirmButton");
+		for (int i = 0; i < 5 && GameFixture.Active<BasePopUpFrame>(); i++) UIManager.Instance.ClosePopUp();
+		return game;
+	}
+
+	// a screen of the party menu (Party_Menu.Btn_Menu: 0 decks, 1 sell equipment, 2 materials, 3 items)
+	static GameFixture Party(int menu, string login = null, string loginEdited = null)
+	{
+		GameFixture game = Lobby(login, loginEdited);
 		game.Do("tap Pnl_MainBtn.OnClickPartyButton");
 		game.Do("tap Party_Menu.Btn_Menu " + menu);
 		return game;
+	}
+
+	// the user data the server stand-in answers at login, changed for one test
+	static void EditLogin(GameFixture game, string from, string to)
+	{
+		string file = Path.Combine(game.ServerData, "getLoginPage.json");
+		string json = File.ReadAllText(file);
+		Assert.Contains(from, json);
+		File.WriteAllText(file, json.Replace(from, to));
 	}
 
 	[Fact]
@@ -78,6 +96,20 @@ public class PartyTests
 	}
 
 	[Fact]
+	public void J29_a_full_equipment_inventory_opens_the_extend_popup_which_extends_it()
+	{
+		using GameFixture game = Lobby("\"max_equip\":\"50\"", "\"max_equip\":\"2\"");
+
+		game.Do("tap Pnl_Middle.OnClickQuestButton");
+		game.Require(() => GameFixture.Active<Popup_Equip_Extend>(), 5, "the full inventory popup");
+		game.Do("tap Popup_Equip_Extend.OnClick_Button 1");
+		game.Do("tap YesNoPopUp.OnClickYesButton");
+
+		Assert.NotNull(game.Request("expandEquipInventoryPage"));
+		game.Require(() => UserDataManager.user_max_count[MAX_COUNT.MAX_EQUIP] == 60, 5, "the larger inventory");
+	}
+
+	[Fact]
 	public void J30_equipment_put_on_a_sell_slot_is_sold_after_the_confirmation()
 	{
 		using GameFixture game = Party(1);
@@ -117,7 +149,7 @@ public class PartyTests
 
 		game.Do("tap Party_Main.OnClickCloseButton");
 
-		Assert.Contains("prefab_ui_dlg_confirm(Clone)", game.Show());
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: " + Util.Dial_Locale(LOCALE_INDEX.empty_party_slot), game.Show());
 		Assert.True(GameFixture.Active<Party_Main>());
 		Assert.Null(game.Request("ballDeckConfigurePage"));
 	}
@@ -137,6 +169,21 @@ public class PartyTests
 	}
 
 	[Fact]
+	public void The_second_equipment_slot_opens_by_awakening_not_for_a_price()
+	{
+		using GameFixture game = Party(0, "\"equip_slot\":\"0,0,-1\"", "\"equip_slot\":\"0,-1,-1\"");
+		game.Do("touch 285 600 0.6");
+		game.Do("touch 290 400");
+		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
+
+		game.Do("touch 250 1000");
+
+		Assert.False(GameFixture.Active<YesNoPopUp>());
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: " + Util.Dial_Locale(LOCALE_INDEX.awake_open_slot), game.Show());
+		Assert.Null(game.Request("unlockEquipPage"));
+	}
+
+	[Fact]
 	public void Selling_with_nothing_selected_only_says_so()
 	{
 		using GameFixture game = Party(1);
@@ -144,7 +191,33 @@ public class PartyTests
 		game.Do("tap Party_Equip_Sell.Btn_Sell");
 
 		Assert.False(GameFixture.Active<Popup_Sell>());
-		Assert.Contains("prefab_ui_dlg_confirm(Clone)", game.Show());
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: " + Util.Dial_Locale(LOCALE_INDEX.no_regist_item), game.Show());
 		Assert.Null(game.Request("sellEquipPage"));
+	}
+
+	[Fact]
+	public void Selling_rare_equipment_asks_with_the_rare_warning()
+	{
+		using GameFixture game = Party(1);
+		game.Do("drag 135 600 80 1050");
+
+		game.Do("tap Party_Equip_Sell.Btn_Sell");
+
+		Assert.Contains("prefab_ui_dlg_selling(Clone)/Lb_Comment: " + Util.Dial_Locale(LOCALE_INDEX.start_sell_2), game.Show());
+	}
+
+	[Fact]
+	public void The_largest_inventory_is_not_extended()
+	{
+		using GameFixture game = Party(0, "\"max_equip\":\"50\"", "\"max_equip\":\"100\"");
+		game.Do("touch 585 600 0.6");
+		game.Do("touch 160 400");
+		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
+
+		game.Do("tap Party_Equip.Btn_Excend_Inven");
+
+		Assert.False(GameFixture.Active<YesNoPopUp>());
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: " + Util.Dial_Locale(LOCALE_INDEX.max_extend), game.Show());
+		Assert.Null(game.Request("expandEquipInventoryPage"));
 	}
 }
