@@ -131,7 +131,6 @@ public class SocialTests : System.IDisposable
 	public void My_profile_saves_a_comment_and_changes_the_nickname()
 	{
 		using var game = new GameFixture();
-		game.Answer("changeNickNamePage", "{\"retcode\":\"1\",\"nick_name_date\":\"2027-01-09 12:00:00\"}");
 		ToFriendMenu(game, 0);
 		game.Require(() => GameFixture.Active<Friend_MyProfile>(), 5, "the profile");
 		string profile = game.Show();
