@@ -65,7 +65,7 @@ public class UpgradeTests : System.IDisposable
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 	}
 
-	// the balls list from (135, 400) in steps of 150 px; the target slot is at (160, 1000), the material slots from (135, 800)
+	// the balls list from (135, 400) in steps of 150 px; the target slot is at (160, 1000), the material slots from (120, 800) in steps of 120
 	const string FIRST_TO_TARGET = "drag 135 400 160 1000";
 
 	[Fact]
