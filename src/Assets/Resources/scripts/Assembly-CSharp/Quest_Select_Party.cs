@@ -327,6 +327,7 @@ public class Quest_Select_Party : BaseUIFrame
 
             
             SingletoneMonobehaviour<InGameDataManager>.Instance.QuestType = _questInfo.Type;
+            GameSceneController.Instance.SetState(GAME_UI_STATE.prefab_ui_multiplayQuest, _questInfo);
         }
     }
 
