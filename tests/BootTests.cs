@@ -62,6 +62,25 @@ public class BootTests
 	}
 
 	[Fact]
+	public void Tapping_the_title_opens_the_lobby_with_the_notices_and_the_login_bonus()
+	{
+		using var game = new GameFixture();
+		game.BootToTitle();
+
+		game.Do("tap Pnl_Title.OnClickTitle");
+
+		game.Require(() => GameFixture.Active<Popup_Notice>(), 10, "the notice list");
+		string lobby = game.Show();
+		Assert.Contains("prefab_ui_lobby_profile/_userNameFieldLabel: Tester", lobby);
+		Assert.Contains("prefab_ui_lobby_middle(Clone)/_ballNameLebel", lobby);
+		Assert.Contains("notice_title: Welcome to Bumper", lobby);
+		game.Do("tap Popup_Notice.OnClickConfirmButton");
+		Assert.Contains("Day_1/Amount: 500", game.Show());
+		game.Do("tap Popup_Daily_Reward.OnClickConfirmButton");
+		Assert.False(GameFixture.Active<BasePopUpFrame>());
+	}
+
+	[Fact]
 	public void Maintenance_in_the_lobby_opens_the_server_check_popup()
 	{
 		using var game = new GameFixture();

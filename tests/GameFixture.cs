@@ -116,11 +116,14 @@ public sealed class GameFixture : IDisposable
 		Require(() => Active<Pnl_Title>(), 30, "the title");
 	}
 
+	// the title tapped: the lobby, with the notices and the login bonus it opens on top closed
 	public void BootToLobby()
 	{
 		BootToTitle();
 		Do("tap Pnl_Title.OnClickTitle");
 		Require(() => Active<Pnl_Middle>(), 30, "the lobby");
+		if (Active<Popup_Notice>()) Do("tap Popup_Notice.OnClickConfirmButton");
+		while (Active<Popup_Daily_Reward>()) Do("tap Popup_Daily_Reward.OnClickConfirmButton");
 	}
 
 	public string Do(string line)
