@@ -354,7 +354,7 @@ public class SocialTests : System.IDisposable
 		using var game = new GameFixture();
 		game.BootToLobby();
 		game.Do("tap GameSceneController.SetState prefab_ui_BallList");
-		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the ball book");
+		game.Require(() => GameFixture.Active<Ball_Book>() && UnityEngine.Object.FindObjectOfType<Ball_Book>().GetComponentsInChildren<Item_Character>().Length == Singletone<DataTableManager>.Instance.ball_master_DataTable.List.Count, 5, "the ball book, loaded ten a frame");
 		Assert.NotNull(game.Request("getUserBallBookPage"));
 
 		Item_Character[] balls = UnityEngine.Object.FindObjectOfType<Ball_Book>().GetComponentsInChildren<Item_Character>();
