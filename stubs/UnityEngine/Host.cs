@@ -170,7 +170,8 @@ namespace UnityEngine.StandIn
 			string typeName = words[1].Substring(0, dot), method = words[1].Substring(dot + 1);
 			string[] args = words.Skip(2).ToArray();
 			Type type = TypeFinder.Find(typeName, typeof(Component));
-			Component target = type == null ? null : (Component)World.FindObjects(type, false).FirstOrDefault();
+			// one of that very type before one of a derived type (a YesNoPopUp dialog over the terms popup, a Popup_Agree)
+			Component target = type == null ? null : (Component)World.FindObjects(type, false).OrderBy(x => x.GetType() == type ? 0 : 1).FirstOrDefault();
 			if (target == null) { Console.Out.WriteLine("No active " + typeName); return; }
 			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.Where(x => x.Name == method && !x.IsGenericMethodDefinition && Fits(x.GetParameters(), args.Length))

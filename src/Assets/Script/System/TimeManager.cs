@@ -3,7 +3,8 @@ using UnityEngine;
 
 public class TimeManager : SingletoneMonobehaviour<TimeManager>
 {
-    TimeSpan _serverOffset = TimeSpan.Zero;
+    // the clock at game time 0: it runs with the game's (simulated) time, from the device clock until the server sets it
+    DateTime _origin = DateTime.Now - TimeSpan.FromSeconds(Time.realtimeSinceStartup);
 
     public static float deltaTime
     {
@@ -12,12 +13,12 @@ public class TimeManager : SingletoneMonobehaviour<TimeManager>
 
     public void Set_ServerTime(DateTime serverTime)
     {
-        _serverOffset = serverTime - DateTime.Now;
+        _origin = serverTime - TimeSpan.FromSeconds(Time.realtimeSinceStartup);
     }
 
     public DateTime Now()
     {
-        return DateTime.Now + _serverOffset;
+        return _origin + TimeSpan.FromSeconds(Time.realtimeSinceStartup);
     }
 
     public bool Check_Delay(DateTime endTime)
