@@ -23,9 +23,13 @@ public class SoundManager : SingletoneMonobehaviour<SoundManager>
         }
     }
 
+    // the clip the sound table names for that id; before the tables load (the title's BGM), the index's own name
     AudioClip LoadClip(SOUND_INDEX index)
     {
-        return Resources.Load<AudioClip>(SOUND_PATH + index.ToString());
+        sound_table_DataTable table = Singletone<DataTableManager>.Instance.sound_table_DataTable;
+        static_sound_item item = table != null ? table.GetData((int)index) : null;
+
+        return Resources.Load<AudioClip>(SOUND_PATH + (item != null ? item.sound_name : index.ToString()));
     }
 
     public void PlayBGM(SOUND_INDEX index)

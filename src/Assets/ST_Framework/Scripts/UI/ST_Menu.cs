@@ -108,9 +108,7 @@ public class ST_Menu : MonoBehaviour, IUIActionHandler {
   //===================================================================================
   // MonoBehaviour
   //===================================================================================
+  //! 非表示で作られたメニューは Boot の SetActive で初めて Awake する: 起動状態はここで戻さない
   protected virtual void Awake() {
-    mIsBoot = false;
-    mChild  = null;
-    mParent = null;
   }
 }
