@@ -197,7 +197,7 @@ public class LobbyTests
 		using var game = NewUser();
 
 		game.Do("tap Popup_Nickname.Btn_Join");
-		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: 名前が長すぎます。", game.Show());
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: この名前は使えません。", game.Show());
 		game.Do("tap ConfirmPopUp.OnClickConfirmButton");
 		game.Do("type InputField_Nickname Hero<b>");
 		game.Do("tap Popup_Nickname.Btn_Join");

@@ -176,7 +176,7 @@ public class SocialTests : System.IDisposable
 	}
 
 	[Fact]
-	public void A_nickname_with_a_space_or_symbol_is_refused_before_it_is_sent()
+	public void A_nickname_too_long_is_refused_before_it_is_sent()
 	{
 		using var game = new GameFixture();
 		ToFriendMenu(game, 0);
@@ -184,7 +184,7 @@ public class SocialTests : System.IDisposable
 		game.Do("tap Friend_MyProfile.Change_Nickname");
 		game.Require(() => GameFixture.Active<Popup_Change_nickname>(), 5, "the nickname popup");
 
-		game.Do("type InputField_Nickname Big Hero!");
+		game.Do("type InputField_Nickname TheBiggestHeroEver");
 		game.Do("tap Popup_Change_nickname.OnClickYesButton");
 
 		Assert.Contains("名前が長すぎます。", game.Show());

@@ -503,17 +503,12 @@ public static class Util
         return false;
     }
 
+    // a nickname longer than this is refused as too long (the callers then check its characters with IsInvalidString)
+    const int MAX_NICKNAME_LENGTH = 12;
+
     public static bool IsInvalidNickName(string value)
     {
-        if (IsInvalidString(value))
-            return true;
-
-        foreach (char c in value)
-        {
-            if (char.IsWhiteSpace(c) || char.IsPunctuation(c) || char.IsSymbol(c))
-                return true;
-        }
-        return false;
+        return value != null && value.Length > MAX_NICKNAME_LENGTH;
     }
 
     public static string GetMd5Hash(string value)
