@@ -50,7 +50,6 @@ namespace UnityEngine
 		}
 
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			StringToHash(stateName);
@@ -62,7 +61,6 @@ namespace UnityEngine
 		}
 
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
-		public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
 
 		// 0 replays the current state; otherwise the hash must be of a name played, hashed, or of a clip of the controller.
 		public void Play(int stateNameHash, int layer, float normalizedTime)
@@ -129,12 +127,8 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
 		public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
-		public void SetInteger(string name, int value) { m_Ints[name] = value; }
-		public int GetInteger(string name) { int v; return m_Ints.TryGetValue(name, out v) ? v : 0; }
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-		public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
 		public void SetTrigger(string name) { m_Triggers.Add(name); }
-		public void ResetTrigger(string name) { m_Triggers.Remove(name); }
 
 		// Back to the start: no state, parameters cleared.
 		public void Rebind()

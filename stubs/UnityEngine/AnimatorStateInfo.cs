@@ -16,8 +16,5 @@ namespace UnityEngine
 	public struct AnimatorClipInfo
 	{
 		internal AnimationClip m_Clip;
-
-		public AnimationClip clip { get { return m_Clip; } }
-		public float weight { get { return 1f; } }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 
 		public bool isPlaying
 		{
@@ -38,9 +37,6 @@ namespace UnityEngine
 			m_StartTime = Time.time;
 			m_StartFrame = Time.frameCount;
 		}
-
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		public void Stop() { m_Playing = false; }
 	}

@@ -4,12 +4,7 @@ namespace UnityEngine.EventSystems
 	public class BaseEventData
 	{
 		protected readonly EventSystem m_EventSystem;
-		bool m_Used;
 
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-
-		public bool used { get { return m_Used; } }
-		public void Use() { m_Used = true; }
-		public void Reset() { m_Used = false; }
 	}
 }

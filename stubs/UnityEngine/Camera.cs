@@ -6,30 +6,12 @@ namespace UnityEngine
 	{
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
 		public int cullingMask { get; set; } = -1;
 		public DepthTextureMode depthTextureMode { get; set; }
-
-		// The enabled camera tagged MainCamera, else the first enabled camera.
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (Camera c in FindObjectsOfType<Camera>())
-				{
-					if (!c.enabled) continue;
-					if (c.CompareTag("MainCamera")) return c;
-					if (first == null) first = c;
-				}
-				return first;
-			}
-		}
 
 		// World to camera space: camera at the origin looking down -z, as in Unity (OpenGL convention).
 		public Matrix4x4 worldToCameraMatrix
@@ -42,13 +24,10 @@ namespace UnityEngine
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 
 		public Ray ScreenPointToRay(Vector3 pos)
 		{
 			return new Ray(new Vector3(pos.x, pos.y, transform.position.z), transform.rotation * Vector3.forward);
 		}
-
-		public void Render() { }
 	}
 }

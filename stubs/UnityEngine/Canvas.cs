@@ -3,7 +3,5 @@ namespace UnityEngine
 {
 	public sealed class Canvas : Behaviour
 	{
-		public bool overrideSorting { get; set; }
-		public int sortingOrder { get; set; }
 	}
 }

@@ -1,11 +1,8 @@
-// Stand-in for Unity's CanvasGroup (UnityEngine.dll): alpha and input settings for a UI subtree; blocksRaycasts is honoured by EventSystem.RaycastAll.
+// Stand-in for Unity's CanvasGroup (UnityEngine.dll): input settings for a UI subtree; blocksRaycasts is honoured by EventSystem.RaycastAll.
 namespace UnityEngine
 {
 	public sealed class CanvasGroup : Behaviour
 	{
-		float m_Alpha = 1f;
-
-		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
 		public bool interactable { get; set; } = true;
 		public bool blocksRaycasts { get; set; } = true;
 		public bool ignoreParentGroups { get; set; }

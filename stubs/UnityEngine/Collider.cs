@@ -4,9 +4,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
 		// The game has no 3D shapes: a collider is the box of its transform's lossy scale around its position.
 		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }

@@ -10,18 +10,6 @@ namespace UnityEngine
 
 		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
-		public Bounds bounds
-		{
-			get
-			{
-				Shape2D s = GetShape();
-				Vector2 size = s.max - s.min;
-				return new Bounds(new Vector3((s.min.x + s.max.x) / 2f, (s.min.y + s.max.y) / 2f, transform.position.z), new Vector3(size.x, size.y, 0f));
-			}
-		}
-
-		public bool OverlapPoint(Vector2 point) { return GetShape().Contains(point); }
-
 		internal Vector2 WorldPoint(Vector2 local)
 		{
 			Transform t = transform;

@@ -9,14 +9,7 @@ namespace UnityEngine
 		internal ContactPoint2D[] m_Contacts;
 
 		public Collider2D collider { get { return m_Collider; } }
-		public Collider2D otherCollider { get { return m_OtherCollider; } }
-		public Rigidbody2D rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-		public Rigidbody2D otherRigidbody { get { return m_OtherCollider != null ? m_OtherCollider.attachedRigidbody : null; } }
-		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 		public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
-		public Vector2 relativeVelocity { get { return m_RelativeVelocity; } }
-		public bool enabled { get { return true; } }
-		public ContactPoint2D[] contacts { get { return m_Contacts; } }
 		public int contactCount { get { return m_Contacts.Length; } }
 
 		public ContactPoint2D GetContact(int index) { return m_Contacts[index]; }

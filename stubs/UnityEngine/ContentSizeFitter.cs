@@ -3,16 +3,4 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class ContentSizeFitter : UIBehaviour
-	{
-		public enum FitMode
-		{
-			Unconstrained = 0,
-			MinSize = 1,
-			PreferredSize = 2
-		}
-
-		public FitMode horizontalFit { get; set; }
-		public FitMode verticalFit { get; set; }
-	}
 }

@@ -26,17 +26,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
-		public bool IsPointerOverGameObject(int pointerId)
-		{
-			PointerEventData data = new PointerEventData(this);
-			data.pointerId = pointerId;
-			data.position = Input.mousePosition;
-			List<RaycastResult> results = new List<RaycastResult>();
-			RaycastAll(data, results);
-			return results.Count > 0;
-		}
-
 		// Topmost (last drawn in the hierarchy) first; Graphics with raycastTarget off, or under a CanvasGroup that does not block raycasts, are skipped.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{

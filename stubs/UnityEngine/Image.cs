@@ -11,23 +11,12 @@ namespace UnityEngine.UI
 			Filled = 3
 		}
 
-		public enum FillMethod
-		{
-			Horizontal = 0,
-			Vertical = 1,
-			Radial90 = 2,
-			Radial180 = 3,
-			Radial360 = 4
-		}
-
 		Sprite m_Sprite;
 		float m_FillAmount = 1f;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public Type type { get; set; } = Type.Simple;
-		public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-		public bool preserveAspect { get; set; }
 
 		public float pixelsPerUnit { get { return m_Sprite != null ? m_Sprite.pixelsPerUnit / 100f : 1f; } }
 

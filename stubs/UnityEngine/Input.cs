@@ -15,24 +15,10 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
-		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_Held[button]; }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_Down[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_Up[button]; }
 
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
-
-		public static bool GetKey(KeyCode key) { return s_KeysHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
-		public static bool anyKey { get { return s_KeysHeld.Count > 0 || s_Held[0]; } }
-		public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || s_Down[0]; } }
-
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
 
 		// Set by the host for the next frame: the primary pointer (mouse button 0 and finger 0).
 		internal static void SetPointer(Vector2 position, TouchPhase phase, Vector2 delta)

@@ -32,13 +32,6 @@ namespace UnityEngine
 			return layerName != null && s_Layers.TryGetValue(layerName, out layer) ? layer : -1;
 		}
 
-		public static string LayerToName(int layer)
-		{
-			foreach (KeyValuePair<string, int> pair in s_Layers)
-				if (pair.Value == layer) return pair.Key;
-			return "";
-		}
-
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;

@@ -20,7 +20,6 @@ namespace UnityEngine.StandIn
 		internal byte[] Body;
 		internal string NetworkError;
 		internal Dictionary<string, string> Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-		internal AsyncOperation Operation;
 
 		internal WebCall(string url, string method, byte[] body, IDictionary<string, string> headers, int timeoutSeconds)
 		{
@@ -72,7 +71,6 @@ namespace UnityEngine.StandIn
 		internal void Finish()
 		{
 			Done = true;
-			Operation?.Complete();
 		}
 	}
 

@@ -9,9 +9,7 @@ namespace UnityEngine
 {
 	public static partial class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
@@ -137,8 +135,6 @@ namespace UnityEngine
 			if (body != null && body.gameObject != go) Messages.Send(body.gameObject, method, arg, false);
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D[] hits = RaycastAll(origin, direction, distance, layerMask);
@@ -146,7 +142,6 @@ namespace UnityEngine
 		}
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) { return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) { return RaycastAll(origin, direction, distance, DefaultRaycastLayers); }
 
 		// Hits sorted by distance; a zero direction finds the colliders at the origin.
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -169,40 +164,6 @@ namespace UnityEngine
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits.ToArray();
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point) { return OverlapPoint(point, DefaultRaycastLayers); }
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
-		{
-			Collider2D[] all = OverlapPointAll(point, layerMask);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static Collider2D[] OverlapPointAll(Vector2 point) { return OverlapPointAll(point, DefaultRaycastLayers); }
-		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask)
-		{
-			List<Collider2D> found = new List<Collider2D>();
-			foreach (Collider2D c in Queried(layerMask))
-				if (c.GetShape().Contains(point)) found.Add(c);
-			return found.ToArray();
-		}
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius) { return OverlapCircle(point, radius, DefaultRaycastLayers); }
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
-		{
-			Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) { return OverlapCircleAll(point, radius, DefaultRaycastLayers); }
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-		{
-			Shape2D circle = Shape2D.Circle(point, radius);
-			List<Collider2D> found = new List<Collider2D>();
-			foreach (Collider2D c in Queried(layerMask))
-			{
-				Vector2 p, n;
-				if (Shape2D.Overlap(circle, c.GetShape(), out p, out n)) found.Add(c);
-			}
-			return found.ToArray();
 		}
 
 		static IEnumerable<Collider2D> Queried(int layerMask)

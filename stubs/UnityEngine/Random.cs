@@ -5,10 +5,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Random = new System.Random(0);
 
-		public static void InitState(int seed) { s_Random = new System.Random(seed); }
-
-		public static float value { get { return (float)s_Random.NextDouble(); } }
-
 		// Both ends included, as in Unity.
 		public static float Range(float min, float max) { return min + (max - min) * (float)(s_Random.Next(0, 16777217) / 16777216.0); }
 
@@ -18,16 +14,6 @@ namespace UnityEngine
 			if (max == min) return min;
 			if (max < min) return s_Random.Next(max + 1, min + 1);
 			return s_Random.Next(min, max);
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float angle = value * Mathf.PI * 2f;
-				float r = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
-			}
 		}
 	}
 }

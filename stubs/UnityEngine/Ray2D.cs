@@ -10,7 +10,5 @@ namespace UnityEngine
 
 		public Vector2 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector2 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-		public Vector2 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 	}
 }

@@ -5,12 +5,8 @@ namespace UnityEngine
 {
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-
 		Vector2 _sizeDelta = new Vector2(100f, 100f);
 
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
 		public Vector2 sizeDelta { get { return _sizeDelta; } set { _sizeDelta = value; hasChanged = true; } }
@@ -20,7 +16,6 @@ namespace UnityEngine
 			get { return new Vector2(_localPosition.x, _localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, _localPosition.z); }
 		}
-		public Vector3 anchoredPosition3D { get { return _localPosition; } set { localPosition = value; } }
 
 		public Rect rect { get { return new Rect(-pivot.x * _sizeDelta.x, -pivot.y * _sizeDelta.y, _sizeDelta.x, _sizeDelta.y); } }
 
@@ -43,13 +38,6 @@ namespace UnityEngine
 				sizeDelta = value - min;
 				anchoredPosition = min + Vector2.Scale(_sizeDelta, pivot);
 			}
-		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 s = _sizeDelta;
-			s[(int)axis] = size;
-			sizeDelta = s;
 		}
 
 		// bottom-left, top-left, top-right, bottom-right in world space

@@ -8,13 +8,6 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public string sortingLayerName { get; set; } = "Default";
-		public int sortingOrder { get; set; }
-
-		public Material sharedMaterial
-		{
-			get { return m_Material; }
-			set { m_Material = value; m_Instance = null; }
-		}
 
 		// Its own copy of the shared material, made on first use, as in Unity.
 		public Material material
@@ -30,15 +23,11 @@ namespace UnityEngine
 			}
 			set { m_Material = value; m_Instance = value; }
 		}
-
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
-		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
 	}
 
 	public sealed class MeshRenderer : Renderer

@@ -93,26 +93,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			string p = (path ?? "").Replace('\\', '/').Trim('/');
-			string dir = Path.Combine(Root, p);
-			if (!Directory.Exists(dir)) return new Object[0];
-			return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
-				.Select(n => Load(p.Length == 0 ? n : p + "/" + n, systemTypeInstance)).Where(o => o != null).ToArray();
-		}
-
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			ResourceRequest r = new ResourceRequest { m_Asset = Load(path, type) };
-			r.Complete();
-			return r;
-		}
-
 		// every object, loaded assets and inactive scene objects included
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
@@ -120,26 +100,7 @@ namespace UnityEngine
 				.SelectMany(o => o is GameObject g ? World.Subtree(g).SelectMany(x => new Object[] { x }.Concat(x._components)) : new[] { o });
 			return World.Typed(World.FindObjects(type, true).Concat(assets.Where(type.IsInstanceOfType)).Distinct(), type);
 		}
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			AsyncOperation op = new AsyncOperation();
-			op.Complete();
-			return op;
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
-			foreach (var k in s_Cache.Where(p => ReferenceEquals(p.Value, assetToUnload)).Select(p => p.Key).ToArray()) s_Cache.Remove(k);
-		}
 
 		internal static void ClearCache() { s_Cache.Clear(); }
-	}
-
-	public class ResourceRequest : AsyncOperation
-	{
-		internal Object m_Asset;
-		public Object asset { get { return m_Asset; } }
 	}
 }

@@ -13,20 +13,11 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-		public static int sceneCount { get { return 1; } }
-		public static int sceneCountInBuildSettings { get { return Host.s_SceneNames.Count; } }
-
 		public static Scene GetActiveScene() { return s_Active; }
 
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadSceneAsync(sceneBuildIndex); }
 
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(Host.s_SceneNames.IndexOf(sceneName), sceneName); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, "#" + sceneBuildIndex); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(sceneBuildIndex); }
 
 		static AsyncOperation LoadSceneAsync(int index, string label)
 		{
@@ -82,17 +73,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return m_Name; } }
 		public int buildIndex { get { return m_BuildIndex; } }
-		public string path { get { return m_Name == null ? null : "Assets/Scenes/" + m_Name + ".unity"; } }
-		public bool isLoaded { get { return m_Name != null; } }
-		public bool IsValid() { return m_Name != null; }
-
-		public GameObject[] GetRootGameObjects()
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (Transform t in World.RootOrder())
-				if (!t._gameObject._keep) list.Add(t._gameObject);
-			return list.ToArray();
-		}
 
 		public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_BuildIndex == rhs.m_BuildIndex && lhs.m_Name == rhs.m_Name; }
 		public static bool operator !=(Scene lhs, Scene rhs) { return !(lhs == rhs); }

@@ -124,11 +124,6 @@ namespace UnityEngine.StandIn
 				if (ReferenceEquals(co._owner, owner) && co._routine == routine) Finish(co);
 		}
 
-		internal static void Stop(MonoBehaviour owner, Coroutine routine)
-		{
-			if (routine != null && ReferenceEquals(routine._owner, owner)) Finish(routine);
-		}
-
 		internal static void Stop(MonoBehaviour owner, string methodName)
 		{
 			foreach (Coroutine co in s_Running.ToArray())
@@ -150,11 +145,6 @@ namespace UnityEngine.StandIn
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_Invokes.RemoveAll(i => ReferenceEquals(i.Owner, owner) && (method == null || i.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Exists(i => ReferenceEquals(i.Owner, owner) && (method == null || i.Method == method));
 		}
 
 		internal static void RunInvokes()

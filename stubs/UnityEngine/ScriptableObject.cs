@@ -9,12 +9,6 @@ namespace UnityEngine
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 
-		public static ScriptableObject CreateInstance(string className)
-		{
-			Type t = TypeFinder.Find(className, typeof(ScriptableObject));
-			return t == null ? null : CreateInstance(t);
-		}
-
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject so = Create(type);

@@ -20,8 +20,6 @@ namespace UnityEngine.UI
 		Vector2 m_Velocity;
 		bool m_Dragging;
 
-		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-
 		RectTransform viewRect { get { return viewport != null ? viewport : transform as RectTransform; } }
 
 		// Size of the content beyond the viewport on each axis (0 when it fits).
@@ -73,8 +71,6 @@ namespace UnityEngine.UI
 			content.anchoredPosition = pos;
 			onValueChanged.Invoke(normalizedPosition);
 		}
-
-		public void StopMovement() { m_Velocity = Vector2.zero; }
 
 		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { m_Velocity = Vector2.zero; }
 

@@ -7,8 +7,5 @@ namespace UnityEngine
 		internal int m_Height;
 
 		protected Texture() { }
-
-		public virtual int width { get { return m_Width; } set { m_Width = value; } }
-		public virtual int height { get { return m_Height; } set { m_Height = value; } }
 	}
 }

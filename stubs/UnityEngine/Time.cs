@@ -12,14 +12,9 @@ namespace UnityEngine
 		static float s_TimeScale = 1f;
 
 		public static float time { get { return s_Time; } }
-		public static float unscaledTime { get { return s_Unscaled; } }
 		public static float deltaTime { get { return FrameSeconds * s_TimeScale; } }
-		public static float unscaledDeltaTime { get { return FrameSeconds; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = FrameSeconds;
-		public static float fixedTime { get { return s_Time; } }
 		public static float realtimeSinceStartup { get { return s_Unscaled; } }
-		public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float timeScale
 		{

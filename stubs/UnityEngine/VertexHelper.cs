@@ -9,16 +9,11 @@ namespace UnityEngine.UI
 		readonly List<UIVertex> m_Vertices = new List<UIVertex>();
 		readonly List<int> m_Indices = new List<int>();
 
-		public int currentVertCount { get { return m_Vertices.Count; } }
-		public int currentIndexCount { get { return m_Indices.Count; } }
-
 		public void Clear()
 		{
 			m_Vertices.Clear();
 			m_Indices.Clear();
 		}
-
-		public void AddVert(UIVertex v) { m_Vertices.Add(v); }
 
 		public void AddTriangle(int idx0, int idx1, int idx2)
 		{

@@ -13,8 +13,6 @@ namespace UnityEngine
 		readonly string m_Url;
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_Url = url;
@@ -24,8 +22,6 @@ namespace UnityEngine
 		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Call.Done; } }
 		public float progress { get { return m_Call.Done ? 1f : 0f; } }
-		public float uploadProgress { get { return m_Call.Done ? 1f : 0f; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 
 		public string error
 		{
@@ -58,10 +54,5 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return !m_Call.Done; } }
 
 		public void Dispose() { }
-
-		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public static string EscapeURL(string s, Encoding e) { return WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
-		public static string UnEscapeURL(string s, Encoding e) { return WebUtility.UrlDecode(s); }
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine.StandIn
 		static readonly List<Transform> s_Roots = new List<Transform>();
 		static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
 
-		internal static IEnumerable<GameObject> SceneObjects() { return s_Objects.ToArray(); }
-
 		internal static List<Transform> RootOrder() { return s_Roots; }
 
 		// Every scene object in hierarchy order: roots in sibling order, each followed by its children depth first.
