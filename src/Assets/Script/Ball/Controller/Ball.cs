@@ -44,11 +44,6 @@ public class Ball : BaseUnit
 		get { return _state; }
 	}
 
-	public int SpinType
-	{
-		get { return _spinType; }
-	}
-
 	public int passiveSkillIndex
 	{
 		get { return MonsterInfo.Ball_Data.passive_skill_id; }
