@@ -35,7 +35,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void STS_WWW_fetches_and_a_request_that_never_started_counts_as_timed_out()
+	public void STS_WWW_fetches_and_times_out_on_a_server_that_never_answers()
 	{
 		using var game = new GameFixture();
 		STS.WWW www = new STS.WWW(game.ServerUrl + "bundle/bundle_list.json");
@@ -44,11 +44,14 @@ public class LibraryTests
 		Assert.Null(www.error);
 		Assert.Equal(File.ReadAllText(Path.Combine(game.ServerData, "bundle", "bundle_list.json")), www.text);
 
-		STS.WWW never = new STS.WWW((WWW)null);
-		Assert.False(never.keepWaiting);
+		var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		silent.Start();
+		STS.WWW never = new STS.WWW("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + "/bundle/bundle_list.json");
+		Assert.False(game.WaitFor(() => !never.keepWaiting, 29f));
+		Assert.True(game.WaitFor(() => !never.keepWaiting, 2f));
 		Assert.True(never.isTimeOut);
 		Assert.Equal("Request time out.", never.error);
-		Assert.Null(never.text);
+		silent.Stop();
 	}
 
 	[Fact]

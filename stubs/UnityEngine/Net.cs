@@ -1,4 +1,4 @@
-// Stand-in for Unity's native web transport (UnityEngine.dll): real HTTP through HttpClient; a request started in one frame is finished (done or failed) by the next frame's coroutine phase, so runs repeat.
+// Stand-in for Unity's native web transport (UnityEngine.dll): real HTTP through HttpClient; the next frame's coroutine phase waits a while for a request started before it (so runs on this machine repeat), and a request still unanswered then is polled each frame until it is done or times out.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,7 @@ namespace UnityEngine.StandIn
 		Task m_Task;
 		CancellationTokenSource m_Cancel;
 		internal bool Done;
+		internal bool Waited;
 		internal long Status;
 		internal string StatusLine;
 		internal byte[] Body;
@@ -80,23 +81,19 @@ namespace UnityEngine.StandIn
 
 		internal static void Add(WebCall call) { lock (s_Pending) s_Pending.Add(call); }
 
-		// Before the coroutine phase: every request started earlier completes now.
+		// Before the coroutine phase: a request started earlier is waited for once (up to 5 s), then only polled.
 		internal static void Settle()
 		{
 			WebCall[] calls;
-			lock (s_Pending)
-			{
-				calls = s_Pending.ToArray();
-				s_Pending.Clear();
-			}
+			lock (s_Pending) calls = s_Pending.ToArray();
 			foreach (WebCall c in calls)
 			{
-				if (!c.Wait(100000))
+				if (!c.Wait(c.Waited ? 0 : 5000))
 				{
-					c.Abort();
-					c.Wait(5000);
-					c.NetworkError = c.NetworkError ?? "Request timeout";
+					c.Waited = true;
+					continue;
 				}
+				lock (s_Pending) s_Pending.Remove(c);
 				c.Finish();
 			}
 		}
