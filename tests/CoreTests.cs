@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using SimpleJSON;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 // The core classes every screen calls: the user data from the login answer, tables, locale and the wallet check
@@ -11,12 +10,6 @@ public class CoreTests
 	static string ServerData(string packet, [System.Runtime.CompilerServices.CallerFilePath] string here = "")
 	{
 		return File.ReadAllText(Path.Combine(Path.GetDirectoryName(here), "..", "stubs", "GameServer", "data", packet + ".json"));
-	}
-
-	// a new game process: the plain singletons start empty
-	internal static void Fresh<T>() where T : class, new()
-	{
-		typeof(Singletone<T>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 	}
 
 	static void Load_Locale(LOCALE_DATA type, int id, string text)
@@ -36,7 +29,7 @@ public class CoreTests
 	[Fact]
 	public void Login_answer_fills_the_user_data()
 	{
-		Host.Reset();
+		using var game = new GameFixture(false);
 		getLoginPage login = null;
 		Receive("getLoginPage", ServerData("getLoginPage"), obj => login = obj[0] as getLoginPage);
 
@@ -66,7 +59,7 @@ public class CoreTests
 	[Fact]
 	public void Locale_answers_in_the_chosen_language_and_empty_for_a_missing_id()
 	{
-		Fresh<LocaleDataManager>();
+		using var game = new GameFixture(false);
 		var sheet = new locale_data_sheet { Type = LOCALE_DATA.dial_locale, IsIntId = true };
 		sheet.List.Add(new locale_data_Item(true, JSON.Parse("{\"id\":\"99001\",\"kor_locale\":\"ko\",\"eng_locale\":\"en\",\"jpn_locale\":\"ja\"}")));
 		Singletone<LocaleDataManager>.Instance.Set_LocaleTable(sheet);
@@ -81,8 +74,7 @@ public class CoreTests
 	[Fact]
 	public void Cost_check_refuses_a_cost_above_the_wallet()
 	{
-		Host.Reset();
-		Fresh<LocaleDataManager>();
+		using var game = new GameFixture(false);
 		Load_Locale(LOCALE_DATA.dial_locale, (int)LOCALE_INDEX.lick_msg, "not enough {0}");
 		Load_Locale(LOCALE_DATA.cost_type_locale, (int)COST_TYPE.COIN, "coins");
 		UserDataManager.Coin.Value = 100;
