@@ -82,7 +82,6 @@ namespace UnityEngine.SceneManagement
 
 	public enum LoadSceneMode
 	{
-		Single = 0,
-		Additive = 1
+		Single = 0
 	}
 }
