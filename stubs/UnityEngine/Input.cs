@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input (UnityEngine.dll): mouse, touches and keys as set by the host's touch/drag/key commands; "Down"/"Up" last one frame.
+// Stand-in for Unity's Input (UnityEngine.dll): the mouse and keys as set by the host's touch/drag/key commands; "Down"/"Up" last one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,13 +6,9 @@ namespace UnityEngine
 	public class Input
 	{
 		internal static Vector3 s_MousePosition;
-		static readonly bool[] s_Held = new bool[3];
 		static readonly bool[] s_Down = new bool[3];
 		static readonly bool[] s_Up = new bool[3];
-		static Touch[] s_Touches = new Touch[0];
-		static readonly HashSet<KeyCode> s_KeysHeld = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_Down[button]; }
@@ -20,55 +16,31 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 
-		// Set by the host for the next frame: the primary pointer (mouse button 0 and finger 0).
+		// Set by the host for the next frame: the primary pointer (mouse button 0).
 		internal static void SetPointer(Vector2 position, TouchPhase phase, Vector2 delta)
 		{
 			s_MousePosition = new Vector3(position.x, position.y, 0f);
 			s_Down[0] = phase == TouchPhase.Began;
 			s_Up[0] = phase == TouchPhase.Ended;
-			s_Held[0] = phase != TouchPhase.Ended;
-			s_Touches = new[] { new Touch { fingerId = 0, position = position, rawPosition = position, deltaPosition = delta, deltaTime = Time.deltaTime, tapCount = 1, phase = phase } };
 		}
 
 		internal static void SetKey(KeyCode key, bool down)
 		{
-			if (down) { s_KeysHeld.Add(key); s_KeysDown.Add(key); }
-			else { s_KeysHeld.Remove(key); s_KeysUp.Add(key); }
+			if (down) s_KeysDown.Add(key);
 		}
 
-		// After each frame: one-frame flags end; a lifted finger is gone.
+		// After each frame: one-frame flags end.
 		internal static void EndFrame()
 		{
 			for (int i = 0; i < 3; i++) { s_Down[i] = false; s_Up[i] = false; }
 			s_KeysDown.Clear();
-			s_KeysUp.Clear();
-			if (s_Touches.Length > 0 && s_Touches[0].phase == TouchPhase.Ended) s_Touches = new Touch[0];
-			else if (s_Touches.Length > 0)
-			{
-				s_Touches[0].phase = TouchPhase.Stationary;
-				s_Touches[0].deltaPosition = Vector2.zero;
-			}
 		}
 
 		internal static void Reset()
 		{
 			EndFrame();
-			for (int i = 0; i < 3; i++) s_Held[i] = false;
-			s_Touches = new Touch[0];
-			s_KeysHeld.Clear();
 			s_MousePosition = Vector3.zero;
 		}
-	}
-
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public enum TouchPhase
