@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator (UnityEngine.dll): holds its parameters and the state last played (there is no state machine:
 // SetBool/SetTrigger change only the parameters). A state counts as finished (normalizedTime 1) one frame after it starts.
 // The StateMachineBehaviours (serialized m_Behaviours) get OnStateExit/OnStateEnter when Play changes the state.
+// Enabled, it plays the controller's first clip (its default state); a clip's events are sent (SendMessage) to the object when its state finishes.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -21,6 +22,7 @@ namespace UnityEngine
 		string m_State = "";
 		int m_StartFrame = Time.frameCount;
 		float m_StartTime;
+		bool m_EventsSent;
 
 		public float speed { get; set; } = 1f;
 
@@ -57,6 +59,7 @@ namespace UnityEngine
 			m_State = stateName;
 			m_StartFrame = Time.frameCount;
 			m_StartTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+			m_EventsSent = false;
 			if (old != stateName) ChangeState(old);
 		}
 
@@ -79,6 +82,21 @@ namespace UnityEngine
 				return;
 			}
 			Play(name, layer, normalizedTime);
+		}
+
+		void OnEnable()
+		{
+			AnimationClip[] clips = runtimeAnimatorController.animationClips;
+			if (clips.Length > 0 && clips[0] != null) Play(clips[0].name);
+		}
+
+		void Update()
+		{
+			AnimationClip clip = ClipOf(m_State);
+			if (m_EventsSent || clip == null || speed == 0f || Time.frameCount <= m_StartFrame) return;
+			m_EventsSent = true;
+			foreach (AnimationEvent e in clip.events)
+				if (e != null) gameObject.SendMessage(e.functionName);
 		}
 
 		void ChangeState(string old)

@@ -11,7 +11,7 @@
 // a nested view (a new child object; the field gets its GameObject, Transform or the component of the field's type, added when missing);
 // {"ref": "child/path"} (an object of this view, the path taken from the view's root; "" is the root);
 // {"prefab": "resource path"} (a loaded prefab or asset, not placed in the scene); an object of field values for a [Serializable] class
-// or struct; or an array of these for arrays and List<T>.
+// or struct, or for an engine asset written in place (an Animator's m_Controller with its m_AnimationClips); or an array of these for arrays and List<T>.
 // After building, each public or [SerializeField] field declared in the game's types whose type is GameObject, Transform or an engine
 // component and that is still null gets a blank child named after the field carrying that component (see FillBlanks).
 using System;
@@ -232,7 +232,7 @@ namespace UnityEngine.StandIn
 					GameObject child = Build(v, owner.transform, ctx, "GameObject");
 					return t => FromObject(child, t, true);
 				}
-				if (!typeof(Object).IsAssignableFrom(expected))
+				if (!IsSceneType(expected))
 				{
 					List<KeyValuePair<MemberInfo, Func<Type, object>>> members = new List<KeyValuePair<MemberInfo, Func<Type, object>>>();
 					foreach (JsonProperty p in v.EnumerateObject())
@@ -243,7 +243,8 @@ namespace UnityEngine.StandIn
 					}
 					return t =>
 					{
-						object o = t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+						object o = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+							? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 						foreach (var p in members) Set(o, p.Key, p.Value(MemberType(p.Key)), ctx);
 						return o;
 					};
