@@ -174,7 +174,7 @@ public class StageMapController : MonoBehaviour
             return;
         }
 
-        Util.Invoke(onFinishShowCutScene);
+        SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp("prefab_ui_ingame_cutscene", new object[] { bossStageBallId }, (popupId, value) => Util.Invoke(onFinishShowCutScene));
     }
 
     private void OnClearWave()
