@@ -3,8 +3,6 @@ namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
-		protected readonly EventSystem m_EventSystem;
-
-		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 }

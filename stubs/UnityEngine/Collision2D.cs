@@ -4,8 +4,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		internal Collider2D m_Collider;
-		internal Collider2D m_OtherCollider;
-		internal Vector2 m_RelativeVelocity;
 		internal ContactPoint2D[] m_Contacts;
 
 		public Collider2D collider { get { return m_Collider; } }

@@ -18,9 +18,6 @@ namespace UnityEngine
 				if (!c.bounds.IntersectRay(ray, out d) || d > maxDistance) continue;
 				RaycastHit hit = new RaycastHit();
 				hit.m_Collider = c;
-				hit.m_Point = ray.GetPoint(d);
-				hit.m_Normal = -ray.direction;
-				hit.m_Distance = d;
 				hits.Add(hit);
 			}
 			return hits.ToArray();

@@ -97,32 +97,18 @@ namespace UnityEngine
 				SendMessage(c.b, "OnTrigger" + phase, c.a);
 				return;
 			}
-			SendMessage(c.a, "OnCollision" + phase, MakeCollision(c.a, c.b, point, normal));
-			SendMessage(c.b, "OnCollision" + phase, MakeCollision(c.b, c.a, point, -normal));
+			SendMessage(c.a, "OnCollision" + phase, MakeCollision(c.b, point, normal));
+			SendMessage(c.b, "OnCollision" + phase, MakeCollision(c.a, point, -normal));
 		}
 
-		static Collision2D MakeCollision(Collider2D self, Collider2D other, Vector2 point, Vector2 normal)
+		static Collision2D MakeCollision(Collider2D other, Vector2 point, Vector2 normal)
 		{
-			Vector2 relative = Velocity(other) - Velocity(self);
 			Collision2D collision = new Collision2D();
 			collision.m_Collider = other;
-			collision.m_OtherCollider = self;
-			collision.m_RelativeVelocity = relative;
 			ContactPoint2D contact = new ContactPoint2D();
-			contact.m_Point = point;
 			contact.m_Normal = normal;
-			contact.m_RelativeVelocity = relative;
-			contact.m_Collider = other;
-			contact.m_OtherCollider = self;
 			collision.m_Contacts = point == Vector2.zero && normal == Vector2.zero ? new ContactPoint2D[0] : new[] { contact };
 			return collision;
-		}
-
-		static Vector2 Velocity(Collider2D c)
-		{
-			if (c == null) return Vector2.zero;
-			Rigidbody2D body = c.attachedRigidbody;
-			return body != null ? body.velocity : Vector2.zero;
 		}
 
 		// To every script of the collider's object, and of its Rigidbody2D's object when that is another one (disabled scripts too, as in Unity).
@@ -156,10 +142,7 @@ namespace UnityEngine
 				RaycastHit2D hit = new RaycastHit2D();
 				hit.m_Collider = c;
 				hit.m_Point = origin + dir * d;
-				hit.m_Centroid = hit.m_Point;
-				hit.m_Normal = normal;
 				hit.m_Distance = d;
-				hit.m_Fraction = float.IsInfinity(distance) || distance == 0f ? d : d / distance;
 				hits.Add(hit);
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));

@@ -4,9 +4,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
-		internal Vector3 m_Point;
-		internal Vector3 m_Normal;
-		internal float m_Distance;
 
 		public Collider collider { get { return m_Collider; } }
 	}

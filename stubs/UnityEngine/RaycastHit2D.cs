@@ -4,11 +4,8 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		internal Collider2D m_Collider;
-		internal Vector2 m_Centroid;
 		internal Vector2 m_Point;
-		internal Vector2 m_Normal;
 		internal float m_Distance;
-		internal float m_Fraction;
 
 		public Collider2D collider { get { return m_Collider; } }
 		public Vector2 point { get { return m_Point; } set { m_Point = value; } }

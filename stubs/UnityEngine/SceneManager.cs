@@ -41,7 +41,6 @@ namespace UnityEngine.SceneManagement
 			s_PendingOp = null;
 			World.DestroyRoots(false);
 			s_Active = new Scene(Host.s_SceneNames[index], index);
-			Time.s_LevelLoadTime = Time.s_Time;
 			World.BeginSceneBuild();
 			try
 			{

@@ -17,7 +17,6 @@ namespace UnityEngine.UI
 		public bool vertical = true;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
-		Vector2 m_Velocity;
 		bool m_Dragging;
 
 		RectTransform viewRect { get { return viewport != null ? viewport : transform as RectTransform; } }
@@ -72,7 +71,7 @@ namespace UnityEngine.UI
 			onValueChanged.Invoke(normalizedPosition);
 		}
 
-		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { m_Velocity = Vector2.zero; }
+		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
 
 		public virtual void OnBeginDrag(PointerEventData eventData)
 		{
@@ -84,7 +83,6 @@ namespace UnityEngine.UI
 		{
 			if (!m_Dragging || !IsActive()) return;
 			MoveBy(eventData.delta);
-			if (Time.deltaTime > 0f) m_Velocity = eventData.delta / Time.deltaTime;
 		}
 
 		public virtual void OnEndDrag(PointerEventData eventData) { m_Dragging = false; }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Texture2D (UnityEngine.dll): a texture's size and format; its pixels are not kept (nothing is drawn; a loaded placeholder is 0x0).
+// Stand-in for Unity's Texture2D (UnityEngine.dll): a texture's format; its size and pixels are not kept (nothing is drawn).
 namespace UnityEngine
 {
 	public sealed class Texture2D : Texture
@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
-			m_Width = width;
-			m_Height = height;
 			this.format = format;
 		}
 

@@ -7,7 +7,6 @@ namespace UnityEngine
 
 		internal static float s_Time;
 		internal static float s_Unscaled;
-		internal static float s_LevelLoadTime;
 		internal static int s_FrameCount;
 		static float s_TimeScale = 1f;
 
@@ -33,7 +32,6 @@ namespace UnityEngine
 		{
 			s_Time = 0f;
 			s_Unscaled = 0f;
-			s_LevelLoadTime = 0f;
 			s_FrameCount = 0;
 			s_TimeScale = 1f;
 			fixedDeltaTime = FrameSeconds;
