@@ -220,4 +220,61 @@ public class BattleTests
 		game.Require(() => monsters.Any(m => m.Hp < m.MaxHp), 5, "a monster hit by the skill");
 		game.Require(() => !Game.pauseGame, 5, "the game going on");
 	}
+
+	// stage 2, the second of the zone's list (its item's selection as a tap): wave 11, then zone boss 2002 (a homing shot,
+	// skill 32, of 400 damage every 3 s) with a monster 1002; wave 11 killed, the boss's WARNING and summons, the ball on the flipper
+	static MonsterController ToZoneBoss(GameFixture game)
+	{
+		game.BootToLobby();
+		game.Do("tap Pnl_Middle.OnClickQuestButton");
+		game.Require(() => GameFixture.Active<ZoneListItem>(), 5, "the zone list");
+		game.Do("tap ZoneListItem.OnClickZoneItem");
+		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
+		game.Do("tap ZoneListItem.OnSelectStage 2");
+		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
+		game.Do("touch 250 0");
+		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
+		game.Do("tap Quest_Select_Party.Btn_Start");
+		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && InGameManager.Instance != null, 10, "the battle");
+		WaitOnFlipper(game);
+		foreach (MonsterController monster in Game.StageMapController.CurrentWaveController.monsterList.ToArray())
+			Kill(monster);
+		game.Require(() => game.Show().Contains("Lb_Warning: WARNING"), 10, "the boss's warning");
+		Assert.Equal(MonsterType.ZoneBoss, Game.StageMapController.CurrentWaveController.WaveType);
+		MonsterController boss = Game.StageMapController.CurrentWaveController.monsterList[0];
+		Assert.Equal(2002, boss.MonsterId);
+		game.Require(() => boss.IsActive && boss.GetMonsterState() == MonsterState.Run, 10, "the boss summoned");
+		WaitOnFlipper(game);
+		return boss;
+	}
+
+	static float HpGauge(int member)
+	{
+		return GameObject.Find("Members/Member_" + member + "/HpGauge").GetComponent<UnityEngine.UI.Image>().fillAmount;
+	}
+
+	[Fact]
+	public void The_zone_boss_wave_summons_the_boss_whose_timed_shot_lowers_the_ball_HP()
+	{
+		using var game = new GameFixture();
+		MonsterController boss = ToZoneBoss(game);
+		Ball ball = CurrentBall;
+		int hp = ball.Hp;
+
+		game.Require(() => ball.Hp < hp, 6, "the boss's shot");
+		Assert.Equal(hp - 400, ball.Hp);
+		Assert.Equal((float)ball.Hp / ball.MaxHp, HpGauge(Game.CurrentBallIndex), 3);
+		Assert.True(boss.IsLive);
+	}
+
+	[Fact]
+	public void Balls_brought_down_by_the_zone_boss_open_the_continue_screen()
+	{
+		using var game = new GameFixture();
+		ToZoneBoss(game);
+
+		game.Require(() => GameFixture.Active<ContinueUi>(), 90, "the continue screen");
+		Assert.All(Game.BallControllers, b => Assert.False(b.Ball.IsLive));
+		Assert.Equal(0f, HpGauge(0));
+	}
 }
