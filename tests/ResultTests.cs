@@ -2,13 +2,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J25-J26: pause, continue, game over and the stage result, from a battle of stage 1
+// J25-J26: pause, continue, game over, the stage cut-in and the stage result, from a battle of stage 1
 public class ResultTests
 {
 	static InGameManager Game { get { return InGameManager.Instance; } }
 
-	// lobby, quest, stage 1, the helper on top, the first deck, start; then the ball waits on the flipper
-	static void ToBattle(GameFixture game)
+	// lobby, quest, stage 1, the helper on top, the first deck, start
+	static void StartStage(GameFixture game)
 	{
 		game.BootToLobby();
 		game.Do("tap Pnl_Middle.OnClickQuestButton");
@@ -20,6 +20,12 @@ public class ResultTests
 		game.Do("touch 250 0");
 		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
 		game.Do("tap Quest_Select_Party.Btn_Start");
+	}
+
+	// the stage started; then the ball waits on the flipper
+	static void ToBattle(GameFixture game)
+	{
+		StartStage(game);
 		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && Game != null && Game.BallControllers.Count > 0
 			&& Game.CurrentBallController.IsActive && Game.CurrentBallController.Ball.State == BallState.BallPendulum, 15, "the ball on the flipper");
 	}
@@ -233,5 +239,22 @@ public class ResultTests
 
 		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
 		Assert.Contains("_stageNameLabel: 森の門", game.Show());
+	}
+
+	[Fact]
+	public void Starting_a_stage_shows_the_cut_in_of_its_boss_and_then_the_first_wave()
+	{
+		using var game = new GameFixture();
+		StartStage(game);
+
+		game.Require(() => GameFixture.Active<CutSceneViewer>(), 15, "the cut-in");
+		Transform cutIn = UnityEngine.Object.FindObjectOfType<CutSceneViewer>().transform;
+		Assert.EndsWith("ball_7699", cutIn.Find("CutScene/Character").GetComponent<UnityEngine.UI.Image>().sprite.name);
+		Assert.EndsWith("cutin_2001", cutIn.Find("CutScene/Bg").GetComponent<UnityEngine.UI.Image>().sprite.name);
+		Assert.False(Game.StageMapController.CurrentWaveController.gameObject.activeSelf);
+
+		game.Require(() => !GameFixture.Active<CutSceneViewer>() && Game.StageMapController.CurrentWaveController.gameObject.activeSelf, 2, "the first wave");
+		Assert.Equal(0, Game.StageMapController.CurrentWaveIndex);
+		game.Require(() => Game.CurrentBallController != null && Game.CurrentBallController.Ball.State == BallState.BallPendulum, 10, "the ball on the flipper");
 	}
 }
