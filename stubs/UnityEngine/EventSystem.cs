@@ -48,11 +48,6 @@ namespace UnityEngine.EventSystems
 			{
 				RaycastResult r = new RaycastResult();
 				r.gameObject = hits[i];
-				r.index = i;
-				r.depth = hits.Count - i;
-				r.screenPosition = p;
-				r.worldPosition = p;
-				r.worldNormal = Vector3.back;
 				raycastResults.Add(r);
 			}
 		}

@@ -6,10 +6,5 @@ namespace UnityEngine.EventSystems
 		GameObject m_GameObject;
 
 		public GameObject gameObject { get { return m_GameObject; } set { m_GameObject = value; } }
-		public float index;
-		public int depth;
-		public Vector3 worldPosition;
-		public Vector3 worldNormal;
-		public Vector2 screenPosition;
 	}
 }

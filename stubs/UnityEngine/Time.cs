@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return FrameSeconds * s_TimeScale; } }
-		public static float fixedDeltaTime { get; set; } = FrameSeconds;
 		public static float realtimeSinceStartup { get { return s_Unscaled; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float timeScale
@@ -34,7 +33,6 @@ namespace UnityEngine
 			s_Unscaled = 0f;
 			s_FrameCount = 0;
 			s_TimeScale = 1f;
-			fixedDeltaTime = FrameSeconds;
 		}
 	}
 }
