@@ -11,16 +11,7 @@ public class BattleTests
 	// lobby, quest, stage 1, the helper on top, the first deck (balls 101, 102, 103), start; then the ball waits on the flipper
 	static void ToBattle(GameFixture game)
 	{
-		game.BootToLobby();
-		game.Do("tap Pnl_Middle.OnClickQuestButton");
-		game.Require(() => GameFixture.Active<StageListItem>() || GameFixture.Active<ZoneListItem>(), 5, "the zone list");
-		game.Do("tap ZoneListItem.OnClickZoneItem");
-		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
-		game.Do("tap StageListItem.OnClickStageItem");
-		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
-		game.Do("touch 250 0");
-		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
-		game.Do("tap Quest_Select_Party.Btn_Start");
+		game.StartStage();
 		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && InGameManager.Instance != null, 10, "the battle");
 		WaitOnFlipper(game);
 	}
@@ -60,16 +51,7 @@ public class BattleTests
 	public void The_stage_shows_its_name_and_first_wave_and_a_drag_on_the_flipper_shoots_the_ball_into_the_bumper()
 	{
 		using var game = new GameFixture();
-		game.BootToLobby();
-		game.Do("tap Pnl_Middle.OnClickQuestButton");
-		game.Require(() => GameFixture.Active<ZoneListItem>(), 5, "the zone list");
-		game.Do("tap ZoneListItem.OnClickZoneItem");
-		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
-		game.Do("tap StageListItem.OnClickStageItem");
-		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
-		game.Do("touch 250 0");
-		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
-		game.Do("tap Quest_Select_Party.Btn_Start");
+		game.StartStage();
 		game.Require(() => game.Show().Contains("Lb_StageName: 森の門"), 10, "the stage name");
 		game.Require(() => game.Show().Contains("Lb_Wave: WAVE 1"), 10, "the first wave");
 		WaitOnFlipper(game);
@@ -225,16 +207,7 @@ public class BattleTests
 	// skill 32, of 400 damage every 3 s) with a monster 1002; wave 11 killed, the boss's WARNING and summons, the ball on the flipper
 	static MonsterController ToZoneBoss(GameFixture game)
 	{
-		game.BootToLobby();
-		game.Do("tap Pnl_Middle.OnClickQuestButton");
-		game.Require(() => GameFixture.Active<ZoneListItem>(), 5, "the zone list");
-		game.Do("tap ZoneListItem.OnClickZoneItem");
-		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
-		game.Do("tap ZoneListItem.OnSelectStage 2");
-		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
-		game.Do("touch 250 0");
-		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
-		game.Do("tap Quest_Select_Party.Btn_Start");
+		game.StartStage("tap ZoneListItem.OnSelectStage 2");
 		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && InGameManager.Instance != null, 10, "the battle");
 		WaitOnFlipper(game);
 		foreach (MonsterController monster in Game.StageMapController.CurrentWaveController.monsterList.ToArray())

@@ -126,6 +126,21 @@ public sealed class GameFixture : IDisposable
 		while (Active<Popup_Daily_Reward>()) Do("tap Popup_Daily_Reward.OnClickConfirmButton");
 	}
 
+	// lobby, quest, the zone's stages, a stage, the helper on top, the first deck, start
+	public void StartStage(string chooseStage = "tap StageListItem.OnClickStageItem")
+	{
+		BootToLobby();
+		Do("tap Pnl_Middle.OnClickQuestButton");
+		Require(() => Active<ZoneListItem>(), 5, "the zone list");
+		Do("tap ZoneListItem.OnClickZoneItem");
+		Require(() => Active<StageListItem>(), 5, "the stages");
+		Do(chooseStage);
+		Require(() => Active<Item_Helper>(), 10, "the helpers");
+		Do("touch 250 0");
+		Require(() => Active<Item_QuestParty>(), 10, "the decks");
+		Do("tap Quest_Select_Party.Btn_Start");
+	}
+
 	public string Do(string line)
 	{
 		return Host.Command(line);

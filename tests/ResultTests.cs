@@ -7,25 +7,10 @@ public class ResultTests
 {
 	static InGameManager Game { get { return InGameManager.Instance; } }
 
-	// lobby, quest, stage 1, the helper on top, the first deck, start
-	static void StartStage(GameFixture game)
-	{
-		game.BootToLobby();
-		game.Do("tap Pnl_Middle.OnClickQuestButton");
-		game.Require(() => GameFixture.Active<ZoneListItem>(), 5, "the zone list");
-		game.Do("tap ZoneListItem.OnClickZoneItem");
-		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
-		game.Do("tap StageListItem.OnClickStageItem");
-		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
-		game.Do("touch 250 0");
-		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
-		game.Do("tap Quest_Select_Party.Btn_Start");
-	}
-
 	// the stage started; then the ball waits on the flipper
 	static void ToBattle(GameFixture game)
 	{
-		StartStage(game);
+		game.StartStage();
 		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && Game != null && Game.BallControllers.Count > 0
 			&& Game.CurrentBallController.IsActive && Game.CurrentBallController.Ball.State == BallState.BallPendulum, 15, "the ball on the flipper");
 	}
@@ -245,7 +230,7 @@ public class ResultTests
 	public void Starting_a_stage_shows_the_cut_in_of_its_boss_and_then_the_first_wave()
 	{
 		using var game = new GameFixture();
-		StartStage(game);
+		game.StartStage();
 
 		game.Require(() => GameFixture.Active<CutSceneViewer>(), 15, "the cut-in");
 		Transform cutIn = UnityEngine.Object.FindObjectOfType<CutSceneViewer>().transform;
