@@ -1,5 +1,6 @@
 // Stand-in for Unity's AudioClip and AudioSource (UnityEngine.dll): a clip's length, and a source that holds its state
-// (no sound): it plays until the clip's length has passed in game time, and at least until the next frame.
+// (no sound): it plays until the clip's length has passed in game time, and at least until the next frame. Play and Stop print
+// a line ("[Audio] play BGM <clip>", a looping source being the music, else "effect"), as the web view prints its pages.
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -33,11 +34,16 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			Debug.Log("[Audio] play " + (loop ? "BGM " : "effect ") + (clip != null ? clip.name : "(no clip)"));
 			m_Playing = true;
 			m_StartTime = Time.time;
 			m_StartFrame = Time.frameCount;
 		}
 
-		public void Stop() { m_Playing = false; }
+		public void Stop()
+		{
+			if (isPlaying) Debug.Log("[Audio] stop " + (loop ? "BGM " : "effect ") + clip.name);
+			m_Playing = false;
+		}
 	}
 }

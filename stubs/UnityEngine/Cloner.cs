@@ -115,7 +115,14 @@ namespace UnityEngine.StandIn
 			}
 			Type t = v.GetType();
 			if (v is string || (t.IsValueType && (t.IsPrimitive || t.IsEnum || !t.IsDefined(typeof(SerializableAttribute), false)))) return v;
-			if (depth > 8 || v is Delegate || v is UnityEngine.Events.UnityEventBase) return Skip;
+			// an event keeps its persistent calls (their targets remapped), not the listeners added in code
+			if (v is UnityEngine.Events.UnityEventBase ev)
+			{
+				UnityEngine.Events.UnityEventBase ne = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(t, true);
+				ne.m_PersistentCalls = (List<UnityEngine.Events.PersistentCall>)CopyValue(ev.m_PersistentCalls, map, depth + 1);
+				return ne;
+			}
+			if (depth > 8 || v is Delegate) return Skip;
 			if (v is Array a)
 			{
 				Array na = Array.CreateInstance(t.GetElementType(), a.Length);

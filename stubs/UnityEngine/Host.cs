@@ -68,6 +68,7 @@ namespace UnityEngine.StandIn
 			Phase("LateUpdate");
 			Scheduler.ResumeEndOfFrame();
 			World.RunPendingDestroys();
+			LayoutGroup.Pass();
 			SceneManager.RunPendingLoad();
 			Input.EndFrame();
 			Time.Advance();
@@ -141,6 +142,7 @@ namespace UnityEngine.StandIn
 			{
 				case "tap": Tap(words); return false;
 				case "click": Click(rest); return false;
+				case "push": Push(words); return false;
 				case "type": TypeText(words.Length > 1 ? words[1] : "", words.Length > 2 ? rest.Substring(rest.IndexOf(words[2], words[1].Length, StringComparison.Ordinal)) : ""); return false;
 				case "touch":
 					Drag(Point(words, 1), Point(words, 1), 0, words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : 0f);
@@ -215,11 +217,43 @@ namespace UnityEngine.StandIn
 			return found;
 		}
 
-		static void Click(string name)
+		// click Name [n]: the n-th active object called Name in hierarchy order (without n, the top-most with a usable button),
+		// clicked as a pointer click: its Button's onClick, else its pointer-click handler (or its parent's)
+		static void Click(string rest)
 		{
-			Button b = Topmost<Button>(name, x => x.isActiveAndEnabled && x.IsInteractable());
-			if (b == null) { Console.Out.WriteLine("No active button " + name); return; }
-			b.Press();
+			string[] words = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			int n = 0;
+			string name = rest.Trim();
+			if (words.Length > 1 && int.TryParse(words[words.Length - 1], out n)) name = rest.Substring(0, rest.LastIndexOf(words[words.Length - 1], StringComparison.Ordinal)).Trim();
+			GameObject target;
+			if (n > 0) target = World.HierarchyOrder().Where(x => x.name == name && x.activeInHierarchy).ElementAtOrDefault(n - 1);
+			else
+			{
+				Button b = Topmost<Button>(name, x => x.isActiveAndEnabled && x.IsInteractable());
+				target = b != null ? b.gameObject : World.HierarchyOrder().LastOrDefault(x => x.name == name && x.activeInHierarchy && Pointer.Handler<IPointerClickHandler>(x) != null);
+			}
+			if (target == null) { Console.Out.WriteLine("No active " + (n > 0 ? "object " + name + " " + n : "button " + name)); return; }
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = target.transform.position, pressPosition = target.transform.position };
+			Pointer.Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+		}
+
+		// push register <id> / push key=value ...: what the device's push plug-in does, a message to the NotificationManager object
+		static void Push(string[] words)
+		{
+			GameObject manager = GameObject.Find("NotificationManager");
+			if (manager == null) { Console.Out.WriteLine("No NotificationManager"); return; }
+			if (words.Length == 3 && words[1] == "register")
+			{
+				manager.SendMessage("OnRegistrationSuccess", words[2]);
+				return;
+			}
+			Dictionary<string, object> data = new Dictionary<string, object>();
+			foreach (string pair in words.Skip(1))
+			{
+				int eq = pair.IndexOf('=');
+				if (eq > 0) data[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+			}
+			manager.SendMessage("OnNotificationReceived", data);
 		}
 
 		static void TypeText(string name, string text)

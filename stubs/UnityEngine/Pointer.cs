@@ -10,6 +10,7 @@ namespace UnityEngine.StandIn
 		// The point is compared with the world corners of each RectTransform (screen point = world point).
 		internal static GameObject Hit(Vector2 point)
 		{
+			LayoutGroup.Pass();
 			GameObject hit = null;
 			Vector3[] corners = new Vector3[4];
 			foreach (GameObject go in World.HierarchyOrder())

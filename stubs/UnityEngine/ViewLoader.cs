@@ -10,7 +10,9 @@
 // [x, y(, z(, w))] numbers for Vector2/3/4, Quaternion (Euler angles or x,y,z,w), Color (r,g,b(,a)), Rect; "#RRGGBB(AA)" for a Color;
 // a nested view (a new child object; the field gets its GameObject, Transform or the component of the field's type, added when missing);
 // {"ref": "child/path"} (an object of this view, the path taken from the view's root; "" is the root);
-// {"prefab": "resource path"} (a loaded prefab or asset, not placed in the scene); an object of field values for a [Serializable] class
+// {"prefab": "resource path"} (a loaded prefab or asset, not placed in the scene); for an event (a Button's onClick, a Toggle's
+// onValueChanged, an InputField's m_OnEndEdit...), its persistent calls: [{"target": {"ref": "path"}, "method": "Name", "argument": 1}];
+// an object of field values for a [Serializable] class
 // or struct, or for an engine asset written in place (an Animator's m_Controller with its m_AnimationClips); or an array of these for arrays and List<T>.
 // After building, each public or [SerializeField] field declared in the game's types whose type is GameObject, Transform or an engine
 // component and that is still null gets a blank child named after the field carrying that component (see FillBlanks).
@@ -196,6 +198,17 @@ namespace UnityEngine.StandIn
 		static Func<Type, object> Prepare(JsonElement v, Type expected, GameObject owner, Context ctx)
 		{
 			JsonElement inner;
+			// an event's persistent calls: [{"target": {"ref": ...}, "method": "...", "argument": ...}, ...]
+			if (v.ValueKind == JsonValueKind.Array && typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(expected))
+			{
+				Func<Type, object> calls = Prepare(v, typeof(List<UnityEngine.Events.PersistentCall>), owner, ctx);
+				return t =>
+				{
+					UnityEngine.Events.UnityEventBase e = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(t, true);
+					e.m_PersistentCalls = (List<UnityEngine.Events.PersistentCall>)calls(typeof(List<UnityEngine.Events.PersistentCall>));
+					return e;
+				};
+			}
 			if (v.ValueKind == JsonValueKind.Array && ElementType(expected) != null)
 			{
 				Type et = ElementType(expected);
