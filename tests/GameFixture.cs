@@ -136,7 +136,7 @@ public sealed class GameFixture : IDisposable
 		Require(() => Active<StageListItem>(), 5, "the stages");
 		Do(chooseStage);
 		Require(() => Active<Item_Helper>(), 10, "the helpers");
-		Do("touch 250 0");
+		Do("touch 500 765");
 		Require(() => Active<Item_QuestParty>(), 10, "the decks");
 		Do("tap Quest_Select_Party.Btn_Start");
 	}

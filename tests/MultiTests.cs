@@ -21,7 +21,7 @@ public class MultiTests
 		game.Require(() => GameFixture.Active<MultiBossStageListItem>(), 5, "the boss's stages");
 		game.Do("tap MultiBossStageListItem.OnClickItem");
 		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
-		game.Do("touch 250 0");
+		game.Do("touch 500 765");
 		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
 		game.Do("tap Quest_Select_Party.Btn_Start");
 		game.Require(() => GameFixture.Active<MultiWaitRoom>(), 10, "the wait room");

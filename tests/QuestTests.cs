@@ -20,11 +20,11 @@ public class QuestTests
 		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
 	}
 
-	// the helper is chosen by a touch on its row (the rows overlap here, the last one is on top: Bob, 10003)
+	// the helper is chosen by a touch on its row (the list stacks them from the top: Alice, 10002, then Bob, 10003)
 	static void ToParty(GameFixture game)
 	{
 		ToHelpers(game);
-		game.Do("touch 250 0");
+		game.Do("touch 500 765");
 		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
 	}
 
@@ -116,6 +116,39 @@ public class QuestTests
 		Assert.Contains("_stageNameLabel: 森の門", screen);
 		Assert.Contains("prefab_ui_item_quest_helper_10002/Friend_ID: Alice", screen);
 		Assert.Contains("prefab_ui_item_quest_helper_10003/Friend_ID: Bob", screen);
+	}
+
+	[Fact]
+	public void Touching_the_second_helpers_row_chooses_that_helper()
+	{
+		using var game = new GameFixture();
+		ToHelpers(game);
+
+		game.Do("touch 500 765");
+
+		game.Require(() => GameFixture.Active<Item_QuestParty>(), 10, "the decks");
+		Assert.Equal("getFriendInfoPage findType=2 friendIdx=10003", game.Request("getFriendInfoPage"));
+	}
+
+	// the views' buttons call their screens' handlers: the quest menu's with its index, a row's on the row clicked
+	[Fact]
+	public void Quest_buttons_clicked_by_name_run_their_screens_handlers_with_the_views_arguments()
+	{
+		using var game = new GameFixture();
+		game.BootToLobby();
+		game.Do("tap GameSceneController.SetState prefab_ui_quest");
+
+		game.Do("click Btn_Event");
+		game.Require(() => GameFixture.Active<Event_ZoneListItem>(), 5, "the event zones");
+		game.Do("click Btn_Back");
+		game.Do("click Btn_Single");
+		game.Require(() => GameFixture.Active<ZoneListItem>(), 5, "the zone list");
+		game.Do("click prefab_ui_item_ZoneList(Clone)");
+		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
+		game.Do("click prefab_ui_item_StageList(Clone) 2");
+
+		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
+		Assert.Contains("Item_Stage_Info/_stageNameLabel: 深い森", game.Show());
 	}
 
 	[Fact]
