@@ -35,9 +35,9 @@ public class MultiTests
 		game.Require(() => GameFixture.Active<MultiFriendListItem>(), 10, "the friends");
 		Assert.Contains("Nickname: Alice", game.Show());
 
-		// Alice, the first listed, waits on a room server (state 4)
-		game.Do("tap MultiFriendListItem.OnClickInvite");
-		Assert.Equal("sendPushPage message=Tester send_user_id=10002", game.Request("sendPushPage"));
+		// Bob, the second listed, waits on a room server (state 4)
+		game.Do("touch 570 755");
+		Assert.Equal("sendPushPage message=Tester send_user_id=10003", game.Request("sendPushPage"));
 		game.Require(() => !GameFixture.Active<MultiFriendList>(), 5, "the friend list closed");
 	}
 }

@@ -144,6 +144,9 @@ public class ShopTests : System.IDisposable
 		game.Do("tap Shop_Menu.Btn_Menu 3");
 		game.Do("tap Shop_Menu.Btn_Menu 2");
 		Assert.False(GameFixture.Active<Popup_Check_Age>());
+		// the charge-limit button asks again
+		game.Do("touch 590 190");
+		Assert.True(GameFixture.Active<Popup_Check_Age>());
 	}
 
 	[Fact]
@@ -153,12 +156,13 @@ public class ShopTests : System.IDisposable
 		ToShop(game, 2);
 		game.Require(() => GameFixture.Active<Item_Shop_Item>(), 5, "the products");
 
-		game.Do("tap Item_Shop_Item.Btn_Buy");
-		Assert.Contains("ゴールデンボール5個を購入しますか？", game.Show());
+		// the second product, 30 and 5 bonus
+		game.Do("touch 600 750");
+		Assert.Contains("35 ゴールデンボールを購入しますか？", game.Show());
 		game.Do("tap YesNoPopUp.OnClickYesButton");
 
 		game.Require(() => game.Show().Contains("決済が完了しませんでした。"), 5, "the failure");
-		Assert.Equal("pid=bumper.goldenball.5", game.Request("requestBillingPage").Substring("requestBillingPage ".Length));
+		Assert.Equal("pid=bumper.goldenball.30", game.Request("requestBillingPage").Substring("requestBillingPage ".Length));
 		Assert.Null(game.Request("checkBillingPage"));
 		Assert.Equal(25, UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value);
 	}
@@ -204,16 +208,17 @@ public class ShopTests : System.IDisposable
 		ToShop(game, 3);
 		Assert.Contains("prefab_ui_item_shop(Clone)/lb_Name: パワーポーション", game.Show());
 
-		game.Do("tap Item_Shop_Item.Btn_Buy");
+		// the third item
+		game.Do("touch 600 620");
 		Assert.Contains("パワーポーションを購入しますか？", game.Show());
 		game.Do("tap YesNoPopUp.OnClickYesButton");
 
 		game.Require(() => game.Show().Contains("パワーポーションを手に入れました。"), 5, "the purchase");
-		Assert.Equal("buy_item_id=701", game.Request("buyStorePage").Substring("buyStorePage ".Length));
+		Assert.Equal("buy_item_id=703", game.Request("buyStorePage").Substring("buyStorePage ".Length));
 		Assert.Equal(3, UserDataManager.UseItemInfos.GetData(10, 601));
 
 		game.Do("tap ConfirmPopUp.OnClickConfirmButton");
-		game.Do("tap Shop_SystenButton_List.OpenAccountSettlement");
+		game.Do("click Btn_AccountSettlement");
 		game.Require(() => GameFixture.Active<Popup_Shop_Info>(), 5, "the legal text");
 		Assert.Contains("Content/lb_Text: ", game.Show());
 	}

@@ -49,8 +49,8 @@ public class SocialTests : System.IDisposable
 		Assert.Contains("friend_10002/Friend_Nickname: Alice", game.Show());
 		Assert.Contains("friend_10003/Friend_Level: Rank.3", game.Show());
 
-		// a touch on a row (the rows overlap here, the last one is on top: Bob) opens the friend's profile
-		game.Do("touch 250 0");
+		// a touch on a row (the second: Bob) opens the friend's profile
+		game.Do("touch 450 705");
 		game.Require(() => GameFixture.Active<Friend_MyProfile>(), 5, "the friend's profile");
 		Assert.Equal("getFriendInfoPage findType=2 friendIdx=10003", game.Request("getFriendInfoPage"));
 		Assert.Contains("Title: フレンドのプロフィール", game.Show());
@@ -59,12 +59,19 @@ public class SocialTests : System.IDisposable
 		game.Require(() => GameFixture.Active<Item_Friend>(), 5, "the friend list");
 
 		// a long press on a leader icon shows the leader ball
-		game.Do("touch -240 0 1");
+		game.Do("touch 100 705 1");
 		game.Require(() => GameFixture.Active<Character_PopUp>(), 5, "the leader ball");
 		Assert.Contains("Lb_Title: ウンディーネ", game.Show());
 		game.Do("tap Character_PopUp.OnClickConfirmButton");
 
-		game.Do("tap Friend_List.Btn_All_Present");
+		// a row's gift button sends to that friend
+		game.Do("touch 620 740");
+		game.Do("tap YesNoPopUp.OnClickYesButton");
+		game.Require(() => GameFixture.Active<ConfirmPopUp>(), 5, "the gift notice");
+		Assert.Equal("sendGiftPage friend_idx=10003", game.Request("sendGiftPage"));
+		while (GameFixture.Active<ConfirmPopUp>()) game.Do("tap ConfirmPopUp.OnClickConfirmButton");
+
+		game.Do("click Btn_All_Present");
 		Assert.Contains("ギフトを送りますか？（モンピン+", game.Show());
 		game.Do("tap YesNoPopUp.OnClickYesButton");
 		game.Require(() => game.Show().Contains("すべてのフレンドにギフトを送りました。"), 5, "the gift notice");
@@ -112,7 +119,6 @@ public class SocialTests : System.IDisposable
 		Assert.False(search.gameObject.activeSelf);
 
 		game.Do("type _idInputField 10.002,");
-		game.Do("tap Friend_Search.OnEndInputId");
 		Assert.True(search.gameObject.activeSelf);
 		game.Do("tap Friend_Search.OnClickSearchButton");
 		game.Require(() => GameFixture.Active<Popup_Friend_Request>(), 5, "the request popup");
@@ -141,7 +147,6 @@ public class SocialTests : System.IDisposable
 
 		game.Do("tap Friend_MyProfile.OnClickEditCommentButton");
 		game.Do("type commentInputField Let us play");
-		game.Do("tap Friend_MyProfile.OnEndEditComment");
 		game.Require(() => game.Show().Contains("Comment: Let us play"), 5, "the new comment");
 		Assert.Equal("setCommentPage comment=Let us play", game.Request("setCommentPage"));
 
@@ -168,7 +173,6 @@ public class SocialTests : System.IDisposable
 
 		game.Do("tap Friend_MyProfile.OnClickEditCommentButton");
 		game.Do("type commentInputField <b>hi</b>");
-		game.Do("tap Friend_MyProfile.OnEndEditComment");
 
 		Assert.Contains("この文字は使えません。", game.Show());
 		Assert.Contains("Comment: Hello!", game.Show());
@@ -264,15 +268,21 @@ public class SocialTests : System.IDisposable
 		Assert.Contains("item_achivement_904/Text_achivement_name: 今週 ステージをプレイする", week);
 		Assert.DoesNotContain("item_achivement_901", week);
 
-		game.Do("tap Achivement_Main.Btn_Tap 0");
+		// the second row's reward button: the weekly mission 904
+		Assert.Equal(25, UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value);
+		game.Do("touch 610 750");
+		game.Require(() => GameFixture.Active<ConfirmPopUp>(), 5, "the reward notice");
+		Assert.Equal("getRewardAchievementPage type=3 id=904 week_id=1", game.Request("getRewardAchievementPage"));
+		game.Do("tap ConfirmPopUp.OnClickConfirmButton");
+
+		game.Do("click Btn_Base");
 		Assert.Contains("item_achivement_901/Text_achivement_name: ステージを1回クリアする", game.Show());
 		Assert.DoesNotContain("item_achivement_903", game.Show());
 
-		Assert.Equal(25, UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value);
 		game.Do("tap Item_Achivement.Btn_Get_Reward");
 		game.Require(() => game.Show().Contains("ミッション報酬を受け取りました。"), 5, "the reward notice");
 		Assert.Equal("getRewardAchievementPage type=1 id=901 week_id=0", game.Request("getRewardAchievementPage"));
-		Assert.Equal(26, UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value);
+		Assert.Equal(27, UserDataManager.GoldenBall.Value + UserDataManager.GiftGoldenBall.Value);
 	}
 
 	[Fact]

@@ -164,6 +164,11 @@ public class Item_Friend : BaseItemFrame
 		if ( Btn_DeleteEvent != null )
 			Btn_DeleteEvent(this);
 	}
+	public void Btn_Present()
+	{
+		if ( Btn_PresentEvent != null )
+			Btn_PresentEvent(this);
+	}
 
     private void OnClickConfirm(int popupId, System.Object value)
     {
