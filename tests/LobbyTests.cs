@@ -5,7 +5,8 @@ using Xunit;
 // J08, J10, J12, J13, J47: the terms declined, a notice's detail, the lobby's header, footer, back key and stamina, the main menu's
 // popups, and the UI framework's popup stack, back stack and loading curtain; then the nickname's checks before joinUserPage.
 // (J08's join, J09's title, J10's list and J11's login bonus are in BootTests.)
-// Screen points of the views: the terms' consent toggle at (360, 300); the notice rows at (360, 640), the last one on top.
+// Screen points of the views: the terms' consent toggle at (360, 300); the notice rows from the top at (360, 760) and (360, 650);
+// the lead ball at (360, 820); the tips' page at (360, 700).
 public class LobbyTests
 {
 	static GameFixture Lobby()
@@ -53,7 +54,7 @@ public class LobbyTests
 		game.Do("tap Pnl_Title.OnClickTitle");
 		game.Require(() => GameFixture.Active<Popup_Notice>(), 10, "the notice list");
 
-		game.Do("touch 360 640");
+		game.Do("touch 360 650");
 
 		game.Require(() => GameFixture.Active<Main_Webview>(), 10, "the notice's page");
 		Assert.Equal("requestInformationDetailPage infoId=1 country_code=JP", game.Request("requestInformationDetailPage"));
@@ -90,6 +91,17 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void J12_the_lead_ball_swiped_away_shows_the_next_ball_of_the_party()
+	{
+		using var game = Lobby();
+		Assert.Contains("prefab_ui_lobby_middle(Clone)/_ballNameLebel: クァール", game.Show());
+
+		game.Do("drag 500 820 100 820");
+
+		Assert.Contains("prefab_ui_lobby_middle(Clone)/_ballNameLebel: ウンディーネ", game.Show());
+	}
+
+	[Fact]
 	public void J12_stamina_recharges_a_point_after_five_minutes_of_game_time()
 	{
 		using var game = Lobby();
@@ -121,8 +133,10 @@ public class LobbyTests
 
 			game.Do("tap MenuPopUp.OnClickTipButton");
 			Assert.Contains("prefab_ui_dlg_tips(Clone)/lb_count: 1/4", game.Show());
-			game.Do("tap Drag_Module.Move_Right");
+			game.Do("drag 600 700 200 700");
 			Assert.Contains("prefab_ui_dlg_tips(Clone)/lb_count: 2/4", game.Show());
+			game.Do("drag 200 700 600 700");
+			Assert.Contains("prefab_ui_dlg_tips(Clone)/lb_count: 1/4", game.Show());
 			game.Do("tap Popup_Tips.OnClickConfirmButton");
 
 			game.Do("tap MenuPopUp.OnClickBuyInfoButton");
