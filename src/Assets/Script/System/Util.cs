@@ -412,9 +412,10 @@ public static class Util
         label.text = count > 99 ? "99+" : count.ToString();
     }
 
+    // joined: the device keeps the native session it joined in as its UUID, the one id the server and the device share then
     public static void Set_UUID()
     {
-        UserDataManager.UUID = Guid.NewGuid().ToString();
+        UserDataManager.UUID = UserDataManager.nativeSessionId;
         PlayerPrefs.SetString(KEY_UUID, UserDataManager.UUID);
         PlayerPrefs.Save();
     }
