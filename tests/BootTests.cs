@@ -27,7 +27,7 @@ public class BootTests
 		Assert.Contains("通信エラー", game.Show());
 
 		game.StartServer();
-		game.Do("tap Dlg_Awake_Popup.OnClickRetryButton");
+		game.Do("click Btn_Retry");
 
 		Assert.False(GameFixture.Active<Dlg_Awake_Popup>());
 		game.Require(() => SceneManager.GetActiveScene().name == "GameScene", 30, "GameScene");
@@ -45,7 +45,7 @@ public class BootTests
 		game.Require(() => GameFixture.Active<YesNoPopUp>(), 10, "the update dialog");
 		Assert.Contains("新しいバージョンがあります", game.Show());
 
-		game.Do("tap YesNoPopUp.OnClickNoButton");
+		game.Do("click Btn_No");
 		game.Require(() => SceneManager.GetActiveScene().name == "GameScene", 30, "GameScene");
 	}
 
@@ -67,7 +67,7 @@ public class BootTests
 		using var game = new GameFixture();
 		game.BootToTitle();
 
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("click Btn_Title");
 
 		game.Require(() => GameFixture.Active<Popup_Notice>(), 10, "the notice list");
 		string lobby = game.Show();
@@ -87,28 +87,26 @@ public class BootTests
 		game.BootToTitle();
 		game.Answer("getTotalLobbyCallPage", "{\"retcode\":\"-4\"}");
 
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("click Btn_Title");
 
 		game.Require(() => GameFixture.Active<ConfirmPopUp>(), 10, "the server check popup");
 		Assert.Contains("サーバーメンテナンス中です", game.Show());
 	}
 
 	[Fact]
-	public void An_unknown_user_gets_the_nickname_popup_and_joins()
+	public void A_new_user_joins_with_a_nickname_and_the_next_start_logs_in_as_that_user()
 	{
 		using var game = new GameFixture();
-		game.Answer("getLoginPage", "{\"retcode\":\"-1\"}");
-
-		game.Boot();
-		game.Require(() => GameFixture.Active<Popup_Agree>(), 60, "the terms");
-		game.Do("touch 360 300");
-		game.Do("tap Popup_Agree.OnClickYesButton");
-		game.Require(() => GameFixture.Active<Popup_Nickname>(), 10, "the nickname popup");
+		game.BootToNickname();
 
 		game.Do("type InputField_Nickname Hero");
-		game.Do("tap Popup_Nickname.Btn_Join");
+		game.Do("click Btn_Join");
 
 		game.Require(() => GameFixture.Active<Pnl_Title>(), 10, "the title");
 		Assert.False(GameFixture.Active<Popup_Nickname>());
+
+		game.Restart();
+		game.Require(() => GameFixture.Active<Pnl_Title>(), 60, "the title");
+		Assert.Equal("Hero", UserDataManager.Name.Value);
 	}
 }

@@ -104,23 +104,40 @@ public sealed class GameFixture : IDisposable
 		Host.Frame();
 	}
 
-	// boot, accept the terms on a first start (tick the box, agree), and wait for the title
-	public void BootToTitle()
+	// the program started again, on the same player data and server
+	public void Restart()
+	{
+		Host.Reset();
+		ResetSingletones();
+		Boot();
+	}
+
+	// a first start: the terms agreed (the tick box, then agree); the server stand-in answers a login without a uuid
+	// with EMPTY_USER, which opens the nickname popup
+	public void BootToNickname()
 	{
 		Boot();
-		Require(() => Active<Popup_Agree>() || Active<Pnl_Title>(), 60, "the terms or the title");
-		if (Active<Popup_Agree>()) {
-			Do("touch 360 300");
-			Do("tap Popup_Agree.OnClickYesButton");
-		}
-		Require(() => Active<Pnl_Title>(), 30, "the title");
+		Require(() => Active<Popup_Agree>(), 60, "the terms");
+		Do("touch 360 300");
+		Do("touch 500 150");
+		Require(() => Active<Popup_Nickname>(), 10, "the nickname popup");
+	}
+
+	// boot as a returning player (terms agreed, a uuid the server stand-in does not know: it answers the data set's user)
+	// and wait for the title
+	public void BootToTitle()
+	{
+		PlayerPrefs.SetInt("provision_check", 1);
+		PlayerPrefs.SetString("UUID", "returning-player");
+		Boot();
+		Require(() => Active<Pnl_Title>(), 60, "the title");
 	}
 
 	// the title tapped: the lobby, with the notices and the login bonus it opens on top closed
 	public void BootToLobby()
 	{
 		BootToTitle();
-		Do("tap Pnl_Title.OnClickTitle");
+		Do("click Btn_Title");
 		Require(() => Active<Pnl_Middle>(), 30, "the lobby");
 		if (Active<Popup_Notice>()) Do("tap Popup_Notice.OnClickConfirmButton");
 		while (Active<Popup_Daily_Reward>()) Do("tap Popup_Daily_Reward.OnClickConfirmButton");

@@ -15,19 +15,6 @@ public class LobbyTests
 		return game;
 	}
 
-	// a first start whose login answers "unknown user": the terms agreed, the nickname popup open
-	static GameFixture NewUser()
-	{
-		GameFixture game = new GameFixture();
-		game.Answer("getLoginPage", "{\"retcode\":\"-1\"}");
-		game.Boot();
-		game.Require(() => GameFixture.Active<Popup_Agree>(), 60, "the terms");
-		game.Do("touch 360 300");
-		game.Do("tap Popup_Agree.OnClickYesButton");
-		game.Require(() => GameFixture.Active<Popup_Nickname>(), 10, "the nickname popup");
-		return game;
-	}
-
 	[Fact]
 	public void J08_declining_the_terms_asks_to_quit_and_no_returns_to_them()
 	{
@@ -36,9 +23,9 @@ public class LobbyTests
 		game.Require(() => GameFixture.Active<Popup_Agree>(), 60, "the terms");
 		Assert.Contains("prefab_ui_dlg_Agree(Clone)/_titleLabel: 利用規約", game.Show());
 
-		game.Do("tap Popup_Agree.OnClickNoButton");
+		game.Do("click NoButton");
 		Assert.Contains("prefab_ui_dlg_yes_no(Clone)/_commentLabel: 利用規約に同意してください。", game.Show());
-		game.Do("tap YesNoPopUp.OnClickNoButton");
+		game.Do("click Btn_No");
 
 		Assert.DoesNotContain("prefab_ui_dlg_yes_no", game.Show());
 		Assert.True(GameFixture.Active<Popup_Agree>());
@@ -50,7 +37,7 @@ public class LobbyTests
 	{
 		using var game = new GameFixture();
 		game.BootToTitle();
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("click Btn_Title");
 		game.Require(() => GameFixture.Active<Popup_Notice>(), 10, "the notice list");
 
 		game.Do("touch 360 640");
@@ -132,7 +119,7 @@ public class LobbyTests
 			// the terms to read only: no decline, no consent box
 			game.Do("tap MenuPopUp.OnClickOrdinanceButton");
 			Popup_Agree terms = UnityEngine.Object.FindObjectOfType<Popup_Agree>();
-			Assert.False(terms.transform.Find("NoButton").gameObject.activeSelf);
+			Assert.False(terms.transform.Find("Buttons/NoButton").gameObject.activeSelf);
 			game.Do("tap Popup_Agree.OnClickYesButton");
 			Assert.False(GameFixture.Active<Popup_Agree>());
 			Assert.True(GameFixture.Active<MenuPopUp>());
@@ -194,14 +181,19 @@ public class LobbyTests
 	[Fact]
 	public void A_nickname_empty_or_with_a_forbidden_character_is_refused_before_any_packet()
 	{
-		using var game = NewUser();
+		using var game = new GameFixture();
+		game.BootToNickname();
 
-		game.Do("tap Popup_Nickname.Btn_Join");
+		game.Do("click Btn_Join");
 		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: この名前は使えません。", game.Show());
-		game.Do("tap ConfirmPopUp.OnClickConfirmButton");
+		game.Do("click Btn_Confirm");
 		game.Do("type InputField_Nickname Hero<b>");
-		game.Do("tap Popup_Nickname.Btn_Join");
-		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel", game.Show());
+		game.Do("click Btn_Join");
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: この名前は使えません。", game.Show());
+		game.Do("click Btn_Confirm");
+		game.Do("type InputField_Nickname Hero678901234");
+		game.Do("click Btn_Join");
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: 名前が長すぎます。", game.Show());
 
 		Assert.True(GameFixture.Active<Popup_Nickname>());
 		Assert.Null(game.Request("joinUserPage"));

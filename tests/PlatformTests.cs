@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
@@ -24,26 +23,15 @@ public class PlatformTests
 		Assert.False(level.completed);
 	}
 
-	// the push plug-in calls NotificationManager back by message, as UnitySendMessage does
-	static void Device(string method, object value)
-	{
-		GameObject.Find("NotificationManager").SendMessage(method, value);
-	}
-
 	[Fact]
 	public void The_push_registration_id_is_sent_when_a_new_user_joins()
 	{
 		using var game = new GameFixture();
-		game.Answer("getLoginPage", "{\"retcode\":\"-1\"}");
-		game.Boot();
-		game.Require(() => GameFixture.Active<Popup_Agree>(), 60, "the terms");
+		game.BootToNickname();
 
-		Device("OnRegistrationSuccess", "APA91-test-registration");
-		game.Do("touch 360 300");
-		game.Do("tap Popup_Agree.OnClickYesButton");
-		game.Require(() => GameFixture.Active<Popup_Nickname>(), 10, "the nickname popup");
+		game.Do("push register APA91-test-registration");
 		game.Do("type InputField_Nickname Hero");
-		game.Do("tap Popup_Nickname.Btn_Join");
+		game.Do("click Btn_Join");
 
 		Assert.Contains("pushID=APA91-test-registration", game.Request("joinUserPage"));
 	}
@@ -54,13 +42,12 @@ public class PlatformTests
 		using var game = new GameFixture();
 		game.BootToTitle();
 
-		Device("OnNotificationReceived", new Dictionary<string, object> {
-			{ "server_ip", "127.0.0.1" }, { "server_port", "9000" }, { "room_key", "room-7" }, { "stage_id", "101" }, { "message", "Alice" } });
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("push server_ip=127.0.0.1 server_port=9000 room_key=room-7 stage_id=101 message=Alice");
+		game.Do("click Btn_Title");
 		game.Require(() => GameFixture.Active<YesNoPopUp>(), 10, "the invite question");
 		Assert.Contains("Invite Alice", game.Show());
 
-		game.Do("tap YesNoPopUp.OnClickYesButton");
+		game.Do("click Btn_Yes");
 		game.Require(() => GameFixture.Active<Item_Helper>(), 10, "the helpers");
 		Assert.Equal(QuestType.Multi_Friend, ((UiQuestInfo)UnityEngine.Object.FindObjectOfType<Quest_Helper>().Push()).Type);
 		Assert.Null(game.Request("requestInformationPage"));
@@ -84,7 +71,7 @@ public class PlatformTests
 		game.BootToTitle();
 		Assert.True(Playing("Sound/bgm_title"));
 
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("click Btn_Title");
 		game.Require(() => GameFixture.Active<Pnl_Middle>(), 30, "the lobby");
 		Assert.True(Playing("Sound/bgm_home"));
 		Assert.False(Playing("Sound/bgm_title"));

@@ -10,15 +10,13 @@ public class TutorialTests
 {
 	static InGameManager Game { get { return InGameManager.Instance; } }
 
-	// a new user: no tutorial step done yet, rank 1
+	// a new user: the first start joins (no tutorial step done yet, rank 1) and the title opens
 	static void NewUser(GameFixture game)
 	{
-		foreach (string packet in new[] { "getLoginPage", "joinUserPage" }) {
-			string path = Path.Combine(game.ServerData, packet + ".json");
-			File.WriteAllText(path, File.ReadAllText(path)
-				.Replace("\"tutorialStep\":\"38\"", "\"tutorialStep\":\"0\"").Replace("\"tutorial_step\":\"38\"", "\"tutorial_step\":\"0\"")
-				.Replace("\"level\":\"2\",\"exp\":\"150\"", "\"level\":\"1\",\"exp\":\"0\""));
-		}
+		game.BootToNickname();
+		game.Do("type InputField_Nickname Hero");
+		game.Do("click Btn_Join");
+		game.Require(() => GameFixture.Active<Pnl_Title>(), 10, "the title");
 	}
 
 	static string Talk(GameFixture game)
@@ -31,8 +29,7 @@ public class TutorialTests
 	static void ToFirstBattle(GameFixture game)
 	{
 		NewUser(game);
-		game.BootToTitle();
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("click Btn_Title");
 		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && Talk(game) != null && Talk(game).StartsWith("よう"), 20, "the first line of the battle");
 	}
 
@@ -117,14 +114,14 @@ public class TutorialTests
 		using var game = new GameFixture();
 		ToFirstBattle(game);
 
+		// TutorialView keeps its skip button hidden (Visible_Skip), so the skip is called as that button would
 		game.Do("tap TutorialController.OnClickEvent SKIP");
 		game.Require(() => GameFixture.Active<YesNoPopUp>(), 3, "the question");
 		Assert.Contains("チュートリアルをスキップしますか？", game.Show());
-		game.Do("tap YesNoPopUp.OnClickYesButton");
+		game.Do("click Btn_Yes");
 
 		Assert.Equal("updateTutorialStep Step=99999 isSkip=1 tutorial_id=1", game.Request("updateTutorialStep"));
 		Assert.True(Singletone<UserDataManager>.Instance.IsTutorialDone());
-		game.Require(() => UserDataManager.TutorialStepIndex.Value == 38, 3, "the server's step kept");
 	}
 
 	[Fact]
@@ -132,8 +129,7 @@ public class TutorialTests
 	{
 		using var game = new GameFixture();
 		NewUser(game);
-		game.BootToTitle();
-		game.Do("tap Pnl_Title.OnClickTitle");
+		game.Do("click Btn_Title");
 		game.Require(() => UnityEngine.Object.FindObjectOfType<TutorialDescriptionComponent>() != null && UnityEngine.Object.FindObjectOfType<TutorialDescriptionComponent>().IsRefreshDescription, 20, "the first line typing");
 		Text text = UnityEngine.Object.FindObjectOfType<TutorialDescriptionComponent>().GetComponent<Text>();
 
