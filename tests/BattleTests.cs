@@ -96,7 +96,7 @@ public class BattleTests
 	public void A_hit_deals_the_attack_less_defence_times_the_elemental_and_critical_factors()
 	{
 		using var game = new GameFixture();
-		// no chance of a critical by luck: only a weak-point hit is critical
+		// no chance of a critical by luck
 		Edit(game, "\"ball_critical_chance\":\"5\"", "\"ball_critical_chance\":\"0\"");
 		Edit(game, "\"ball_critical_chance\":\"10\"", "\"ball_critical_chance\":\"0\"");
 		Edit(game, "\"ball_critical_chance\":\"15\"", "\"ball_critical_chance\":\"0\"");
@@ -109,12 +109,6 @@ public class BattleTests
 		int attack = Game.CurrentBallController.MonsterInfo.att.Value;
 		fire.TriggerEnter2D(ballCollider);
 		Assert.Equal(fire.MaxHp - Mathf.RoundToInt(attack * 100f / 105f), fire.Hp);
-
-		// a weak-point hit is critical: damage_factor critical (ball 2.0)
-		int hp = fire.Hp;
-		CurrentBall.WeakPointTarget = fire;
-		fire.TriggerEnter2D(ballCollider);
-		Assert.Equal(hp - Mathf.RoundToInt(attack * 100f / 105f * 2.0f), fire.Hp);
 
 		// the water ball (the second member's button changes balls) on the fire monster: elemental_advantage (ball 1.5)
 		game.Do("tap InGameUi.OnClickMemberButton 1");
@@ -219,6 +213,38 @@ public class BattleTests
 		game.Require(() => boss.IsActive && boss.GetMonsterState() == MonsterState.Run, 10, "the boss summoned");
 		WaitOnFlipper(game);
 		return boss;
+	}
+
+	[Fact]
+	public void A_ball_through_the_boss_weak_point_then_into_the_boss_deals_a_weak_point_hit_and_the_point_returns_after_the_cool_time()
+	{
+		using var game = new GameFixture();
+		MonsterController boss = ToZoneBoss(game);
+		Assert.Single(Weakpoints(game));
+		Damage hit = null;
+		boss.OnDamageEvent += (unit, damage) => hit = hit ?? damage;
+		int attack = Game.CurrentBallController.MonsterInfo.att.Value;
+
+		// the ball at rest in the flipper's middle, a drag a little to the left: through the weak point below the boss, into the boss
+		game.Do("wait 3");
+		game.Do("drag 360 300 320 600");
+		game.Require(() => hit != null, 3, "the ball's hit on the boss");
+		Assert.True(hit.IsWeakPoint && hit.IsCritical);
+		// critical: damage_factor critical (ball 2.0) on the attack less the boss's defence (20)
+		Assert.Equal(Mathf.RoundToInt(attack * 100f / 120f * 2.0f), hit.Value);
+		Assert.Contains("prefab_eff_ui_sniping(Clone)/Lb_Sniping: SNIPING!", game.Show());
+
+		// the point ends (ani_weakpoint_die calls Finish) and shows again after the cool time, 5 s
+		game.Require(() => Weakpoints(game).Length == 0, 1, "the weak point's end");
+		game.Do("wait 4.5");
+		Assert.Empty(Weakpoints(game));
+		game.Require(() => Weakpoints(game).Length == 1, 1, "the weak point again");
+		Assert.Contains("monster_2002(Clone)/prefab_eff_weakpoint(Clone)/Lb_Weakpoint: WEAK POINT", game.Show());
+	}
+
+	static string[] Weakpoints(GameFixture game)
+	{
+		return game.Show().Split('\n').Where(line => line.Contains("Lb_Weakpoint")).ToArray();
 	}
 
 	static float HpGauge(int member)

@@ -8,9 +8,13 @@ public class MonsterController : BaseUnit
 {
 	private const string MONSTER_PREFAB_PATH = "Prefab/Monster/{0}.prefab";
 	private const string HP_GAUGE_PARAMETER = "Hp";
+	private const string WEAKPOINT_PREFAB_PATH = "Prefab/Effect/prefab_eff_weakpoint.prefab";
 
 	[SerializeField]
 	private MonsterEffectList _effectList = new MonsterEffectList();
+	// where a boss shows its weak point (local positions; none: no weak point)
+	[SerializeField]
+	private Vector3[] _weakpointPositions = new Vector3[0];
 
 	protected int mCurrentSkillID;
 	protected int mCreateIndex;
@@ -25,6 +29,7 @@ public class MonsterController : BaseUnit
 	private Animator _hpGauge;
 	private MonsterStatus _monsterStatus;
 	private SkillCountController _skillCountController;
+	private WeakpointController _weakpoint;
 
 	public int MonsterId { get; private set; }
 	public MonsterType MonsterType { get; private set; }
@@ -182,6 +187,7 @@ public class MonsterController : BaseUnit
 	{
 		SetActive(true);
 		PlayAnimation(AnimationType.Idle);
+		ShowWeakpoint();
 		if (string.IsNullOrEmpty(effectName) || SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByWorldPosition(effectName, transform.position, onFinish) == null)
 		{
 			Util.Invoke(onFinish);
@@ -337,6 +343,7 @@ public class MonsterController : BaseUnit
 		if (isWeakPoint)
 		{
 			ball.WeakPointTarget = null;
+			HitWeakpoint();
 		}
 		Damage damage = DamageProcess(ball.gameObject, 0, false, isWeakPoint, 1f);
 
@@ -349,6 +356,36 @@ public class MonsterController : BaseUnit
 
 		Damage(damage);
 		ball.OnHitMonster(this);
+	}
+
+	// the weak point at one of the view's positions; a ball through it makes its next hit on this monster a weak-point hit
+	private void ShowWeakpoint()
+	{
+		if (_weakpointPositions.Length == 0 || !IsLive)
+		{
+			return;
+		}
+		_weakpoint = Util.SettingGameObject(transform, WEAKPOINT_PREFAB_PATH).GetComponent<WeakpointController>();
+		_weakpoint.Init(this);
+		_weakpoint.Play(_weakpointPositions[UnityEngine.Random.Range(0, _weakpointPositions.Length)]);
+	}
+
+	// the weak point shot ends, and another shows after the cool time
+	private void HitWeakpoint()
+	{
+		if (_weakpoint == null)
+		{
+			return;
+		}
+		_weakpoint.OnHitEnd();
+		_weakpoint = null;
+		StartCoroutine(DelayShowWeakpoint());
+	}
+
+	private IEnumerator DelayShowWeakpoint()
+	{
+		yield return new WaitForSeconds(StaticValues.Values.DelayCoolTimeAsWeakPoint);
+		ShowWeakpoint();
 	}
 
 	protected virtual void Update()
