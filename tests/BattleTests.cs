@@ -242,6 +242,51 @@ public class BattleTests
 		Assert.Contains("monster_2002(Clone)/prefab_eff_weakpoint(Clone)/Lb_Weakpoint: WEAK POINT", game.Show());
 	}
 
+	// stage 6 of zone 4: wave 11, then the multi-part boss Behemoth 3002 (1200 HP) whose parts 3011-3014 (300 HP each) show one at a time
+	[Fact]
+	public void A_hit_on_the_Behemoth_lowers_its_part_and_the_boss_each_part_down_brings_the_next_and_the_stage_clears_after_the_boss_bonus()
+	{
+		using var game = new GameFixture();
+		game.StartStage("tap ZoneListItem.OnSelectStage 6");
+		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && InGameManager.Instance != null, 10, "the battle");
+		WaitOnFlipper(game);
+		foreach (MonsterController monster in Game.StageMapController.CurrentWaveController.monsterList.ToArray())
+			Kill(monster);
+		game.Require(() => Game.StageMapController.CurrentWaveIndex == 1, 10, "the boss wave");
+		WaitOnFlipper(game);
+		Assert.Equal(MonsterType.MultiBoss, Game.StageMapController.CurrentWaveController.WaveType);
+		MonsterGroupController boss = (MonsterGroupController)Game.StageMapController.CurrentWaveController.monsterList[0];
+		MonsterPartController[] parts = boss.GetComponentsInChildren<MonsterPartController>(true);
+		Assert.Equal(new[] { 3011, 3012, 3013, 3014 }, parts.Select(p => p.MonsterId));
+		Assert.Equal(new[] { true, false, false, false }, parts.Select(p => p.IsActive));
+
+		// a shot straight up hits the head: the head and the boss lose the hit's damage
+		game.Do("drag 360 300 360 600");
+		game.Require(() => parts[0].Hp < parts[0].MaxHp, 3, "the head hit");
+		Assert.Equal(boss.MaxHp - (parts[0].MaxHp - parts[0].Hp), boss.Hp);
+
+		// a part brought down makes way (prefab_eff_multiboss_partmove) for the next one
+		for (int i = 0; i < 3; i++) {
+			Kill(parts[i]);
+			game.Require(() => parts[i + 1].IsActive && boss.GroupState == MonsterGroupState.IDLE, 3, "part " + parts[i + 1].MonsterId);
+			Assert.False(parts[i].IsActive);
+			Assert.Contains("prefab_eff_multiboss_partmove(Clone)", Hierarchy());
+		}
+		Assert.Equal(300, boss.Hp);
+
+		// the last part down brings the boss down: its bonus (TOUCH ME!) for 3 s, then the stage clears
+		Kill(parts[3]);
+		Assert.Equal(MonsterGroupState.GROGGY, boss.GroupState);
+		game.Require(() => game.Show().Contains("prefab_eff_behemoth_touchme(Clone)/Lb_TouchMe: TOUCH ME!"), 2, "the boss's bonus");
+		game.Do("wait 2");
+		Assert.Equal(1, Sent(game, "gameCheckPage"));
+		game.Require(() => boss.GroupState == MonsterGroupState.FINISH, 2, "the bonus's end");
+		game.Require(() => Sent(game, "gameEndPage") == 1, 10, "gameEndPage");
+		Assert.Contains("stage_id=6", game.Request("gameEndPage"));
+		Assert.Equal(2, Sent(game, "gameCheckPage"));
+		Assert.True(Game.IsFinishStage);
+	}
+
 	static string[] Weakpoints(GameFixture game)
 	{
 		return game.Show().Split('\n').Where(line => line.Contains("Lb_Weakpoint")).ToArray();

@@ -256,6 +256,7 @@ public class MonsterGroupController : MonsterController {
 
 		_partsList.Add(controller); 
 		controller.OnDamageEvent += OnDamageParts;
+		controller.OnChangeHpEvent += OnChangeHpParts;
 		controller.SetMonsterGroupContoller(this);
 	}
 
@@ -264,6 +265,21 @@ public class MonsterGroupController : MonsterController {
 			_groggyHitCount++;
 		}
 		Damage(damage, false, Vector3.zero);
+	}
+
+	private void OnChangeHpParts(BaseUnit baseUnit, int hp) {
+		if(hp <= 0 && IsLive) {
+			ReturnParts(SpawnNextParts);
+		}
+	}
+
+	public void SpawnNextParts() {
+		foreach(MonsterPartController partController in _partsList) {
+			if(partController.IsLive) {
+				SpawnParts(partController.MonsterId, 1);
+				return;
+			}
+		}
 	}
 
 	public void SpawnParts(int monsterId, int monsterState) {
@@ -304,6 +320,7 @@ public class MonsterGroupController : MonsterController {
 					ballController.Ball.Pause();
 				}
 				_currentGroupStateData.State = MonsterGroupState.FINISH;
+				InGameManager.Instance.StageMapController.CurrentWaveController.ExecuteOnClear();
 			}
 		}
 	}

@@ -184,6 +184,8 @@ public class WaveController : MonoBehaviour
 
                 // 몬스터 사망 처리
                 monsterController.Die(OnFinishDie);
+            } else if ( monsterController is MonsterGroupController ) {
+                ( (MonsterGroupController)monsterController ).AddNextGroupState( MonsterGroupState.GROGGY );
             }
         }
     }
@@ -298,6 +300,7 @@ public class WaveController : MonoBehaviour
         foreach ( MonsterController monsterController in _monsterList ) {
             if ( _waveType == MonsterType.MultiBoss && isFirst ) {
                  _bossMonsterController = monsterController;
+                _monsterGroupList.ForEach( group => group.SpawnNextParts() );
                 Util.Invoke( onFinishSpawn );
             } else if ( _waveType == MonsterType.ZoneBoss && isFirst ) {
                 _bossMonsterController = monsterController;
