@@ -96,7 +96,7 @@ public class BattleTests
 	public void A_hit_deals_the_attack_less_defence_times_the_elemental_and_critical_factors()
 	{
 		using var game = new GameFixture();
-		// no chance of a critical by luck: only a weak-point hit is critical
+		// no chance of a critical by luck
 		Edit(game, "\"ball_critical_chance\":\"5\"", "\"ball_critical_chance\":\"0\"");
 		Edit(game, "\"ball_critical_chance\":\"10\"", "\"ball_critical_chance\":\"0\"");
 		Edit(game, "\"ball_critical_chance\":\"15\"", "\"ball_critical_chance\":\"0\"");
@@ -109,12 +109,6 @@ public class BattleTests
 		int attack = Game.CurrentBallController.MonsterInfo.att.Value;
 		fire.TriggerEnter2D(ballCollider);
 		Assert.Equal(fire.MaxHp - Mathf.RoundToInt(attack * 100f / 105f), fire.Hp);
-
-		// a weak-point hit is critical: damage_factor critical (ball 2.0)
-		int hp = fire.Hp;
-		CurrentBall.WeakPointTarget = fire;
-		fire.TriggerEnter2D(ballCollider);
-		Assert.Equal(hp - Mathf.RoundToInt(attack * 100f / 105f * 2.0f), fire.Hp);
 
 		// the water ball (the second member's button changes balls) on the fire monster: elemental_advantage (ball 1.5)
 		game.Do("tap InGameUi.OnClickMemberButton 1");
@@ -219,6 +213,83 @@ public class BattleTests
 		game.Require(() => boss.IsActive && boss.GetMonsterState() == MonsterState.Run, 10, "the boss summoned");
 		WaitOnFlipper(game);
 		return boss;
+	}
+
+	[Fact]
+	public void A_ball_through_the_boss_weak_point_then_into_the_boss_deals_a_weak_point_hit_and_the_point_returns_after_the_cool_time()
+	{
+		using var game = new GameFixture();
+		MonsterController boss = ToZoneBoss(game);
+		Assert.Single(Weakpoints(game));
+		Damage hit = null;
+		boss.OnDamageEvent += (unit, damage) => hit = hit ?? damage;
+		int attack = Game.CurrentBallController.MonsterInfo.att.Value;
+
+		// the ball at rest in the flipper's middle, a drag a little to the left: through the weak point below the boss, into the boss
+		game.Do("wait 3");
+		game.Do("drag 360 300 320 600");
+		game.Require(() => hit != null, 3, "the ball's hit on the boss");
+		Assert.True(hit.IsWeakPoint && hit.IsCritical);
+		// critical: damage_factor critical (ball 2.0) on the attack less the boss's defence (20)
+		Assert.Equal(Mathf.RoundToInt(attack * 100f / 120f * 2.0f), hit.Value);
+		Assert.Contains("prefab_eff_ui_sniping(Clone)/Lb_Sniping: SNIPING!", game.Show());
+
+		// the point ends (ani_weakpoint_die calls Finish) and shows again after the cool time, 5 s
+		game.Require(() => Weakpoints(game).Length == 0, 1, "the weak point's end");
+		game.Do("wait 4.5");
+		Assert.Empty(Weakpoints(game));
+		game.Require(() => Weakpoints(game).Length == 1, 1, "the weak point again");
+		Assert.Contains("monster_2002(Clone)/prefab_eff_weakpoint(Clone)/Lb_Weakpoint: WEAK POINT", game.Show());
+	}
+
+	// stage 6 of zone 4: wave 11, then the multi-part boss Behemoth 3002 (1200 HP) whose parts 3011-3014 (300 HP each) show one at a time
+	[Fact]
+	public void A_hit_on_the_Behemoth_lowers_its_part_and_the_boss_each_part_down_brings_the_next_and_the_stage_clears_after_the_boss_bonus()
+	{
+		using var game = new GameFixture();
+		game.StartStage("tap ZoneListItem.OnSelectStage 6");
+		game.Require(() => SceneManager.GetActiveScene().name == "InGameScene" && InGameManager.Instance != null, 10, "the battle");
+		WaitOnFlipper(game);
+		foreach (MonsterController monster in Game.StageMapController.CurrentWaveController.monsterList.ToArray())
+			Kill(monster);
+		game.Require(() => Game.StageMapController.CurrentWaveIndex == 1, 10, "the boss wave");
+		WaitOnFlipper(game);
+		Assert.Equal(MonsterType.MultiBoss, Game.StageMapController.CurrentWaveController.WaveType);
+		MonsterGroupController boss = (MonsterGroupController)Game.StageMapController.CurrentWaveController.monsterList[0];
+		MonsterPartController[] parts = boss.GetComponentsInChildren<MonsterPartController>(true);
+		Assert.Equal(new[] { 3011, 3012, 3013, 3014 }, parts.Select(p => p.MonsterId));
+		Assert.Equal(new[] { true, false, false, false }, parts.Select(p => p.IsActive));
+
+		// a shot straight up hits the head: the head and the boss lose the hit's damage
+		game.Do("drag 360 300 360 600");
+		game.Require(() => parts[0].Hp < parts[0].MaxHp, 3, "the head hit");
+		Assert.Equal(boss.MaxHp - (parts[0].MaxHp - parts[0].Hp), boss.Hp);
+
+		// a part brought down makes way (prefab_eff_multiboss_partmove) for the next one
+		for (int i = 0; i < 3; i++) {
+			Kill(parts[i]);
+			game.Require(() => parts[i + 1].IsActive && boss.GroupState == MonsterGroupState.IDLE, 3, "part " + parts[i + 1].MonsterId);
+			Assert.False(parts[i].IsActive);
+			Assert.Contains("prefab_eff_multiboss_partmove(Clone)", Hierarchy());
+		}
+		Assert.Equal(300, boss.Hp);
+
+		// the last part down brings the boss down: its bonus (TOUCH ME!) for 3 s, then the stage clears
+		Kill(parts[3]);
+		Assert.Equal(MonsterGroupState.GROGGY, boss.GroupState);
+		game.Require(() => game.Show().Contains("prefab_eff_behemoth_touchme(Clone)/Lb_TouchMe: TOUCH ME!"), 2, "the boss's bonus");
+		game.Do("wait 2");
+		Assert.Equal(1, Sent(game, "gameCheckPage"));
+		game.Require(() => boss.GroupState == MonsterGroupState.FINISH, 2, "the bonus's end");
+		game.Require(() => Sent(game, "gameEndPage") == 1, 10, "gameEndPage");
+		Assert.Contains("stage_id=6", game.Request("gameEndPage"));
+		Assert.Equal(2, Sent(game, "gameCheckPage"));
+		Assert.True(Game.IsFinishStage);
+	}
+
+	static string[] Weakpoints(GameFixture game)
+	{
+		return game.Show().Split('\n').Where(line => line.Contains("Lb_Weakpoint")).ToArray();
 	}
 
 	static float HpGauge(int member)
