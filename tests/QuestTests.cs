@@ -143,7 +143,7 @@ public class QuestTests
 		game.Do("click Btn_Back");
 		game.Do("click Btn_Single");
 		game.Require(() => GameFixture.Active<ZoneListItem>(), 5, "the zone list");
-		game.Do("click prefab_ui_item_ZoneList(Clone)");
+		game.Do("click prefab_ui_item_ZoneList(Clone) 1");
 		game.Require(() => GameFixture.Active<StageListItem>(), 5, "the stages");
 		game.Do("click prefab_ui_item_StageList(Clone) 2");
 
