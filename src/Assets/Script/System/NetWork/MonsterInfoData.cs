@@ -75,8 +75,12 @@ public class MonsterInfoData
     {
         Dictionary<ulong, Item_Character> items = new Dictionary<ulong, Item_Character>();
 
+        // a row starts free to drag; each screen then marks the balls it refuses (Explore_Main marks only those)
         foreach (MonsterInfo info in list ?? List)
+        {
             items[info.Key] = Item_Character.Create_Item(info, ITEM_CHARACTER_TYPE.MY_BALL, parent, Vector3.zero, Vector3.one);
+            items[info.Key].Enable(string.Empty, false, true);
+        }
 
         return items;
     }
