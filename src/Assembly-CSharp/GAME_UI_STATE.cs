@@ -47,7 +47,7 @@ public enum GAME_UI_STATE
     prefab_ui_zone,
     prefab_ui_multiplayQuest,
     prefab_ui_ingame,
-    prefab_ui_select_material,          // Upgrade_Select_Material: picks the ball for the V-Booster
+    prefab_ui_select_material,          // Upgrade_Select_Material: picks the ball for the V-Booster (Upgrade_Menu 0)
     prefab_ui_ball_upgrade,             // Upgrade_Ball
 
     // not a screen: the first of the Party_Menu run (same value as prefab_ui_partymain)

@@ -29,6 +29,6 @@ public class Upgrade_Menu : BaseUIFrame {
 	public void Btn_Menu(int index)
 	{
 		SingletoneMonobehaviour<SoundManager>.Instance.PlaySound(SOUND_INDEX.se_icon_common_touch);
-		GameSceneController.Instance.SetState ((GAME_UI_STATE)(GAME_UI_STATE.prefab_ui_upgrade_material + index));
+		GameSceneController.Instance.SetState (index == 0 ? GAME_UI_STATE.prefab_ui_select_material : (GAME_UI_STATE)(GAME_UI_STATE.prefab_ui_upgrade_material + index));
 	}
 }
