@@ -42,7 +42,8 @@ public class PartyTests
 	[Fact]
 	public void J28_a_ball_dragged_out_of_a_deck_and_another_in_sorted_then_closing_saves_the_decks()
 	{
-		using GameFixture game = Party(0);
+		// ball 4 back from exploring, so the deck takes it
+		using GameFixture game = Party(0, "\"is_adventure\":\"y\"", "\"is_adventure\":\"n\"");
 		Assert.Contains("Lb_LeaderSkill_Name: 最大HPアップ", game.Show());
 
 		game.Do("drag 160 1000 160 700");
@@ -58,6 +59,24 @@ public class PartyTests
 		game.Do("tap Party_Main.OnClickCloseButton");
 		Assert.Equal("ballDeckConfigurePage deck_idx=1 ball_idx1_list=4,2,3 ball_idx2_list=2,1,0 ball_idx3_list=3,0,0", game.Request("ballDeckConfigurePage"));
 		Assert.False(GameFixture.Active<Party_Main>());
+	}
+
+	[Fact]
+	public void J28_a_ball_the_list_marks_exploring_or_in_the_deck_is_not_taken_into_the_deck()
+	{
+		using GameFixture game = Party(0);
+		game.Do("drag 160 1000 160 700");
+		string screen = game.Show();
+		Assert.Contains("List/character_0004/obj_disable/disable_text: 探検", screen);
+		Assert.Contains("List/character_0002/obj_disable/disable_text: 編成中", screen);
+
+		game.Do("drag 135 600 160 1000");
+		game.Do("drag 435 600 160 1000");
+		Assert.Contains("List/character_0004/lbl_level", game.Show());
+
+		game.Do("tap Party_Main.OnClickCloseButton");
+		Assert.Contains("prefab_ui_dlg_confirm(Clone)/_commentLabel: " + Util.Dial_Locale(LOCALE_INDEX.empty_party_slot), game.Show());
+		Assert.Null(game.Request("ballDeckConfigurePage"));
 	}
 
 	[Fact]

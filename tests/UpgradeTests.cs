@@ -48,14 +48,27 @@ public class UpgradeTests : System.IDisposable
 		game.Do("tap Upgrade_Menu.Btn_Menu " + index);
 	}
 
-	// the ball is picked on the select screen (the balls lie on one another there; the top one is ball 1, クァール Lv.3)
-	static void ToVBooster(GameFixture game)
+	// the menu's V-Booster button, then a ball picked on the select screen (from (135, 600), 150 apart, newest first:
+	// balls 4, 3, 2, 1; ball 1 is クァール Lv.3)
+	static void ToVBooster(GameFixture game, string ball = "touch 585 600")
 	{
 		game.BootToLobby();
-		game.Do("tap GameSceneController.SetState prefab_ui_select_material");
+		game.Do("tap Pnl_MainBtn.OnClickUpgradeButton");
+		game.Require(() => GameFixture.Active<Upgrade_Menu>(), 5, "the upgrade menu");
+		game.Do("click Btn_VBooster");
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
-		game.Do("touch 360 700");
+		game.Do(ball);
 		game.Require(() => GameFixture.Active<Upgrade_Material>(), 5, "the V-Booster");
+	}
+
+	// the awakening and limit-break lists take only a ball at its maximum level (awakening: and limit)
+	static void MaxLevel(GameFixture game, int key, System.Action<JsonNode> edit = null)
+	{
+		Login(game, login => {
+			Ball(login, key)["level"] = "30";
+			Ball(login, key)["limit_breakthrough"] = key == 4 ? "3" : "0";
+			edit?.Invoke(login);
+		});
 	}
 
 	static void ToBallUpgrade(GameFixture game)
@@ -86,6 +99,17 @@ public class UpgradeTests : System.IDisposable
 		game.Do("tap Upgrade_Menu.Btn_Menu 4");
 		game.Require(() => GameFixture.Active<Upgrade_Limetless>(), 5, "the limit-break");
 		Assert.False(GameFixture.Active<Upgrade_Awake>());
+	}
+
+	[Fact]
+	public void J32_the_V_Booster_button_leads_through_the_ball_select_to_the_boost_screen_of_the_chosen_ball()
+	{
+		using var game = new GameFixture();
+		ToVBooster(game, "touch 435 600");
+
+		string screen = game.Show();
+		Assert.Contains("MonsterName: ウンディーネ", screen);
+		Assert.Contains("Status/Value_Attack: 155", screen);
 	}
 
 	[Fact]
@@ -194,10 +218,11 @@ public class UpgradeTests : System.IDisposable
 	public void Awakening_sends_type_2_and_the_ball_becomes_its_awakened_form()
 	{
 		using var game = new GameFixture();
+		MaxLevel(game, 4);
 		ToMenu(game, 3);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		// the first ball listed is ball 4 (クァール 101, in no party), which awakens into 103
+		// the first ball listed is ball 4 (クァール 101, in no party, here at its maximum level and limit), which awakens into 103
 		game.Do(FIRST_TO_TARGET);
 		Assert.Contains("Awake_Slot/character_0000/", game.Show());
 		game.Do("tap Upgrade_Awake.Btn_Start_Awake");
@@ -214,7 +239,7 @@ public class UpgradeTests : System.IDisposable
 	public void Awakening_without_the_materials_keeps_the_popup_and_sends_nothing()
 	{
 		using var game = new GameFixture();
-		Login(game, login => Material(login, 503, 0));
+		MaxLevel(game, 4, login => Material(login, 503, 0));
 		ToMenu(game, 3);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
@@ -231,6 +256,7 @@ public class UpgradeTests : System.IDisposable
 	public void Limit_break_sends_type_1_and_the_ball_shows_plus_one()
 	{
 		using var game = new GameFixture();
+		MaxLevel(game, 1);
 		ToMenu(game, 4);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
@@ -254,7 +280,7 @@ public class UpgradeTests : System.IDisposable
 	public void Limit_break_without_the_materials_names_the_missing_one()
 	{
 		using var game = new GameFixture();
-		Login(game, login => Material(login, 501, 1));
+		MaxLevel(game, 1, login => Material(login, 501, 1));
 		ToMenu(game, 4);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
@@ -269,7 +295,7 @@ public class UpgradeTests : System.IDisposable
 	public void Limit_break_without_the_coins_offers_the_shop()
 	{
 		using var game = new GameFixture();
-		Login(game, login => login["coin"] = "100");
+		MaxLevel(game, 1, login => login["coin"] = "100");
 		ToMenu(game, 4);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
