@@ -194,7 +194,8 @@ public class BattleTests
 		Assert.True(Game.pauseGame);
 		game.Require(() => game.Show().Contains("Lb_SkillTitle: ファイアバレット"), 2, "the skill's cut-in");
 		game.Require(() => monsters.Any(m => m.Hp < m.MaxHp), 5, "a monster hit by the skill");
-		game.Require(() => !Game.pauseGame, 5, "the game going on");
+		// its hits may be critical (a random roll): enough, on the last wave, to end the stage
+		game.Require(() => !Game.pauseGame || monsters.All(m => !m.IsLive), 5, "the game going on");
 	}
 
 	// stage 2, the second of the zone's list (its item's selection as a tap): wave 11, then zone boss 2002 (a homing shot,
