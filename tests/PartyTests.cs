@@ -3,8 +3,9 @@ using Xunit;
 
 // J28-J31: the party menu's screens from the lobby (decks, ball detail and equipment, selling, items and materials),
 // then the checks these screens make before they send.
-// Screen points of the views: deck 1's slots at (160|360|560, 1000); the ball or equipment list from (135, 600), 150 apart
-// (newest first: balls 4, 3, 2, 1; equipment 5003, 5002, 5001); the equip screen's slots 1-3 at (110|250|390, 1000);
+// Screen points of the views: deck 1's slots at (160|360|560, 1000); the ball or equipment list from (135, 600), 150 apart,
+// four a row (newest first: balls 6, 5, 4, 3, then 2, 1 at y 450; equipment 5003, 5002, 5001); the equip screen's slots
+// 1-3 at (110|250|390, 1000);
 // the sell slots from (80, 1050); the crystals of rarity 1 at (100, 900).
 public class PartyTests
 {
@@ -42,13 +43,14 @@ public class PartyTests
 	[Fact]
 	public void J28_a_ball_dragged_out_of_a_deck_and_another_in_sorted_then_closing_saves_the_decks()
 	{
-		// ball 4 back from exploring, so the deck takes it
-		using GameFixture game = Party(0, "\"is_adventure\":\"y\"", "\"is_adventure\":\"n\"");
+		// ball 6 is in no deck and not exploring, so the deck takes it
+		using GameFixture game = Party(0);
 		Assert.Contains("Lb_LeaderSkill_Name: 最大HPアップ", game.Show());
 
 		game.Do("drag 160 1000 160 700");
 		game.Do("drag 135 600 160 1000");
-		Assert.Contains("Grid/Char_Slot_1/Slot/character_0004/lbl_level: Level.1", game.Show());
+		// a ball at its maximum level shows no level; its attack is ball 6's
+		Assert.Contains("prefab_ui_item_partydeck(Clone)/Grid/Char_Slot_1/Status/lb_Att: 265", game.Show());
 
 		game.Do("tap Character_Sort.OnClickSortButton");
 		Assert.Contains("Btn_Sort_1/Label: 攻撃力順", game.Show());
@@ -57,7 +59,7 @@ public class PartyTests
 		Assert.True(list.IndexOf("List/character_0003/") < list.IndexOf("List/character_0002/"));
 
 		game.Do("tap Party_Main.OnClickCloseButton");
-		Assert.Equal("ballDeckConfigurePage deck_idx=1 ball_idx1_list=4,2,3 ball_idx2_list=2,1,0 ball_idx3_list=3,0,0", game.Request("ballDeckConfigurePage"));
+		Assert.Equal("ballDeckConfigurePage deck_idx=1 ball_idx1_list=6,2,3 ball_idx2_list=2,1,0 ball_idx3_list=3,3,0", game.Request("ballDeckConfigurePage"));
 		Assert.False(GameFixture.Active<Party_Main>());
 	}
 
@@ -70,8 +72,8 @@ public class PartyTests
 		Assert.Contains("List/character_0004/obj_disable/disable_text: 探検", screen);
 		Assert.Contains("List/character_0002/obj_disable/disable_text: 編成中", screen);
 
-		game.Do("drag 135 600 160 1000");
 		game.Do("drag 435 600 160 1000");
+		game.Do("drag 135 450 160 1000");
 		Assert.Contains("List/character_0004/lbl_level", game.Show());
 
 		game.Do("tap Party_Main.OnClickCloseButton");
@@ -83,7 +85,7 @@ public class PartyTests
 	public void J29_a_ball_opens_its_detail_its_equipment_slot_the_equip_screen_where_a_drag_equips_and_the_item_status_locks()
 	{
 		using GameFixture game = Party(0);
-		game.Do("touch 585 600 0.6");
+		game.Do("touch 285 450 0.6");
 		Assert.Contains("prefab_ui_dlg_ballstatus(Clone)/Grp_Equip/Slot_1/equip_5001/lbl_level: 2", game.Show());
 
 		game.Do("touch 160 400");
@@ -104,7 +106,7 @@ public class PartyTests
 	public void J29_a_locked_slot_unlocks_for_its_price()
 	{
 		using GameFixture game = Party(0);
-		game.Do("touch 285 600 0.6");
+		game.Do("touch 585 600 0.6");
 		game.Do("touch 420 400");
 		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
 
@@ -177,7 +179,7 @@ public class PartyTests
 	public void Equipment_dropped_on_a_locked_slot_is_not_equipped()
 	{
 		using GameFixture game = Party(0);
-		game.Do("touch 285 600 0.6");
+		game.Do("touch 585 600 0.6");
 		game.Do("touch 420 400");
 		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
 
@@ -191,7 +193,7 @@ public class PartyTests
 	public void The_second_equipment_slot_opens_by_awakening_not_for_a_price()
 	{
 		using GameFixture game = Party(0, "\"equip_slot\":\"0,0,-1\"", "\"equip_slot\":\"0,-1,-1\"");
-		game.Do("touch 285 600 0.6");
+		game.Do("touch 585 600 0.6");
 		game.Do("touch 290 400");
 		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
 
@@ -229,7 +231,7 @@ public class PartyTests
 	public void The_largest_inventory_is_not_extended()
 	{
 		using GameFixture game = Party(0, "\"max_equip\":\"50\"", "\"max_equip\":\"100\"");
-		game.Do("touch 585 600 0.6");
+		game.Do("touch 285 450 0.6");
 		game.Do("touch 160 400");
 		game.Require(() => GameFixture.Active<Party_Equip>(), 5, "the equip screen");
 

@@ -155,8 +155,6 @@ public class QuestTests
 	public void Start_sends_the_chosen_stage_helper_and_deck_and_loads_InGameScene()
 	{
 		using var game = new GameFixture();
-		string login = File.ReadAllText(Path.Combine(game.ServerData, "getLoginPage.json"));
-		game.Answer("getLoginPage", login.Replace("\"ball_idx1\":\"2\",\"ball_idx2\":\"1\",\"ball_idx3\":\"0\"", "\"ball_idx1\":\"2\",\"ball_idx2\":\"1\",\"ball_idx3\":\"3\""));
 		ToParty(game);
 
 		game.Do("tap List_ScrollNDrag.Move_Right");
@@ -178,6 +176,8 @@ public class QuestTests
 		using var game = new GameFixture();
 		ToParty(game);
 
+		// deck 3 holds one ball
+		game.Do("tap List_ScrollNDrag.Move_Right");
 		game.Do("tap List_ScrollNDrag.Move_Right");
 		game.Do("tap Quest_Select_Party.Btn_Start");
 

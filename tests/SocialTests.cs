@@ -327,7 +327,8 @@ public class SocialTests : System.IDisposable
 		game.Do("tap Item_ExploreList.Btn_Next");
 		game.Require(() => GameFixture.Active<Explore_Main>(), 5, "the team screen");
 		Assert.Contains("character_0002/obj_disable/disable_text: 編成中", game.Show());
-		game.Do("drag 135 600 160 850");
+		// listed 6, 5, 4, 3, then 2, 1: ball 4 is the third, dragged up (more up than across) into slot 1
+		game.Do("drag 435 600 200 900");
 		Assert.Contains("Ball_Deck/Grid/Slot_1/Drop_Slot_1/character_0004", game.Show());
 		game.Do("tap Explore_Main.Set_Page true");
 		string level = game.Show();

@@ -48,9 +48,9 @@ public class UpgradeTests : System.IDisposable
 		game.Do("tap Upgrade_Menu.Btn_Menu " + index);
 	}
 
-	// the menu's V-Booster button, then a ball picked on the select screen (from (135, 600), 150 apart, newest first:
-	// balls 4, 3, 2, 1; ball 1 is クァール Lv.3)
-	static void ToVBooster(GameFixture game, string ball = "touch 585 600")
+	// the menu's V-Booster button, then a ball picked on the select screen (from (135, 600), 150 apart, four a row, newest
+	// first: balls 6, 5, 4, 3, then 2, 1; ball 1 is クァール Lv.3)
+	static void ToVBooster(GameFixture game, string ball = "touch 285 450")
 	{
 		game.BootToLobby();
 		game.Do("tap Pnl_MainBtn.OnClickUpgradeButton");
@@ -61,16 +61,6 @@ public class UpgradeTests : System.IDisposable
 		game.Require(() => GameFixture.Active<Upgrade_Material>(), 5, "the V-Booster");
 	}
 
-	// the awakening and limit-break lists take only a ball at its maximum level (awakening: and limit)
-	static void MaxLevel(GameFixture game, int key, System.Action<JsonNode> edit = null)
-	{
-		Login(game, login => {
-			Ball(login, key)["level"] = "30";
-			Ball(login, key)["limit_breakthrough"] = key == 4 ? "3" : "0";
-			edit?.Invoke(login);
-		});
-	}
-
 	static void ToBallUpgrade(GameFixture game)
 	{
 		game.BootToLobby();
@@ -78,8 +68,13 @@ public class UpgradeTests : System.IDisposable
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 	}
 
-	// the balls list from (135, 400) in steps of 150 px; the target slot is at (160, 1000), the material slots from (120, 800) in steps of 120
+	// the balls list from (135, 400) in steps of 150 px, four a row (the next row at 250); the target slot is at (160, 1000),
+	// the material slots from (120, 800) in steps of 120
 	const string FIRST_TO_TARGET = "drag 135 400 160 1000";
+	// the awakening list is newest first: ball 5 is the second
+	const string AWAKE_BALL_TO_TARGET = "drag 285 400 160 1000";
+	// the limit-break list keeps the login's order: ball 6 is the sixth
+	const string LIMIT_BREAK_BALL_TO_TARGET = "drag 285 250 160 1000";
 
 	[Fact]
 	public void Upgrade_menu_buttons_open_equipment_skill_awakening_and_limit_break()
@@ -105,7 +100,7 @@ public class UpgradeTests : System.IDisposable
 	public void J32_the_V_Booster_button_leads_through_the_ball_select_to_the_boost_screen_of_the_chosen_ball()
 	{
 		using var game = new GameFixture();
-		ToVBooster(game, "touch 435 600");
+		ToVBooster(game, "touch 135 450");
 
 		string screen = game.Show();
 		Assert.Contains("MonsterName: ウンディーネ", screen);
@@ -204,13 +199,13 @@ public class UpgradeTests : System.IDisposable
 	public void Ball_level_up_refuses_a_ball_at_its_maximum_level()
 	{
 		using var game = new GameFixture();
-		Login(game, login => Ball(login, 1)["level"] = "30");
 		ToBallUpgrade(game);
 
-		game.Do(FIRST_TO_TARGET);
+		// listed 1, 2, 3, 4, then 5, 6: ball 5 is クァール at its maximum level (30)
+		game.Do("drag 135 250 160 1000");
 		string screen = game.Show();
 		Assert.Contains("このボールは最大レベルです。", screen);
-		Assert.DoesNotContain("Upgrade_Drop/character_0001/", screen);
+		Assert.DoesNotContain("Upgrade_Drop/character_0005/", screen);
 		Assert.Contains("Cur_Level: 0", screen);
 	}
 
@@ -218,12 +213,14 @@ public class UpgradeTests : System.IDisposable
 	public void Awakening_sends_type_2_and_the_ball_becomes_its_awakened_form()
 	{
 		using var game = new GameFixture();
-		MaxLevel(game, 4);
 		ToMenu(game, 3);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		// the first ball listed is ball 4 (クァール 101, in no party, here at its maximum level and limit), which awakens into 103
+		// listed 6, 5, 4, 3, then 2, 1: ball 6 (クァール at its maximum level, limit not broken) can't awaken yet; ball 5
+		// (クァール 101, in no party, at its maximum level and limit) awakens into 103
 		game.Do(FIRST_TO_TARGET);
+		Assert.DoesNotContain("Awake_Slot/character_0000/", game.Show());
+		game.Do(AWAKE_BALL_TO_TARGET);
 		Assert.Contains("Awake_Slot/character_0000/", game.Show());
 		game.Do("tap Upgrade_Awake.Btn_Start_Awake");
 		game.Require(() => GameFixture.Active<Popup_Upgrade_Ball>(), 5, "the awakening's materials");
@@ -231,19 +228,19 @@ public class UpgradeTests : System.IDisposable
 		game.Do("tap Popup_Upgrade_Ball.OnClickYesButton");
 
 		Assert.Equal("ballSynthesisPage ball_id=101 synthesis_type=2", game.Request("ballSynthesisPage"));
-		game.Require(() => UserDataManager.MonsterInfos.GetData(4).Ball_Data.ball_id == 103, 10, "the awakened ball");
-		game.Require(() => game.Show().Contains("character_0004/obj_disable/disable_text: このボールは覚醒できません。"), 10, "the list again");
+		game.Require(() => UserDataManager.MonsterInfos.GetData(5).Ball_Data.ball_id == 103, 10, "the awakened ball");
+		game.Require(() => game.Show().Contains("character_0005/obj_disable/disable_text: このボールは覚醒できません。"), 10, "the list again");
 	}
 
 	[Fact]
 	public void Awakening_without_the_materials_keeps_the_popup_and_sends_nothing()
 	{
 		using var game = new GameFixture();
-		MaxLevel(game, 4, login => Material(login, 503, 0));
+		Login(game, login => Material(login, 503, 0));
 		ToMenu(game, 3);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		game.Do(FIRST_TO_TARGET);
+		game.Do(AWAKE_BALL_TO_TARGET);
 		game.Do("tap Upgrade_Awake.Btn_Start_Awake");
 		game.Do("tap Popup_Upgrade_Ball.OnClickYesButton");
 
@@ -256,11 +253,13 @@ public class UpgradeTests : System.IDisposable
 	public void Limit_break_sends_type_1_and_the_ball_shows_plus_one()
 	{
 		using var game = new GameFixture();
-		MaxLevel(game, 1);
 		ToMenu(game, 4);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
+		// listed 1, 2, 3, 4, then 5, 6: ball 1 (Lv.3) lacks the level, ball 5 is at its limit; ball 6 (クァール Lv.30, +0) is taken
 		game.Do(FIRST_TO_TARGET);
+		Assert.DoesNotContain("Upgrade_Drop/character_0001/", game.Show());
+		game.Do(LIMIT_BREAK_BALL_TO_TARGET);
 		string screen = game.Show();
 		Assert.Contains("cur_limite: +0", screen);
 		Assert.Contains("next_limite: +1", screen);
@@ -272,19 +271,19 @@ public class UpgradeTests : System.IDisposable
 
 		Assert.Equal("ballSynthesisPage ball_id=101 synthesis_type=1", game.Request("ballSynthesisPage"));
 		game.Require(() => game.Show().Contains("限界突破成功！"), 5, "the success");
-		Assert.Contains("character_0001/lbl_limite: +1", game.Show());
-		Assert.Equal(1, UserDataManager.MonsterInfos.GetData(1).limit_breakthrough.Value);
+		Assert.Contains("character_0006/lbl_limite: +1", game.Show());
+		Assert.Equal(1, UserDataManager.MonsterInfos.GetData(6).limit_breakthrough.Value);
 	}
 
 	[Fact]
 	public void Limit_break_without_the_materials_names_the_missing_one()
 	{
 		using var game = new GameFixture();
-		MaxLevel(game, 1, login => Material(login, 501, 1));
+		Login(game, login => Material(login, 501, 1));
 		ToMenu(game, 4);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		game.Do(FIRST_TO_TARGET);
+		game.Do(LIMIT_BREAK_BALL_TO_TARGET);
 		game.Do("tap Upgrade_Limetless.Btn_Start_Limitless");
 
 		Assert.Contains("火のカードが足りません。", game.Show());
@@ -295,11 +294,11 @@ public class UpgradeTests : System.IDisposable
 	public void Limit_break_without_the_coins_offers_the_shop()
 	{
 		using var game = new GameFixture();
-		MaxLevel(game, 1, login => login["coin"] = "100");
+		Login(game, login => login["coin"] = "100");
 		ToMenu(game, 4);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		game.Do(FIRST_TO_TARGET);
+		game.Do(LIMIT_BREAK_BALL_TO_TARGET);
 		game.Do("tap Upgrade_Limetless.Btn_Start_Limitless");
 		Assert.Contains("コインが足りません。", game.Show());
 		game.Do("tap YesNoPopUp.OnClickYesButton");
@@ -376,8 +375,8 @@ public class UpgradeTests : System.IDisposable
 		ToMenu(game, 2);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		// the first ball listed is ball 4 (クァール, skill level 1)
-		game.Do("touch 135 400");
+		// listed 6, 5, 4, 3, then 2, 1: ball 4 (クァール, skill level 1) is the third
+		game.Do("touch 435 400");
 		string screen = game.Show();
 		Assert.Contains("Character_Name: クァール", screen);
 		Assert.Contains("Upgrade_price: 300", screen);
@@ -405,7 +404,7 @@ public class UpgradeTests : System.IDisposable
 		ToMenu(game, 2);
 		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
 
-		game.Do("touch 135 400");
+		game.Do("touch 435 400");
 		game.Do("tap Upgrade_Skill.Btn_Upgrade");
 
 		Assert.Contains("このボールは最大レベルです。", game.Show());
