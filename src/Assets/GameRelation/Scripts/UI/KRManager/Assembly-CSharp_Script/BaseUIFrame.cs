@@ -5,6 +5,7 @@ public class BaseUIFrame : BaseFrame
 {
     string _tagName = string.Empty;
     bool _isOpen = false;
+    object _param;
 
     protected bool _isClose = false;
 
@@ -31,6 +32,7 @@ public class BaseUIFrame : BaseFrame
     public virtual void Open( object param )
     {
         _isOpen = true;
+        _param = param;
         gameObject.SetActive( true );
     }
 
@@ -40,10 +42,10 @@ public class BaseUIFrame : BaseFrame
         gameObject.SetActive( false );
     }
 
-    // The param that opens this screen again when GameSceneController comes back to it.
+    // The param that opens this screen again when GameSceneController comes back to it (by default, the one it was opened with).
     public virtual object Push()
     {
-        return null;
+        return _param;
     }
 
     // false keeps the screen open when GameSceneController is about to leave it.
