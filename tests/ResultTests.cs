@@ -127,11 +127,11 @@ public class ResultTests
 
 		game.Require(() => GameFixture.Active<GameOverController>(), 2, "the game over");
 		Assert.Contains("prefab_eff_ui_GameOver(Clone)/Lb_GameOver: GAME OVER", game.Show());
-		game.Do("tap GameOverController.OnTouchEvent");
+		game.Do("touch 360 640");
 		Assert.Equal("InGameScene", SceneManager.GetActiveScene().name);
 
 		game.Do("wait 2");
-		game.Do("tap GameOverController.OnTouchEvent");
+		game.Do("touch 360 640");
 
 		game.Require(() => GameFixture.Active<Pnl_Middle>(), 10, "the lobby");
 		Assert.False(GameFixture.Active<InGameUi>());

@@ -3,5 +3,7 @@ namespace UnityEngine
 {
 	public sealed class Canvas : Behaviour
 	{
+		// a UI under a canvas of a higher order lies above, and takes the touches first
+		public int sortingOrder { get; set; }
 	}
 }

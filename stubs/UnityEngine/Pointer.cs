@@ -7,11 +7,13 @@ namespace UnityEngine.StandIn
 {
 	internal static class Pointer
 	{
-		// The point is compared with the world corners of each RectTransform (screen point = world point).
+		// The point is compared with the world corners of each RectTransform (screen point = world point); the canvas of the
+		// higher sorting order wins, then the later object in hierarchy order.
 		internal static GameObject Hit(Vector2 point)
 		{
 			LayoutGroup.Pass();
 			GameObject hit = null;
+			int order = int.MinValue;
 			Vector3[] corners = new Vector3[4];
 			foreach (GameObject go in World.HierarchyOrder())
 			{
@@ -19,7 +21,10 @@ namespace UnityEngine.StandIn
 				Graphic g = go.GetComponent<Graphic>();
 				if (g == null || !g.enabled || !g.raycastTarget) continue;
 				rt.GetWorldCorners(corners);
-				if (point.x >= corners[0].x && point.x <= corners[2].x && point.y >= corners[0].y && point.y <= corners[2].y) hit = go;
+				if (point.x < corners[0].x || point.x > corners[2].x || point.y < corners[0].y || point.y > corners[2].y) continue;
+				Canvas canvas = go.GetComponentInParent<Canvas>(false);
+				int sorting = canvas != null ? canvas.sortingOrder : 0;
+				if (sorting >= order) { hit = go; order = sorting; }
 			}
 			return hit;
 		}
