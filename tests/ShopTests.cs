@@ -125,9 +125,12 @@ public class ShopTests : System.IDisposable
 		ToShop(game, 2);
 
 		game.Require(() => GameFixture.Active<Popup_Check_Age>(), 5, "the age popup");
-		game.Do("tap Popup_Check_Age.Btn_Ok");
+		game.Do("type Dropdown_Year 1995");
+		game.Do("type Dropdown_Month 7");
+		Assert.Contains("No option 13 in Dropdown_Month", game.Do("type Dropdown_Month 13"));
+		game.Do("click Btn_Ok");
 		game.Require(() => GameFixture.Active<Popup_Shop_Info>(), 5, "the first legal text");
-		Assert.Equal("birthDay=1980-01", game.Request("setBirthDayPage").Substring("setBirthDayPage ".Length));
+		Assert.Equal("birthDay=1995-07", game.Request("setBirthDayPage").Substring("setBirthDayPage ".Length));
 		game.Do("tap Popup_Shop_Info.OnClickConfirmButton");
 		game.Require(() => GameFixture.Active<Popup_Shop_Info>(), 5, "the second legal text");
 		game.Do("tap Popup_Shop_Info.OnClickConfirmButton");

@@ -259,8 +259,13 @@ namespace UnityEngine.StandIn
 		static void TypeText(string name, string text)
 		{
 			InputField f = Topmost<InputField>(name, x => x.isActiveAndEnabled);
-			if (f == null) { Console.Out.WriteLine("No active input field " + name); return; }
-			f.Type(text);
+			if (f != null) { f.Type(text); return; }
+			// a dropdown: the option with that text, as a player picks it from the list
+			Dropdown d = Topmost<Dropdown>(name, x => x.isActiveAndEnabled);
+			if (d == null) { Console.Out.WriteLine("No active input field or dropdown " + name); return; }
+			int i = d.options.FindIndex(o => o.text == text);
+			if (i < 0) { Console.Out.WriteLine("No option " + text + " in " + name); return; }
+			d.value = i;
 		}
 
 		static void Key(string name)
