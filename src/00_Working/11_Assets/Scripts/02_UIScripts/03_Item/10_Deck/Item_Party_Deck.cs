@@ -159,6 +159,11 @@ public class Item_Party_Deck : BaseFrame
                     Set_Info(changeIndex, null);
                 }
             }
+            else
+            {
+                //슬롯 지우기
+                Slots[index].Clear();
+            }
         }
         else if (changeUid != 0)
         {
@@ -184,6 +189,10 @@ public class Item_Party_Deck : BaseFrame
     }
     void Clear_Info(int index)
     {
+        if (CharacterInfo.Count == 0)
+        {
+            return;
+        }
         Status_UI Status = CharacterInfo[index];
         if (CharacterInfo[index] != null)
         {
