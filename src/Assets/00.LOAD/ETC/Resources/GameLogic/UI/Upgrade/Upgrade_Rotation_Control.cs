@@ -89,6 +89,12 @@ public class Upgrade_Rotation_Control : Selectable, IPointerClickHandler, IPoint
 	public override void OnPointerUp (PointerEventData eventData)
 	{
 	}	
+	protected override void OnDisable ()
+	{
+		base.OnDisable ();
+		click_Check = false;
+		click_double_Check = false;
+	}
 	#endregion NGUIEventCallBack
 
 	public void Set_Rotation_Object(RotationIndex type){
