@@ -126,7 +126,7 @@ public class Item_Helper : BaseItemFrame
 	}
 
 	private IEnumerator Start_Timer () {
-        while (!SingletoneMonobehaviour<TimeManager>.Instance.Check_Delay(friendinfo.helper_time))
+        while (SingletoneMonobehaviour<TimeManager>.Instance.Check_Delay(friendinfo.helper_time))
         {
             Friend_Cool_Time.text = SingletoneMonobehaviour<TimeManager>.Instance.Str_Delay_Time(friendinfo.helper_time);
             yield return new WaitForSeconds(1f);
