@@ -27,7 +27,7 @@ public class EffectManager : SingletoneMonobehaviour<EffectManager> {
     private SortLayer mUiEffectSortLayer;
 
     Dictionary<string, string> _dicEffectPath = new Dictionary<string, string>();
-    string base_path = Application.dataPath + "/Bundle_Resources/";
+    string base_path;
 
     GameObject mInGameUILayer;
 
@@ -121,6 +121,7 @@ public class EffectManager : SingletoneMonobehaviour<EffectManager> {
 
     protected override void Awake()
     {
+        base_path = Application.dataPath + "/Bundle_Resources/";
         _InitEffectDictionary();
 
         _lstAliveEffect = new List<GameObject>();
