@@ -134,7 +134,7 @@ public class ProductionController : MonoBehaviour
         Time time = new Time();
         float frameRate = (1.0f / Time.deltaTime);
         float progress = (stateInfo.normalizedTime * stateInfo.length);
-        float frame = progress * (time != null ? frameRate : 60.0f);
+        float frame = progress * 60.0f;
 
         List<Command> commandList = mCurrentCommands.Commands;
         while (mCurrentIndex < commandList.Count)
@@ -153,9 +153,10 @@ public class ProductionController : MonoBehaviour
                         if (mObjects.ContainsKey(iCommand.ID))
                         {
                             string[] pathList = iCommand.Path.Split('/');
+                            setTarget = mObjects[iCommand.ID];
                             foreach (string path in pathList)
                             {
-                                setTarget = mObjects[iCommand.ID].transform.FindChild(path);
+                                setTarget = setTarget.FindChild(path);
                             }
                         }
 
@@ -173,9 +174,10 @@ public class ProductionController : MonoBehaviour
                             if (mObjects.ContainsKey(iCommand.TargetId))
                             {
                                 string[] pathList = iCommand.Path.Split('/');
+                                setTarget = mObjects[iCommand.TargetId];
                                 foreach (string path in pathList)
                                 {
-                                    setTarget = mObjects[iCommand.TargetId].transform.FindChild(path);
+                                    setTarget = setTarget.FindChild(path);
                                 }
                             }
 
