@@ -175,8 +175,11 @@ public class UI_GachaResultPanel : MonoBehaviour
 				AnimatorStateInfo mAnimStateInfo_Orihalcon = mOrihalconIcon.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
 				if(mAnimStateInfo_Orihalcon.IsName(mMaterialAnimationKey) && mAnimStateInfo_Orihalcon.normalizedTime >= mGetFontStartTime)
 				{
-					mRarerityText[mRarity-1].SetActive( true );
-					mRarerityBackEffect[mRarity-1].SetActive( true );
+					if( mRarity > 0 )
+					{
+						mRarerityText[mRarity-1].SetActive( true );
+						mRarerityBackEffect[mRarity-1].SetActive( true );
+					}
 
 					IsProductionEnd = true;
 					if( !mIsMultiple ) mNextButton.SetActive( true );	//멀티 뽑기의 들어오는 양이 구조상 딜레이가 길어 다음 결과로 넘어가기 버튼을 보여주지 않는다. ... 기획자님하고 합의 하에 버튼을 없앤다. 결과가 나오면 바로 다음 결과로 넘어감.
