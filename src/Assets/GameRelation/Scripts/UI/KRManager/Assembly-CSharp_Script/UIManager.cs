@@ -466,6 +466,7 @@ public class UIManager : SingletoneMonobehaviour<UIManager>
         if( _popUps.Count <= 0 ) return -1;
         int[] idArr= new int[ _popUps.Count ];
         _popUps.Keys.CopyTo( idArr, 0 );
+        System.Array.Sort( idArr );
         return idArr[ _popUps.Count - 1 ];
     }
 
