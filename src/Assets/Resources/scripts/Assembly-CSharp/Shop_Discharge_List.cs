@@ -88,8 +88,6 @@ public class Shop_Discharge_List : BasePopUpFrame
                 rateAry[1] = arrGachaChance[4] * backData[i].rate;
                 oTempDic.Add(backData[i].content_id, rateAry);
                 Totalrateary[4] += backData[i].rate;
-
-                break;
             }
         }
         for (int i=4;i>=0;i--)
