@@ -80,6 +80,7 @@ public class Shop_Gacha_List : Shop_Base
     public override void Reset_Data()
     {
         Util.RemoveChildren(Gacha_parent);
+        Util.RemoveChildren(Equip_Gacha_parent);
 
         Select_GachaID = 0;
 
