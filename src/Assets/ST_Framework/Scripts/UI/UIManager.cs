@@ -295,6 +295,9 @@ public class ST_UIManager : ST_Singleton<ST_UIManager> {
     EventSystem.current.RaycastAll(lPointer, lResult);
 
     foreach (RaycastResult lRay in lResult) {
+      if (iSelf != null && lRay.gameObject == iSelf) {
+        continue;
+      }
       if ((ST.Unity.GetLayerMask(lRay.gameObject.layer) & iMask) != 0) {//ぶつかったか
         return true;
       }
