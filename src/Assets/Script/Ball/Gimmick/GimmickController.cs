@@ -224,6 +224,9 @@ public class GimmickController : BumperCollision
 
         AnimatorStateInfo aniInfo;
 
+        if (null == _gimmickData)
+            return;
+
         int ite = _gimmickData.gimmick_id;
         switch (ite)
         {
