@@ -7,6 +7,8 @@ public class GimmickHitCountController : GimmickController {
 
     private int _remainCount;
 
+    private bool _destroying;
+
     private Dictionary<string, string> mAnimationName;
 
     public override void Initialize(GameObject gimmickObj, static_gimmick_item tableItem)
@@ -14,6 +16,7 @@ public class GimmickHitCountController : GimmickController {
         base.Initialize(gimmickObj, tableItem);
 
         _remainCount = _gimmickData.type_value;
+        _destroying = false;
 
         initComponent();
     }
@@ -21,6 +24,7 @@ public class GimmickHitCountController : GimmickController {
     void OnEnable()
     {
         gameObject.SetActive(true);
+        _destroying = false;
         
         if (mAnimators != null)
         {
@@ -72,8 +76,9 @@ public class GimmickHitCountController : GimmickController {
 
         mAnimators[0].Play(mAnimationName["crack"]);
 
-        if (_remainCount <= 0 && null != _gimmickObj)
+        if (_remainCount <= 0 && null != _gimmickObj && !_destroying)
         {
+            _destroying = true;
             InGameManager.Instance.SetStageMissionValue(StageMissionType.DestroyGimmick, 1);
 
             // P - 19425 [QA]튜토리얼 파괴 블럭 파괴후 사라지는 부분 이펙트 없이 사라짐.
