@@ -141,6 +141,9 @@ namespace UnityEngine
 			return new[] { info };
 		}
 
+		// Play takes effect at once here, so there is nothing left to evaluate.
+		public void Update(float deltaTime) { }
+
 		public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return m_Behaviours.OfType<T>().ToArray(); }
 
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }

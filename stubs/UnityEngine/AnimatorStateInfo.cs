@@ -16,5 +16,7 @@ namespace UnityEngine
 	public struct AnimatorClipInfo
 	{
 		internal AnimationClip m_Clip;
+
+		public AnimationClip clip { get { return m_Clip; } }
 	}
 }

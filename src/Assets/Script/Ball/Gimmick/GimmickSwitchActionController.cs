@@ -142,8 +142,10 @@ public class GimmickSwitchActionController : GimmickController
         }
 
         _animator.Play(stateName);
+        _animator.Update(0f);
 
-        int length = _animator.GetCurrentAnimatorClipInfo(0).Length;
+        AnimatorClipInfo[] clipInfos = _animator.GetCurrentAnimatorClipInfo(0);
+        float length = clipInfos.Length > 0 ? clipInfos[0].clip.length : 0f;
 
         if (null != onFinish)
         {
