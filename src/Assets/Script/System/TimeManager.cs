@@ -4,7 +4,7 @@ using UnityEngine;
 public class TimeManager : SingletoneMonobehaviour<TimeManager>
 {
     // the clock at game time 0: it runs with the game's (simulated) time, from the device clock until the server sets it
-    DateTime _origin = DateTime.Now - TimeSpan.FromSeconds(Time.realtimeSinceStartup);
+    DateTime? _origin;
 
     public static float deltaTime
     {
@@ -18,7 +18,9 @@ public class TimeManager : SingletoneMonobehaviour<TimeManager>
 
     public DateTime Now()
     {
-        return _origin + TimeSpan.FromSeconds(Time.realtimeSinceStartup);
+        if (_origin == null)
+            _origin = DateTime.Now - TimeSpan.FromSeconds(Time.realtimeSinceStartup);
+        return _origin.Value + TimeSpan.FromSeconds(Time.realtimeSinceStartup);
     }
 
     public bool Check_Delay(DateTime endTime)
