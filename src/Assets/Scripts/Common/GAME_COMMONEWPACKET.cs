@@ -151,7 +151,7 @@ namespace GAME_COMMONHEADPACKET
         }
         public ushort DecodeVectorCount(byte[] data)
         {
-            ushort count = data[m_uiOffset];
+            ushort count = BitConverter.ToUInt16(data, m_uiOffset);
             IncOffSet(2);
             return count;
         }
@@ -392,7 +392,7 @@ namespace GAME_COMMONHEADPACKET
         }
         public ushort DecodeVectorCount(byte[] data)
         {
-            ushort count = data[m_uiOffset];
+            ushort count = BitConverter.ToUInt16(data, m_uiOffset);
             IncOffSet(2);
             return count;
         }
