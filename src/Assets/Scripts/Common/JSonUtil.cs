@@ -108,7 +108,7 @@ public class JsonUtil
                 continue;
 
             float number;
-            if (!float.TryParse(split, out number))
+            if (!float.TryParse(split, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out number))
             {
                 JJDebug.LogWarning(string.Format("Invalid {0} : {1}", propName, split));
                 return;
@@ -196,7 +196,7 @@ public class JsonUtil
                 continue;
             }
 
-            Vector2 pos = new Vector2(System.Convert.ToSingle(innerSplits[0]),System.Convert.ToSingle(innerSplits[1]));
+            Vector2 pos = new Vector2(System.Convert.ToSingle(innerSplits[0], System.Globalization.CultureInfo.InvariantCulture),System.Convert.ToSingle(innerSplits[1], System.Globalization.CultureInfo.InvariantCulture));
 
             list.Add(pos);
         }
