@@ -24,6 +24,7 @@ public class MonsterController : BaseUnit
 	private static_monster_item _monsterData;
 	private MonsterState _monsterState = MonsterState.None;
 	private bool _isActiveSkillCondition;
+	private bool _isAttacking;
 	private List<SkillCondition> _skillConditions = new List<SkillCondition>();
 	private Animator _animator;
 	private Animator _hpGauge;
@@ -93,6 +94,7 @@ public class MonsterController : BaseUnit
 		_hp = MaxHp;
 		_monsterState = MonsterState.None;
 		_isActiveSkillCondition = false;
+		_isAttacking = false;
 		_skillConditions.Clear();
 		if (_monsterData != null && _monsterData.skill_condition != null)
 		{
@@ -265,6 +267,7 @@ public class MonsterController : BaseUnit
 		OnDamageEvent = null;
 		_monsterState = MonsterState.None;
 		_isActiveSkillCondition = false;
+		_isAttacking = false;
 	}
 
 	// the skill of the current attack (the attack animation's event, MonsterControllerLinker)
@@ -282,8 +285,10 @@ public class MonsterController : BaseUnit
 		mCurrentSkillID = aSkillCondition.Id;
 		SetActiveSkillContition(false);
 		AnimationType type = (AnimationType)((int)AnimationType.Skill_1 + Mathf.Clamp(aSkillCondition.AnimationType, 1, 3) - 1);
+		_isAttacking = true;
 		PlayAnimation(type, () =>
 		{
+			_isAttacking = false;
 			Attack();
 			PlayAnimation(AnimationType.Idle);
 			SetActiveSkillContition(true);
@@ -292,7 +297,7 @@ public class MonsterController : BaseUnit
 
 	protected override void CheckHp(int hp)
 	{
-		if (hp > 0)
+		if (hp > 0 && !_isAttacking)
 		{
 			PlayAnimation(AnimationType.Hit, () => PlayAnimation(AnimationType.Idle));
 		}
