@@ -77,8 +77,9 @@ public class MonsterPartController : MonsterController {
 		_centerPos = transform.FindChild("Multi_Boss_Behemoth/center");
 		if(_centerPos == null) {
 			_centerPos = transform;
+		} else {
+			_centerPos.localPosition = new Vector3(0, 4f, 0);
 		}
-		_centerPos.localPosition = new Vector3(0, 4f, 0);
 	}
 
 	public Transform GetCenterPos() {
