@@ -15,6 +15,8 @@ public class List_ScrollNDrag : Drag_Module {
 	{
 		Drag_Move = eventdata.position;
 
+		Drag_Object = null;
+
 		Vector2 MsPos = ui_camera.ScreenToWorldPoint(eventdata.position);
 		Ray2D ray = new Ray2D(MsPos, Vector2.zero);
 		RaycastHit2D[] hit = Physics2D.RaycastAll(ray.origin, ray.direction);
