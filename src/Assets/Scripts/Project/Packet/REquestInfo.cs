@@ -193,7 +193,7 @@ public class Explore_Main : BaseUIFrame
 	{
 		List<ulong> Uids = Result_Deck.Get_Regist_Uids();
 
-		Btn_Next.SetActive(Uids.Count != 0);
+		Btn_Next.SetActive(Uids.Exists(x => x != 0));
 	}
 
 	public void Out_Drop(DropZone dropzone, BaseItemFrame dropobject)
