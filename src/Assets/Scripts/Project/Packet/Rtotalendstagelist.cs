@@ -67,6 +67,9 @@ public class Quest_Multi_Result : BaseUIFrame
 	{
 		Pnl_Step_1.SetActive(true);
 		Pnl_Step_2.SetActive(true);
+		GetReward_List.Clear();
+		Bonus_List.Clear();
+		regist_reward.Clear();
 	}
 
 	void Set_Panel(int index)
