@@ -778,6 +778,8 @@ public class BaseSkill : MonoBehaviour
         {
             case SkillDetailType.BUF_INCREASE_ATTACK:
             case SkillDetailType.DEBUF_DECREASE_ATTACK:
+                if(statType != StatType.ATTACK && statType != StatType.ATTACK_TRIBE)
+                    break;
                 value = updateValue(value, skillElement);
                 break;
             case SkillDetailType.BUF_INCREASE_DEFENCE:
