@@ -24,6 +24,7 @@ public class TutorialController : MonoBehaviour
     {
         var tutorial_view = TutorialManager.Instance.InstanceView;
         var csv_data = Singletone<DataTableManager>.Instance.tutorial_master_DataTable.GetData(iID);
+        mTutorialElement = csv_data;
 
         switch (csv_data.dataType)
         {
@@ -61,6 +62,7 @@ public class TutorialController : MonoBehaviour
     public void ExecuteTutorial(endTutorialType iDataType, string iLocale, int iCharacterId, string iBGName = null)
     {
         var tutorial_view = TutorialManager.Instance.InstanceView;
+        mTutorialElement = null;
         switch (iDataType)
         {
             case endTutorialType.TYPE_CHARACTER_MESSAGE:
@@ -113,7 +115,7 @@ public class TutorialController : MonoBehaviour
             isSue = false;
         }
 
-        switch (mTutorialElement.dataType)
+        switch (mTutorialElement?.dataType)
         {
             case endTutorialType.TYPE_TOUCH:
                 {
