@@ -110,7 +110,7 @@ public class Upgrade_Awake : BaseUIFrame
         {
             All_party_list[uid].Enable(Util.Dial_Locale(LOCALE_INDEX.lick_limite), true, false);
         }
-        else
+        else if (!All_party_list[uid].Check_Adventure())
         {
             All_party_list[uid].Enable(string.Empty, false, true);
         }
