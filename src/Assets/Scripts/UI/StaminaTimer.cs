@@ -58,7 +58,7 @@ public class StaminaTimer : SingletoneMonobehaviour<StaminaTimer>
             TestServer.Instance.Send(temp, null);
 
             UserDataManager.Stemina.Value += charge;
-            UserDataManager.LastChargeTime.Value = UserDataManager.LastChargeTime.Value.AddSeconds(charge * config_chargeTime);
+            UserDataManager.LastChargeTime.Value = UserDataManager.LastChargeTime.Value.AddSeconds(charge / config_chargeAmount * config_chargeTime);
         }
 
         var leftChargeTime = new System.TimeSpan(0, 0, config_chargeTime) - timeDiff;
