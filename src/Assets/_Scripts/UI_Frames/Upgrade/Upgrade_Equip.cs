@@ -95,7 +95,15 @@ public class Upgrade_Equip : BaseUIFrame
 	{
 		for(int i=0;i<Regist_Material.Count;++i)
 		{
+			if(Regist_Material[i] != 0)
+			{
+				Check_Equip_Status(Regist_Material[i]);
+			}
 			Regist_Material[i] = 0;
+		}
+		if(Regist_Equip != 0)
+		{
+			Check_Equip_Status(Regist_Equip);
 		}
 		Regist_Equip = 0;
 		
