@@ -246,6 +246,13 @@ public class Upgrade_Skill : BaseUIFrame
             if (charinfo.skill_level.Value >= maxSkillLevel)
             {
                 Regist_Character.Enable(Util.Dial_Locale(LOCALE_INDEX.max_level), true, false);
+                SkillBefore.text = LB_SKILL_LEVEL_MAX;
+                SkillAfter.text = LB_SKILL_LEVEL_NOT_NEXT;
+                Upgrade_price.text = string.Empty;
+                Upgrade_Skill_Slot.gameObject.SetActive(false);
+                UpgradeButton.GetComponent<Button>().enabled = false;
+                UpgradeButton.GetComponent<Image>().color = Color.gray;
+                UpgradeButtonText.color = Color.gray;
             }
             else
             {
@@ -259,7 +266,7 @@ public class Upgrade_Skill : BaseUIFrame
 
                 //Current & next skill name & skill info
                 static_ball_item ball_info = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(Regist_Character.Get_ID());
-                List<float> skillLevelList = Singletone<DataTableManager>.Instance.skill_element_DataTable.getData(ball_info.active_skill_id).skill_stat;
+                List<float> skillLevelList = Singletone<DataTableManager>.Instance.skill_element_DataTable.getData(id).skill_stat;
                 if (cur_info.skill_level.Value < skillLevelList.Count)
                 {
                     SkillBefore.text = skillLevelList[cur_info.skill_level.Value - 1].ToString() + "%";
@@ -397,7 +404,7 @@ public class Upgrade_Skill : BaseUIFrame
             {
                 MonsterInfo cur_info = UserDataManager.MonsterInfos.GetData(Regist_Character.Get_Uid());
                 static_ball_item ball_info = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(Regist_Character.Get_ID());
-                List<float> skillLevelList = Singletone<DataTableManager>.Instance.skill_element_DataTable.getData(ball_info.active_skill_id).skill_stat;
+                List<float> skillLevelList = Singletone<DataTableManager>.Instance.skill_element_DataTable.getData((0 == charinfo.select_skill_id.Value) ? charinfo.Ball_Data.active_skill_id : charinfo.select_skill_id.Value).skill_stat;
                 string loc_msg = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.dial_title_locale, 19);
                 string loc_skill_up_msg = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LB_UPGRADE_TEXT);
                 SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp(
