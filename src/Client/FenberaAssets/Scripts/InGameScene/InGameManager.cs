@@ -404,7 +404,8 @@ public partial class InGameManager : MonoBehaviour
 		foreach (int waveId in stageData.wave_list)
 		{
 			static_wave_structure_datas_item wave_struct = Singletone<DataTableManager>.Instance.wave_structure_table_DataTable.GetData(waveId);
-			static_wave_monster_datas_item[] wave_monsters = Singletone<DataTableManager>.Instance.wave_monster_table_DataTable.GetData(waveId).ToArray();
+			List<static_wave_monster_datas_item> wave_monster_list = Singletone<DataTableManager>.Instance.wave_monster_table_DataTable.GetData(waveId);
+			static_wave_monster_datas_item[] wave_monsters = wave_monster_list != null ? wave_monster_list.ToArray() : new static_wave_monster_datas_item[0];
 			if (wave_monsters == null)
 			{
 				continue;
@@ -452,6 +453,10 @@ public partial class InGameManager : MonoBehaviour
         for(int i=0; i<dropRewardIds.Count; i++) 
         {
             waveIndex = waveIndices[i % stageData.wave_list.Count];
+            if (monsterIndices[waveIndex].Count == 0)
+            {
+                continue;
+            }
             int monsterIndex = monsterIndices[waveIndex][0];
             monsterIndices[waveIndex].RemoveAt(0);
             _waveDropItemList[waveIndex].Add(monsterIndex, dropRewardIds[i]);
@@ -723,8 +728,17 @@ public partial class InGameManager : MonoBehaviour
 		SetStageMissionValue(StageMissionType.UseActiveSkill);
 		
 		ballController.Pause();
-		SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByLocalPosition(SingletoneMonobehaviour<EffectManager>.Instance.GetEffectPath("prefab_eff_ui_cutscene"), Vector3.zero, () => {
+		bool isSkillUsed = false;
+		Action useSkillOnce = () => {
+			if (isSkillUsed)
+			{
+				return;
+			}
+			isSkillUsed = true;
 			ballController.UseSkill();
+		};
+		SingletoneMonobehaviour<EffectManager>.Instance.ActiveEffectByLocalPosition(SingletoneMonobehaviour<EffectManager>.Instance.GetEffectPath("prefab_eff_ui_cutscene"), Vector3.zero, () => {
+			useSkillOnce();
 		});
 		
 		string imagePath = Util.Get_ImgPath(IMG_PATH_TYPE.MONSTER, ballController.MonsterInfo.Ball_Data.resource_name);
@@ -732,12 +746,12 @@ public partial class InGameManager : MonoBehaviour
 		if(texture == null)
 		{
 			IsUsableSkill = true;
-			ballController.UseSkill();
+			useSkillOnce();
 		}
 		else
 		{
 			SingletoneMonobehaviour<EffectManager>.Instance.ActiveCutin(texture, ballController.BallId, () => {
-				ballController.UseSkill();
+				useSkillOnce();
 				IsUsableSkill = true;
 			});
 			IsUsableSkill = false;
