@@ -352,7 +352,7 @@ namespace GAME_PACKET_DATA
 
         public GAME_PACKET_RQ_SKILL()
         {
-            Type_ID = (uint)BTEnum.GAME_PACKET_R_SP_POINT;
+            Type_ID = (uint)BTEnum.GAME_PACKET_R_SKILL;
             EncodeTPacket();
         }
     }
