@@ -52,7 +52,7 @@ public class SkillSlot : BaseSkill  {
 			if ( !iController.IsLive )
 				continue;
 
-			imToatlDamage = attack( iController );
+			imToatlDamage += attack( iController );
 		}
 
 		InGameManager.Instance.SetStageMissionValue( StageMissionType.TotalDamage , imToatlDamage );
