@@ -2,6 +2,7 @@ using UnityEngine;
 using SimpleJSON;
 using System;
 using System.Reflection;
+using System.Globalization;
 using System.Collections.Generic;
 
 [Serializable] public class static_critical_avoid_factor_item           {    public int id;   public int ball_critical_point ;   public int ball_critical_chance ;   public int ball_dodge_point ;   public int ball_dodge_chance ;}  
@@ -488,7 +489,7 @@ public class Parser : Singletone<Parser>
                         break;
                     case "Single":
                         float floatTemp;
-                        if (float.TryParse(jsondata[fieldName].Value, out floatTemp))
+                        if (float.TryParse(jsondata[fieldName].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out floatTemp))
                         {
                             fieldInfos[i].SetValue(instance, floatTemp);
                         }
@@ -557,7 +558,11 @@ public class Parser : Singletone<Parser>
 						if(temp == null || temp.Length != 2)
 							break;
 
-						Vector2 vec2 = new Vector2(Convert.ToSingle(temp[0]),Convert.ToSingle(temp[1]));
+						float vecX, vecY;
+						if(!float.TryParse(temp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out vecX) || !float.TryParse(temp[1], NumberStyles.Float, CultureInfo.InvariantCulture, out vecY))
+							break;
+
+						Vector2 vec2 = new Vector2(vecX, vecY);
 						fieldInfos[i].SetValue(instance, vec2);
 						break;
                     default:
