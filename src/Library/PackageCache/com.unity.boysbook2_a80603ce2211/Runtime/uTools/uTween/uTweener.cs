@@ -27,6 +27,7 @@ namespace uTools
             {
                 mStarted = true;
                 mStartTime = Time.time + delay;
+                mAmountPerDelta = Mathf.Sign(mAmountPerDelta) * amountPerDelta;
             }
             if (Time.time < mStartTime) return;
 
@@ -34,7 +35,7 @@ namespace uTools
 
             if (loopStyle == Style.Loop)
             {
-                if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
+                if (mFactor > 1f || mFactor < 0f) mFactor -= Mathf.Floor(mFactor);
             }
             else if (loopStyle == Style.PingPong)
             {
