@@ -57,11 +57,11 @@ public class stage_master_DataTable : BaseDataTable
         if (!_zoneTypes[item.zone_id][item.difficulty_id].ContainsKey(item.stage_id))
             _zoneTypes[item.zone_id][item.difficulty_id].Add(item.stage_id, item);
 
-        if (item.stage_type == 1)
+        if (item.stage_type == 1 && !_multiStageIds.Contains(item.stage_id))
             _multiStageIds.Add(item.stage_id);
 
         if (item.stage_type == 2)
-            _eventStageList.Add(item.stage_id, item);
+            _eventStageList[item.stage_id] = item;
     }
 
     public override void Clear_Data()
