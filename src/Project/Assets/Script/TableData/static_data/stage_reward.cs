@@ -28,7 +28,8 @@ public class static_stage_reward : BaseDataTable
     {
         static_stage_reward_item item = obj as static_stage_reward_item;
         List.Add(item);
-        this._dictionary.Add(item.reward_id, item);
+        if (!this._dictionary.ContainsKey(item.reward_id))
+            this._dictionary.Add(item.reward_id, item);
     }
 
     public static_stage_reward_item GetData(int reward_id)
