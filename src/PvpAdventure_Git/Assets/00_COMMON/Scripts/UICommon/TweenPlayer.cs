@@ -79,16 +79,12 @@ public class TweenPlayer : MonoBehaviour
 		var check = true;
 		while (Tweens.Length > 0)
 		{
-			check = true;
+			check = false;
 			for (int i = 0; i < Tweens.Length; ++i)
 			{
 				if (Tweens[i].loopStyle == uTweener.Style.Once)
 				{
-					check = Tweens[i].enabled;
-				}
-				else
-				{
-					check = false;
+					check |= Tweens[i].enabled;
 				}
 			}
 			yield return null;
