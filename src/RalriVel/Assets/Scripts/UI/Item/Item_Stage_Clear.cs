@@ -170,7 +170,7 @@ public class Item_Stage_Clear : BaseItemFrame
         if (rare_transform_num >= 0)
         {
             // 레어도 변경 아이템의 변경 레어도를 표시한다.
-            rarity_img.sprite = Util.LoadTextureToSprite(Util.Get_ImgPath(IMG_PATH_TYPE.IMG_FONT, RarityIconFileName[rarity_num]));
+            rarity_img.sprite = Util.LoadTextureToSprite(Util.Get_ImgPath(IMG_PATH_TYPE.IMG_FONT, RarityIconFileName[rare_transform_num]));
             rarity_img.enabled = true;
             rarity_img.SetNativeSize();
 
