@@ -133,10 +133,10 @@ public class Item_Upgrade_material : BaseItemFrame
 
         for (int i = 0; i < list_for_status.Count; i++)
         {
-            return_str = string.Format("{0}//n{1}", return_str, list_for_status[i]);
+            return_str = string.Format("{0}\n{1}", return_str, list_for_status[i]);
         }
 
-        return return_str.Substring(3);
+        return return_str.Length > 0 ? return_str.Substring(1) : return_str;
     }
 
     public void Open_Material()
