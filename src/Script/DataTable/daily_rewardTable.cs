@@ -33,7 +33,7 @@ public class daily_reward_DataTable : BaseDataTable {
 		
 		foreach (var item in _dictionary) 
 		{
-			if(_dictionary[month].month == item.Value.month)
+			if(month == item.Value.month)
 				list.Add(item.Value);
 		}
 		return list;
