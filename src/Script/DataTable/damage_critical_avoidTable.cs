@@ -17,7 +17,7 @@ public class damage_critical_avoid_DataTable : BaseDataTable {
 
 		foreach( var item in List )
 		{
-            _dictionary.Add(index++, item);
+            _dictionary.Add(item.id, item);
 		}
 	}
 
