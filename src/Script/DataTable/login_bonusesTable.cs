@@ -33,7 +33,7 @@ public class LoginBonuses_DataTable : BaseDataTable {
 		
 		foreach (var item in _dictionary) 
 		{
-			if(_dictionary[iID].Equals(item.Value))
+			if(_dictionary.ContainsKey(iID) && _dictionary[iID].Equals(item.Value))
 			{
 				list.Add(item.Value);
 			}
