@@ -13,6 +13,13 @@ public class limit_table_DataTable : BaseDataTable
     public override void Initialize()
     {
         _dictionary.Clear();
+        for (int i = 0; i < List.Count; ++i)
+        {
+            static_limit_item item = List[i];
+            if (!_dictionary.ContainsKey(item.type))
+                _dictionary.Add(item.type, new List<static_limit_item>());
+            _dictionary[item.type].Add(item);
+        }
     }
 
     public override void SaveData(object obj)
