@@ -15,7 +15,8 @@ public class skill_element_DataTable : BaseDataTable
         _dictionary.Clear();
         foreach (var item in List)
         {
-            _dictionary.Add(item.skill_idx, item);
+            if (!_dictionary.ContainsKey(item.skill_idx))
+                _dictionary.Add(item.skill_idx, item);
         }
     }
 
