@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
@@ -152,7 +153,7 @@ namespace ST
 				if( word.IndexOf( '.' ) == -1 )
 					return Int64.Parse( word );
 				else
-					return Double.Parse( word );
+					return Double.Parse( word, CultureInfo.InvariantCulture );
 			}
 			
 			private String ParseString()
@@ -236,7 +237,7 @@ namespace ST
 							return result;
 						
 						default:
-							result.Add( Parse() );
+							result.Add( ParseFromToken( token ) );
 							dividing = true;
 							break;
 					}
@@ -454,13 +455,13 @@ namespace ST
 					mBuilder.Append( iValue );
 				else
 				if( iValue is Single )
-					mBuilder.Append( ((Single)iValue).ToString( "R" ) );
+					mBuilder.Append( ((Single)iValue).ToString( "R", CultureInfo.InvariantCulture ) );
 				else
 				if( iValue is Int64 )
 					mBuilder.Append( iValue );
 				else
 				if( iValue is Double )
-					mBuilder.Append( ((Double)iValue).ToString( "R" ) );
+					mBuilder.Append( ((Double)iValue).ToString( "R", CultureInfo.InvariantCulture ) );
 				else
 				if( iValue is UInt32 )
 					mBuilder.Append( iValue );
@@ -481,7 +482,7 @@ namespace ST
 					mBuilder.Append( iValue );
 				else
 				if( iValue is Decimal )
-					mBuilder.Append( ((Decimal)iValue).ToString() );
+					mBuilder.Append( ((Decimal)iValue).ToString( CultureInfo.InvariantCulture ) );
 				else
 					SerializeString( iValue.ToString() );
 			}
