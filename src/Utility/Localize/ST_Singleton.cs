@@ -22,7 +22,7 @@ public class ST_Singleton<T> : MonoBehaviour where T : ST_Singleton<T>
 
     void Awake()
     {
-        if (mInstance == null)
+        if (mInstance == null || mInstance == this)
         {
             mInstance = this as T;
             Initialize();
