@@ -233,7 +233,7 @@ public class BaseEffect : MonoBehaviour
     {
         bool result   = false;
         if(false == isPossibleProcessExitEvent(collideObject)) { return result; }
-        onCollideObject(collideObject);
+        onExitObject(collideObject);
         result          = true;
         return result;
     }
