@@ -23,7 +23,7 @@ public class EffectGimmick : BaseEffect
         {
             string animationKey     = animationClip.name;
             string[] keyArray       = animationKey.Split('_');
-            int value               = animationKey.GetHashCode();
+            int value               = Animator.StringToHash(animationKey);
             if(0 == keyArray.Length)                                { continue; }
             if(dictionaryAnimatorHash.ContainsKey(keyArray[keyArray.Length - 1])) { continue; }
 
