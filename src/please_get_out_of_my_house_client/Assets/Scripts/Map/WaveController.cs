@@ -401,6 +401,9 @@ public class WaveController : MonoBehaviour
             return transform;
         }
         MonsterGroupController controller = _bossMonsterController as MonsterGroupController;
+        if ( controller == null ) {
+            return _bossMonsterController.transform;
+        }
         return controller.GetCenterPos();
     }
 }
