@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 
 [System.Serializable]
 public class static_skill_element_item
@@ -83,7 +84,7 @@ public class static_skill_element_item
 				continue;
 
 			float elementValue = 0.0f;
-			if (!float.TryParse(iter, out elementValue))
+			if (!float.TryParse(iter, NumberStyles.Float, CultureInfo.InvariantCulture, out elementValue))
 				continue;
 
 			listSkillStatSub.Add(elementValue);
@@ -125,7 +126,7 @@ public class static_skill_element_item
 			int idx = 0;
 			int level = 0;
 
-			if (!float.TryParse(elementValueData[0], out elementValue))
+			if (!float.TryParse(elementValueData[0], NumberStyles.Float, CultureInfo.InvariantCulture, out elementValue))
 				continue;
 			if (!int.TryParse(elementValueData[1], out idx))
 				continue;
@@ -156,9 +157,9 @@ public class static_skill_element_item
 			float elementValue = 0.0f;
 			float operationTime = 0.0f;
 
-			if (!float.TryParse(elementValueData[0], out elementValue))
+			if (!float.TryParse(elementValueData[0], NumberStyles.Float, CultureInfo.InvariantCulture, out elementValue))
 				continue;
-			if (!float.TryParse(elementValueData[1], out operationTime))
+			if (!float.TryParse(elementValueData[1], NumberStyles.Float, CultureInfo.InvariantCulture, out operationTime))
 				continue;
 			
 			listSkillStatSub.Add(elementValue);
@@ -185,11 +186,11 @@ public class static_skill_element_item
 				if(size.Length != 2)
 					break;
 
-				collider_size = new Vector2(Convert.ToSingle(size[0]), Convert.ToSingle(size[1]));
+				collider_size = new Vector2(Convert.ToSingle(size[0], CultureInfo.InvariantCulture), Convert.ToSingle(size[1], CultureInfo.InvariantCulture));
 				break;
 
 			case ColliderType.CIRCLE :
-				float.TryParse(collider_value, out collider_ridius);
+				float.TryParse(collider_value, NumberStyles.Float, CultureInfo.InvariantCulture, out collider_ridius);
 				break;
 
 			case ColliderType.POLYGON :
@@ -216,7 +217,7 @@ public class static_skill_element_item
 						continue;
 					}
 
-					Vector2 newpos = new Vector2(Convert.ToSingle(value[0]) , Convert.ToSingle(value[1]));
+					Vector2 newpos = new Vector2(Convert.ToSingle(value[0], CultureInfo.InvariantCulture) , Convert.ToSingle(value[1], CultureInfo.InvariantCulture));
 					
 					collider_path.Add(newpos);
 				}
