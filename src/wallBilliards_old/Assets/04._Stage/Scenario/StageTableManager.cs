@@ -158,7 +158,7 @@ public class StageTableManager : MonoBehaviour
                 {
                     for (int j = 0; j < ListResSprite[i].listData.Count; j++)
                     {
-                        if (lfilename == ListResSprite[i].listData[j].name.ToLower())
+                        if (ListResSprite[i].listData[j] != null && lfilename == ListResSprite[i].listData[j].name.ToLower())
                         {
                             return ListResSprite[i].listData[j];
                         }
@@ -206,7 +206,7 @@ public class StageTableManager : MonoBehaviour
                 {
                     for (int j = 0; j < ListResPrefab[i].listData.Count; j++)
                     {
-                        if (lfilename == ListResPrefab[i].listData[j].name.ToLower())
+                        if (ListResPrefab[i].listData[j] != null && lfilename == ListResPrefab[i].listData[j].name.ToLower())
                         {
                             return ListResPrefab[i].listData[j];
                         }
