@@ -59,6 +59,7 @@ public class StageMapController : MonoBehaviour
     {
         StageGimmickPosition lPosition = null;
         lPosition = gameObject.GetComponentInChildren<StageGimmickPosition>();
+        mStageGimmickPosition = lPosition;
 
         if (null != mStageGimmickPosition)
         {
