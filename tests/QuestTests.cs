@@ -119,6 +119,18 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void A_helper_still_resting_shows_the_time_left_until_it_is_free()
+	{
+		using var game = new GameFixture();
+		string friends = System.IO.File.ReadAllText(System.IO.Path.Combine(game.ServerData, "getFriendListPage.json"));
+		game.Answer("getFriendListPage", friends.Replace("2026-12-09 12:00:00", "2026-12-10 12:30:00"));
+		ToHelpers(game);
+
+		game.Do("wait 2");
+		Assert.Contains("prefab_ui_item_quest_helper_10002/Friend_Cool_Time: 29:", game.Show());
+	}
+
+	[Fact]
 	public void Touching_the_second_helpers_row_chooses_that_helper()
 	{
 		using var game = new GameFixture();

@@ -342,6 +342,29 @@ public class SocialTests : System.IDisposable
 	}
 
 	[Fact]
+	public void The_team_screen_goes_on_only_with_a_ball_and_a_ball_dropped_back_on_its_slot_stays_one()
+	{
+		using var game = new GameFixture();
+		ToExploreList(game);
+		game.Do("click btn_check");
+		game.Do("click btn_get");
+		game.Require(() => game.Show().Contains("探検の報酬を受け取りました。"), 5, "the reward notice");
+		game.Do("click Btn_Confirm");
+		game.Do("click btn_next");
+		game.Require(() => GameFixture.Active<Explore_Main>(), 5, "the team screen");
+
+		game.Do("click Btn_Next");
+		Assert.DoesNotContain("Lb_Level_2: 200", game.Show());
+
+		game.Do("drag 435 600 200 900");
+		// slot 1's ball dragged a little, back onto slot 1
+		game.Do("drag 200 900 205 930");
+		game.Do("click Btn_Next");
+		Assert.Contains("Lb_Level_2: 200", game.Show());
+		Assert.Single(Lines(game), x => x.EndsWith("Result_Deck/Grid/Slot_1/Drop_Slot_1/character_0004/lbl_level: Level.1"));
+	}
+
+	[Fact]
 	public void A_failed_adventure_is_cancelled_when_the_player_does_not_retry_it()
 	{
 		using var game = new GameFixture();

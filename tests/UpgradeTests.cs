@@ -233,6 +233,20 @@ public class UpgradeTests : System.IDisposable
 	}
 
 	[Fact]
+	public void Awakening_does_not_take_a_ball_that_is_on_an_adventure()
+	{
+		using var game = new GameFixture();
+		Login(game, login => Ball(login, 5)["is_adventure"] = "y");
+		ToMenu(game, 3);
+		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
+
+		// ball 5 could awaken, but it is away on an adventure
+		Assert.Contains("character_0005/obj_disable/disable_text: 探検", game.Show());
+		game.Do(AWAKE_BALL_TO_TARGET);
+		Assert.DoesNotContain("Awake_Slot/character_0000/", game.Show());
+	}
+
+	[Fact]
 	public void Awakening_without_the_materials_keeps_the_popup_and_sends_nothing()
 	{
 		using var game = new GameFixture();
@@ -409,6 +423,24 @@ public class UpgradeTests : System.IDisposable
 
 		Assert.Contains("このボールは最大レベルです。", game.Show());
 		Assert.False(GameFixture.Active<Popup_Sell>());
+	}
+
+	[Fact]
+	public void Skill_upgrade_of_a_ball_at_its_maximum_after_another_shows_no_price()
+	{
+		using var game = new GameFixture();
+		Login(game, login => Ball(login, 4)["skill_level"] = "5");
+		ToMenu(game, 2);
+		game.Require(() => GameFixture.Active<Item_Character>(), 5, "the balls");
+
+		// ball 6 first, then ball 4, whose skill is at its maximum
+		game.Do("touch 135 400");
+		Assert.Contains("Upgrade_price: 300", game.Show());
+		game.Do("touch 435 400");
+
+		string screen = game.Show();
+		Assert.Contains("SkillBefore: MAX", screen);
+		Assert.DoesNotContain("Upgrade_price: 300", screen);
 	}
 
 	[Fact]
