@@ -68,6 +68,16 @@ public class BattleTests
 		Assert.Contains("prefab_ui_ingame(Clone)/Lb_Score: 5", game.Show());
 	}
 
+	// more drops than the stage's waves have monsters to carry them
+	[Fact]
+	public void A_stage_with_more_drops_than_monsters_starts()
+	{
+		using var game = new GameFixture();
+		string start = System.IO.File.ReadAllText(System.IO.Path.Combine(game.ServerData, "gameStartPage.json"));
+		game.Answer("gameStartPage", start.Replace("\"drop_item_list\":\"4^5\"", "\"drop_item_list\":\"4^5^4^5^4^5^4^5^4^5\""));
+		ToBattle(game);
+	}
+
 	[Fact]
 	public void Each_wave_clears_when_its_monsters_die_and_sends_gameCheckPage_and_the_last_one_clears_the_stage()
 	{
