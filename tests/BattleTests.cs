@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J19-J24: the pinball battle of stage 1 (waves 11, 12, 13 of the server data), entered from the party screen
+// The pinball battle of stage 1 (waves 11, 12, 13 of the server data), entered from the party screen
 public class BattleTests
 {
 	static InGameManager Game { get { return InGameManager.Instance; } }

@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J01-J05, J08, J09: the boot through the server stand-in, its error and update dialogs, and the return codes that open popups
+// The boot through the server stand-in, its error and update dialogs, and the return codes that open popups
 public class BootTests
 {
 	[Fact]

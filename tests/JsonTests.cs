@@ -3,7 +3,7 @@ using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
-// J07: the game's JSON code: table rows as the server sends them, list decoding, and ST.JSON
+// The game's JSON code: table rows as the server sends them, list decoding, and ST.JSON
 public class JsonTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine.StandIn;
 using uTools;
 using Xunit;
 
-// The helper libraries: uTools' tweens (J49), STS.WWW, and the ST framework's localize and dialog (X1)
+// The helper libraries: uTools' tweens, STS.WWW, and the ST framework's localize and dialog
 public class LibraryTests
 {
 	[Fact]

@@ -2,9 +2,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J08, J10, J12, J13, J47: the terms declined, a notice's detail, the lobby's header, footer, back key and stamina, the main menu's
+// The terms declined, a notice's detail, the lobby's header, footer, back key and stamina, the main menu's
 // popups, and the UI framework's popup stack, back stack and loading curtain; then the nickname's checks before joinUserPage.
-// (J08's join, J09's title, J10's list and J11's login bonus are in BootTests.)
+// (The join, the title, the notice list and the login bonus are in BootTests.)
 // Screen points of the views: the terms' consent toggle at (360, 300); the notice rows from the top at (360, 760) and (360, 650);
 // the lead ball at (360, 820); the tips' page at (360, 700).
 public class LobbyTests
@@ -17,7 +17,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J08_declining_the_terms_asks_to_quit_and_no_returns_to_them()
+	public void Declining_the_terms_asks_to_quit_and_no_returns_to_them()
 	{
 		using var game = new GameFixture();
 		game.Boot();
@@ -34,7 +34,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J10_a_notice_touched_in_the_list_opens_its_page()
+	public void A_notice_touched_in_the_list_opens_its_page()
 	{
 		using var game = new GameFixture();
 		game.BootToTitle();
@@ -49,7 +49,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J12_the_header_shows_the_user_the_footer_opens_its_screens_and_the_back_key_asks_to_quit()
+	public void The_header_shows_the_user_the_footer_opens_its_screens_and_the_back_key_asks_to_quit()
 	{
 		using var game = Lobby();
 		string lobby = game.Show();
@@ -78,7 +78,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J12_the_lead_ball_swiped_away_shows_the_next_ball_of_the_party()
+	public void The_lead_ball_swiped_away_shows_the_next_ball_of_the_party()
 	{
 		using var game = Lobby();
 		Assert.Contains("prefab_ui_lobby_middle(Clone)/_ballNameLebel: クァール", game.Show());
@@ -89,7 +89,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J12_stamina_recharges_a_point_after_five_minutes_of_game_time()
+	public void Stamina_recharges_a_point_after_five_minutes_of_game_time()
 	{
 		using var game = Lobby();
 		Assert.Contains("prefab_ui_lobby_profile/_stemina_Label: 30/32", game.Show());
@@ -101,7 +101,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J13_the_main_menu_opens_the_options_tips_payment_info_and_terms()
+	public void The_main_menu_opens_the_options_tips_payment_info_and_terms()
 	{
 		using var game = Lobby();
 		GameConfig config = UserDataManager.GameConfigData;
@@ -143,7 +143,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J47_popups_stack_over_the_dimmed_ground_and_close_from_the_top()
+	public void Popups_stack_over_the_dimmed_ground_and_close_from_the_top()
 	{
 		using var game = Lobby();
 		game.Do("tap Pnl_ProfileBG.OnClickMenuButton");
@@ -164,7 +164,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void J47_the_loading_curtain_is_drawn_then_lifted()
+	public void The_loading_curtain_is_drawn_then_lifted()
 	{
 		using var game = Lobby();
 		bool drawn = false;

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J18: the multiplayer menus up to the wait room, and its friend invite
+// The multiplayer menus up to the wait room, and its friend invite
 public class MultiTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// J28-J31: the party menu's screens from the lobby (decks, ball detail and equipment, selling, items and materials),
+// The party menu's screens from the lobby (decks, ball detail and equipment, selling, items and materials),
 // then the checks these screens make before they send.
 // Screen points of the views: deck 1's slots at (160|360|560, 1000); the ball or equipment list from (135, 600), 150 apart,
 // four a row (newest first: balls 6, 5, 4, 3, then 2, 1 at y 450; equipment 5003, 5002, 5001); the equip screen's slots
@@ -41,7 +41,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J28_a_ball_dragged_out_of_a_deck_and_another_in_sorted_then_closing_saves_the_decks()
+	public void A_ball_dragged_out_of_a_deck_and_another_in_sorted_then_closing_saves_the_decks()
 	{
 		// ball 6 is in no deck and not exploring, so the deck takes it
 		using GameFixture game = Party(0);
@@ -64,7 +64,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J28_a_ball_the_list_marks_exploring_or_in_the_deck_is_not_taken_into_the_deck()
+	public void A_ball_the_list_marks_exploring_or_in_the_deck_is_not_taken_into_the_deck()
 	{
 		using GameFixture game = Party(0);
 		game.Do("drag 160 1000 160 700");
@@ -82,7 +82,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J29_a_ball_opens_its_detail_its_equipment_slot_the_equip_screen_where_a_drag_equips_and_the_item_status_locks()
+	public void A_ball_opens_its_detail_its_equipment_slot_the_equip_screen_where_a_drag_equips_and_the_item_status_locks()
 	{
 		using GameFixture game = Party(0);
 		game.Do("touch 285 450 0.6");
@@ -103,7 +103,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J29_a_locked_slot_unlocks_for_its_price()
+	public void A_locked_slot_unlocks_for_its_price()
 	{
 		using GameFixture game = Party(0);
 		game.Do("touch 585 600 0.6");
@@ -117,7 +117,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J29_a_full_equipment_inventory_opens_the_extend_popup_which_extends_it()
+	public void A_full_equipment_inventory_opens_the_extend_popup_which_extends_it()
 	{
 		using GameFixture game = Lobby("\"max_equip\":\"50\"", "\"max_equip\":\"2\"");
 
@@ -131,7 +131,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J30_equipment_put_on_a_sell_slot_is_sold_after_the_confirmation()
+	public void Equipment_put_on_a_sell_slot_is_sold_after_the_confirmation()
 	{
 		using GameFixture game = Party(1);
 		game.Do("drag 285 600 80 1050");
@@ -146,7 +146,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void J31_an_item_is_used_and_a_material_describes_itself()
+	public void An_item_is_used_and_a_material_describes_itself()
 	{
 		using GameFixture game = Party(3);
 		Assert.Contains("item_10_601/Lb_Item_name: パワーポーション", game.Show());

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// The device's services: Google Play Games (J44), push notifications (J45), sound (J48)
+// The device's services: Google Play Games, push notifications, sound
 public class PlatformTests
 {
 	[Fact]

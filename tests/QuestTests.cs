@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J14-J17: quest menu, zone and stage select, event quests, helper and party select up to the battle's start
+// Quest menu, zone and stage select, event quests, helper and party select up to the battle's start
 public class QuestTests
 {
 	static void ToSingleQuestStages(GameFixture game)

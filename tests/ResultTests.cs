@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J25-J26: pause, continue, game over, the stage cut-in and the stage result, from a battle of stage 1
+// Pause, continue, game over, the stage cut-in and the stage result, from a battle of stage 1
 public class ResultTests
 {
 	static InGameManager Game { get { return InGameManager.Instance; } }

@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J35-J36: the shop's gacha through its production and result scenes, the golden-ball purchase through the store, the item shop
+// The shop's gacha through its production and result scenes, the golden-ball purchase through the store, the item shop
 public class ShopTests : System.IDisposable
 {
 	const string REWARD = "{\"base_type\":\"8\",\"base_id\":\"{0}\",\"type\":\"8\",\"id\":\"{0}\",\"amount\":\"1\",\"total_amount\":\"1\",\"key\":\"{1}\",\"atk\":\"150\",\"hp\":\"1100\",\"sp\":\"0\",\"luck\":\"35\",\"speed\":\"45\",\"def\":\"40\"}";

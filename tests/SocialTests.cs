@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J37-J43: friends, profile and nickname, mailbox, missions, exploration, ball book and serial code
+// Friends, profile and nickname, mailbox, missions, exploration, ball book and serial code
 public class SocialTests : System.IDisposable
 {
 	readonly bool _disableTutorial;

@@ -5,7 +5,7 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-// J27: the tutorial: a new user's first battle, its steps saved with updateTutorialStep and its skip; a finished user's lobby tours
+// The tutorial: a new user's first battle, its steps saved with updateTutorialStep and its skip; a finished user's lobby tours
 public class TutorialTests
 {
 	static InGameManager Game { get { return InGameManager.Instance; } }

@@ -1,7 +1,7 @@
 using System.Text.Json.Nodes;
 using Xunit;
 
-// J32-J34: the upgrade menu, V-Booster, ball level-up, awakening, limit-break, equipment and skill upgrade
+// The upgrade menu, V-Booster, ball level-up, awakening, limit-break, equipment and skill upgrade
 public class UpgradeTests : System.IDisposable
 {
 	readonly bool _disableTutorial;
@@ -97,7 +97,7 @@ public class UpgradeTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J32_the_V_Booster_button_leads_through_the_ball_select_to_the_boost_screen_of_the_chosen_ball()
+	public void The_V_Booster_button_leads_through_the_ball_select_to_the_boost_screen_of_the_chosen_ball()
 	{
 		using var game = new GameFixture();
 		ToVBooster(game, "touch 135 450");
