@@ -13,8 +13,6 @@ public class damage_critical_avoid_DataTable : BaseDataTable {
 	{
 		_dictionary.Clear();
 
-		int index = 0;
-
 		foreach( var item in List )
 		{
             _dictionary.Add(item.id, item);

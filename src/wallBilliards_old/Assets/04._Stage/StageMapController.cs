@@ -68,8 +68,6 @@ public class StageMapController : MonoBehaviour
             mHoldPositionList = mStageGimmickPosition.holdPositionList;
             mRandomPositionList = mStageGimmickPosition.randomPositionList;
         }
-
-        mStageGimmickPosition = lPosition;
     }
 
 

@@ -131,8 +131,6 @@ public class ProductionController : MonoBehaviour
             return;
         }
 
-        Time time = new Time();
-        float frameRate = (1.0f / Time.deltaTime);
         float progress = (stateInfo.normalizedTime * stateInfo.length);
         float frame = progress * 60.0f;
 

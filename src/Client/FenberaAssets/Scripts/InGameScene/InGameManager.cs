@@ -406,10 +406,6 @@ public partial class InGameManager : MonoBehaviour
 			static_wave_structure_datas_item wave_struct = Singletone<DataTableManager>.Instance.wave_structure_table_DataTable.GetData(waveId);
 			List<static_wave_monster_datas_item> wave_monster_list = Singletone<DataTableManager>.Instance.wave_monster_table_DataTable.GetData(waveId);
 			static_wave_monster_datas_item[] wave_monsters = wave_monster_list != null ? wave_monster_list.ToArray() : new static_wave_monster_datas_item[0];
-			if (wave_monsters == null)
-			{
-				continue;
-			}
             
             waveIndices.Add(waveIndex);
             waveIndex++;
