@@ -185,7 +185,7 @@ public class Upgrade_Skill : BaseUIFrame
         RarityIcon.sprite = Util.LoadTextureToSprite(string.Format(Util.Get_ImgPath(IMG_PATH_TYPE.IMG_FONT, RarityIconFiles[ball_info.rarity_id])));
         LevelText.text = "Lv." + character_info.level.Value;
 
-        UpgradeSkillName.text = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.active_skill_name_locale, ball_info.active_skill_id);
+        UpgradeSkillName.text = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.active_skill_name_locale, (0 == character_info.select_skill_id.Value) ? ball_info.active_skill_id : character_info.select_skill_id.Value);
 
         Refresh_Info();
     }
@@ -265,7 +265,6 @@ public class Upgrade_Skill : BaseUIFrame
                 Upgrade_price.text = upgrade_price.ToString();
 
                 //Current & next skill name & skill info
-                static_ball_item ball_info = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(Regist_Character.Get_ID());
                 List<float> skillLevelList = Singletone<DataTableManager>.Instance.skill_element_DataTable.getData(id).skill_stat;
                 if (cur_info.skill_level.Value < skillLevelList.Count)
                 {
@@ -403,13 +402,12 @@ public class Upgrade_Skill : BaseUIFrame
             if (Util.Cost_Check(COST_TYPE.COIN, upgrade_price))
             {
                 MonsterInfo cur_info = UserDataManager.MonsterInfos.GetData(Regist_Character.Get_Uid());
-                static_ball_item ball_info = Singletone<DataTableManager>.Instance.ball_master_DataTable.GetData(Regist_Character.Get_ID());
                 List<float> skillLevelList = Singletone<DataTableManager>.Instance.skill_element_DataTable.getData((0 == charinfo.select_skill_id.Value) ? charinfo.Ball_Data.active_skill_id : charinfo.select_skill_id.Value).skill_stat;
                 string loc_msg = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.dial_title_locale, 19);
                 string loc_skill_up_msg = Singletone<LocaleDataManager>.Instance.GetFirstString(LOCALE_DATA.ui_locale, LB_UPGRADE_TEXT);
                 SingletoneMonobehaviour<UIManager>.Instance.OpenPopUp(
                      "prefab_ui_dlg_selling",
-                     new object[] { loc_skill_up_msg, upgrade_price, ball_info.active_skill_id, skillLevelList[cur_info.skill_level.Value - 1], skillLevelList[cur_info.skill_level.Value] },
+                     new object[] { loc_skill_up_msg, upgrade_price, (0 == charinfo.select_skill_id.Value) ? charinfo.Ball_Data.active_skill_id : charinfo.select_skill_id.Value, skillLevelList[cur_info.skill_level.Value - 1], skillLevelList[cur_info.skill_level.Value] },
                             UpgradeSkillButton_CallBack);
                 Refresh_Info();
             }
