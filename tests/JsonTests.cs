@@ -22,6 +22,21 @@ public class JsonTests
 		Assert.Equal(new List<int> { 7 }, item.sound_prefab);
 	}
 
+	// the server writes decimals with a point, whatever the device's language
+	[Fact]
+	public void Parser_reads_a_decimal_point_on_a_device_whose_culture_writes_a_comma()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try {
+			var item = (static_stage_item)Singletone<Parser>.Instance.JsonParser(typeof(static_stage_item), JSON.Parse("{\"bonus_coin_volume\":\"1.5\"}"));
+
+			Assert.Equal(1.5f, item.bonus_coin_volume);
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
+
 	[Fact]
 	public void Parser_reads_vector_lists_as_x_y_z()
 	{
