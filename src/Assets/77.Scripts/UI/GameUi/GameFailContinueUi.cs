@@ -57,6 +57,11 @@ public class GameFailContinueUi : BaseUIFrame
             // 멀티인 경우는 여기에서 처리하지 않는다.
             if (SingletoneMonobehaviour<InGameDataManager>.Instance.isMulti)
                 return;
+
+            QPacket pkt = new QPacket("continuePage", PACKET_TYPE.POST);
+            pkt.Headers.Add("gamekey", UserDataManager.GameKey.Value);
+            SingletoneMonobehaviour<TestServer>.Instance.Send(pkt, Continue_Play_CallBack, false);
+            return;
         }
 
         InGameManager.Instance.RemoveAllBall();
