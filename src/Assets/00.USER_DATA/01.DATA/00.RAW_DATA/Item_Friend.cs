@@ -196,7 +196,7 @@ public class Item_Friend : BaseItemFrame
 		
 		_item.name = string.Format("friend_{0:0000}", info.UId);
 
-        _item.Set_Data(new object[] { info });
+        _item.Set_Data(new object[] { new RFriendInfo { friend_idx = info.UId, nick_name = info.UserName, user_level = info.UserLevel.Value }, 3 });
 		
 		Util.LinkTransform(parent, _item.transform);
 		_tmp.transform.localScale = scale;
