@@ -30,14 +30,16 @@ public class Achivement_Main : BaseUIFrame {
         GameSceneController.Instance.CloseUi(this);
     }
 
-	void OnEnable ()
+	protected override void OnEnable ()
 	{
+		base.OnEnable();
 		// device back btn click
 		InputManager.OnClickBackButtonEvent += OnClickCloseButton;
 	}
 
-	void OnDisable ()
+	protected override void OnDisable ()
 	{
+		base.OnDisable();
 		// device back btn click
 		InputManager.OnClickBackButtonEvent -= OnClickCloseButton;
 	}
