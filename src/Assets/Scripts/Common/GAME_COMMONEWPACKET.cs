@@ -195,7 +195,7 @@ namespace GAME_COMMONHEADPACKET
 
         public void InsertPacketLen()
         {
-            int packetLength = m_uiOffset - 13;
+            int packetLength = m_uiOffset;
             m_byBuffer[0] = (byte)(packetLength & 0xff);
             m_byBuffer[1] = (byte)((packetLength >> 8) & 0xff);
         }
