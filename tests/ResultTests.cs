@@ -35,14 +35,15 @@ public class ResultTests
 		game.Require(() => GameFixture.Active<Quest_Result>(), 15, "the result");
 	}
 
-	// the result's score panel, then its EXP panel counted up at once (skip)
-	static void ToExpPanel(GameFixture game)
+	// the result's score panel, then its EXP panel counted up at once (skip) or frame by frame
+	static void ToExpPanel(GameFixture game, bool skip = true)
 	{
 		game.Require(() => GameFixture.Active<Quest_Result>() && UnityEngine.Object.FindObjectOfType<Quest_Result>().transform.Find("Pnl_Step_1/MissionWindow").gameObject.activeSelf, 5, "the new mission");
 		game.Do("tap Quest_Result.CloseAchievementWindow");
 		game.Require(() => game.Show().Contains("Btn_NextStep/Label: 次へ"), 2, "the next step button");
 		game.Do("tap Quest_Result.Btn_Ok_Event");
-		game.Do("tap Quest_Result.OnSkip");
+		if (skip)
+			game.Do("tap Quest_Result.OnSkip");
 	}
 
 	static string Digits(Transform imageString)
@@ -196,6 +197,42 @@ public class ResultTests
 		Assert.False(rankUp);
 		Assert.Contains("Pnl_Step_2/Exp/Value: 140", game.Show());
 		Assert.Equal(2, UserDataManager.Level.Value);
+	}
+
+	[Fact]
+	public void An_exp_counted_up_to_the_last_point_of_its_rank_shows_no_rank_up()
+	{
+		using var game = new GameFixture();
+		string end = File.ReadAllText(Path.Combine(game.ServerData, "gameEndPage.json"));
+		game.Answer("gameEndPage", end.Replace("\"user_level\":\"3\",\"user_exp\":\"350\"", "\"user_level\":\"2\",\"user_exp\":\"299\""));
+		ToBattle(game);
+		ClearStage(game);
+
+		ToExpPanel(game, false);
+
+		bool rankUp = false;
+		game.Require(() => {
+			rankUp |= GameFixture.Active<RankUpDialog>();
+			return GameFixture.Active<Popup_First_Get_Ball>();
+		}, 60, "the rewards");
+		Assert.False(rankUp);
+	}
+
+	[Fact]
+	public void An_exp_counted_up_into_the_highest_rank_shows_the_rank_up()
+	{
+		using var game = new GameFixture();
+		string login = File.ReadAllText(Path.Combine(game.ServerData, "getLoginPage.json"));
+		game.Answer("getLoginPage", login.Replace("\"nick_name\":\"Tester\",\"level\":\"2\",\"exp\":\"150\"", "\"nick_name\":\"Tester\",\"level\":\"4\",\"exp\":\"990\""));
+		string end = File.ReadAllText(Path.Combine(game.ServerData, "gameEndPage.json"));
+		game.Answer("gameEndPage", end.Replace("\"user_level\":\"3\",\"user_exp\":\"350\"", "\"user_level\":\"5\",\"user_exp\":\"1100\""));
+		ToBattle(game);
+		ClearStage(game);
+
+		ToExpPanel(game, false);
+
+		game.Require(() => GameFixture.Active<RankUpDialog>(), 10, "the rank-up");
+		Assert.Contains("RankUpDialog/NewRank: 5", game.Show());
 	}
 
 	[Fact]

@@ -776,7 +776,7 @@ public class Quest_Result : BaseUIFrame
                     if (mUserRank < max_user_level)
                     {
                         mUserExp += mAddExpValue;
-                        if (max <= mUserExp)
+                        if (max <= mUserExp && mUserRank < Result_Data.user_level)
                         {
                             mIsLevelUp = true;
                             ++mUserRank;
@@ -808,7 +808,7 @@ public class Quest_Result : BaseUIFrame
 
                         mIsSkip = false;
                     }
-                    else if(mUserExp >= Result_Data.user_exp)
+                    else if(mUserExp >= Result_Data.user_exp || mUserRank >= max_user_level)
                     {
                         mUserExp = Result_Data.user_exp;
                         if (mIsLevelUp)
